@@ -1,0 +1,8 @@
+namespace syberia.Model
+{
+    public enum AnalyticType
+    {
+        Event,
+        Error
+    }
+}

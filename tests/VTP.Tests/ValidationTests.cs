@@ -1,0 +1,137 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using syberia.Helpers;
+using Xunit;
+
+namespace VTP.Tests
+{
+    /// <summary>The input rules of CommonValidations that the sign-up and account screens rest on.</summary>
+    public class ValidationTests
+    {
+        [Fact]
+        public void CardNumberMustHaveValidLengthDigitsAndChecksum()
+        {
+            Assert.True(CommonValidations.IsValidCC("4111111111111111"));
+            Assert.True(CommonValidations.IsValidCC("378282246310005"));
+            Assert.False(CommonValidations.IsValidCC("4111111111111112"));   // checksum
+            Assert.False(CommonValidations.IsValidCC("411111111111"));       // too short
+            Assert.False(CommonValidations.IsValidCC("4111-1111-1111-1111")); // not only digits
+        }
+
+        [Fact]
+        public void CardTypeIsTheFirstBrandWhosePatternMatches()
+        {
+            CardType TypeOf(string number) =>
+                Constants.CreditCardRegex.First(p => Regex.IsMatch(number, p.Value)).Key;
+
+            Assert.Equal(CardType.Visa, TypeOf("4111111111111111"));
+            Assert.Equal(CardType.AmercanExpress, TypeOf("378282246310005"));
+            Assert.Equal(CardType.MasterCard, TypeOf("5555555555554444"));
+            Assert.Equal(CardType.MasterCard, TypeOf("2221000000000009"));
+            Assert.Equal(CardType.Discover, TypeOf("6011111111111117"));
+            Assert.Equal(CardType.Invalid, TypeOf("3530111333300000")); // JCB is not taken
+            Assert.Equal("AMEX", Constants.CardTypeString[CardType.Amex]);
+        }
+
+        [Fact]
+        public void CardExpiryMonthAndYear()
+        {
+            Assert.True(CommonValidations.IsValidCCMonth("12"));
+            Assert.False(CommonValidations.IsValidCCMonth("13"));
+            Assert.False(CommonValidations.IsValidCCMonth("0"));
+            Assert.True(CommonValidations.IsValidCCYear(DateTime.Now.Year.ToString()));
+            Assert.False(CommonValidations.IsValidCCYear((DateTime.Now.Year - 1).ToString()));
+        }
+
+        [Fact]
+        public void ReplenishAndLowBalanceAmountsReadCurrencyTextWithinBounds()
+        {
+            Assert.True(CommonValidations.IsValidReplenishAmount("$1,234.56"));
+            Assert.True(CommonValidations.IsValidLowBalanceAmount("10"));
+            Assert.False(CommonValidations.IsValidReplenishAmount("$9.99"));
+            Assert.False(CommonValidations.IsValidReplenishAmount("$10,000"));
+            Assert.False(CommonValidations.IsValidLowBalanceAmount("ten"));
+            Assert.False(CommonValidations.IsValidLowBalanceAmount(" "));
+            Assert.False(CommonValidations.IsValidLowBalanceAmount("35", minLowBal: 40));
+        }
+
+        [Fact]
+        public void Email()
+        {
+            Assert.True(CommonValidations.IsValidEmail("ana.lopez@mail.example.com"));
+            Assert.False(CommonValidations.IsValidEmail("ana.lopez@mail"));
+            Assert.False(CommonValidations.IsValidEmail("ana lopez@mail.com"));
+            Assert.False(CommonValidations.IsValidEmail(new string('a', 45) + "@mail.com"));
+        }
+
+        [Fact]
+        public void PhoneIsTenDigitsInTheUsAndFourToThirteenElsewhere()
+        {
+            Assert.True(CommonValidations.IsValidPhone("4075551234"));
+            Assert.False(CommonValidations.IsValidPhone("407555123"));
+            Assert.False(CommonValidations.IsValidPhone("abcdefghij"));
+            Assert.True(CommonValidations.IsValidPhone("2079460958", nonUS: true));
+            Assert.True(CommonValidations.IsValidPhone("1234", nonUS: true));
+            Assert.False(CommonValidations.IsValidPhone("123", nonUS: true));
+            Assert.False(CommonValidations.IsValidPhone("12345678901234", nonUS: true));
+        }
+
+        [Fact]
+        public void ZipIsFiveDigitsInTheUsAndUpToTenLettersOrDigitsElsewhere()
+        {
+            Assert.True(CommonValidations.IsValidZip("32801", "UNITED STATES"));
+            Assert.False(CommonValidations.IsValidZip("3280", "UNITED STATES"));
+            Assert.False(CommonValidations.IsValidZip("", "UNITED STATES"));
+            Assert.True(CommonValidations.IsValidZip("SW1A1AA", "UNITED KINGDOM"));
+            Assert.False(CommonValidations.IsValidZip("SW1A 1AA-9999", "UNITED KINGDOM"));
+        }
+
+        [Fact]
+        public void PasswordNeedsEightToThirtyTwoWithALetterAndADigitAndMatchingConfirmation()
+        {
+            Assert.True(CommonValidations.IsValidPassword("sunshine7"));
+            Assert.False(CommonValidations.IsValidPassword("sunshine"));
+            Assert.False(CommonValidations.IsValidPassword("12345678"));
+            Assert.False(CommonValidations.IsValidPassword("sun7"));
+            Assert.False(CommonValidations.IsValidPassword(new string('a', 32) + "7"));
+            Assert.True(CommonValidations.IsValidConfirmPassword("sunshine7", "sunshine7"));
+            Assert.False(CommonValidations.IsValidConfirmPassword("sunshine7", "Sunshine7"));
+            Assert.False(CommonValidations.IsValidConfirmPassword("sunshine7", ""));
+        }
+
+        [Fact]
+        public void UsernameRules()
+        {
+            Assert.True(CommonValidations.IsValidUserName("ana.lopez"));
+            Assert.False(CommonValidations.IsValidUserName("ana lopez"));
+            Assert.False(CommonValidations.IsValidUserName(new string('a', 33)));
+            Assert.True(CommonValidations.IsValidEditUsername("ana.lopez@mail.com"));
+            Assert.False(CommonValidations.IsValidEditUsername(""));
+            Assert.True(CommonValidations.IsValidLoginUsername("ana lopez!"));
+            Assert.False(CommonValidations.IsValidLoginUsername(""));
+        }
+
+        [Fact]
+        public void FloridaPlatesMayNotHoldTheLetterO()
+        {
+            Assert.True(CommonValidations.IsValidLicensePlate("ABC123", "Florida"));
+            Assert.False(CommonValidations.IsValidLicensePlate("OBC123", "FLORIDA"));
+            Assert.True(CommonValidations.IsValidLicensePlate("OBC123", "Georgia"));
+            Assert.False(CommonValidations.IsValidLicensePlate("ABCDEFGHIJK", "Georgia"));
+            Assert.False(CommonValidations.IsValidLicensePlate("ABC123", ""));
+        }
+
+        [Fact]
+        public void VehicleYearRunsFrom1950ToThreeYearsAhead()
+        {
+            Assert.True(CommonValidations.IsValidVehicleYear("2020", out var message));
+            Assert.Equal(string.Empty, message);
+            Assert.False(CommonValidations.IsValidVehicleYear("1949", out message));
+            Assert.Equal("Vehicle year cannot be below 1950", message);
+            Assert.False(CommonValidations.IsValidVehicleYear((DateTime.Now.Year + 4).ToString(), out message));
+            Assert.False(CommonValidations.IsValidVehicleYear("", out message));
+            Assert.Equal("Vehicle Year is required", message);
+        }
+    }
+}
