@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using Android.Runtime;
 using Android.Text.Method;
 using Android.Views;
 using Android.Widget;
@@ -11,28 +12,28 @@ using AndroidX.AppCompat.App;
 using CommonServiceLocator;
 using Xamarin.Essentials;
 using syberia.Model;
-using ZENDERO.Model;
-using ZENDERO.Droid.Models;
+using VTP.Model;
+using VTP.Droid.Models;
 using Android.App;
 using IdentityModel.OidcClient;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using syberia.Helpers;
-using ZENDERO.Droid.ApiAccessor.Exceptions;
+using VTP.Droid.ApiAccessor.Exceptions;
 using syberia.Core.ApiAccessor.Exceptions;
 using syberia.Droid.ApiAccessor.Exceptions;
-using ZENDERO.Droid.Utilities;
-using ZENDERO.Droid.ApiAccessor;
-using ZENDERO.ViewModels;
+using VTP.Droid.Utilities;
+using VTP.Droid.ApiAccessor;
+using VTP.ViewModels;
 
-namespace ZENDERO.Droid.Activities
+namespace VTP.Droid.Activities
 {
     [Activity(Label = "", MainLauncher = false, LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.Portrait)]
     public class SignUpScreenActivity : BaseActivity, IGoogleAuthenticationDelegate
     {
         private DroidDataAccess _dataAccess = new DroidDataAccess();
         SignUpType _signUpType = SignUpType.Manual;
-        ZENDERO.Droid.Models.ZenderoSignIn _zenderoSignIn = new ZenderoSignIn();
+        VTP.Droid.Models.VtpSignIn _zenderoSignIn = new VtpSignIn();
         string _authority = "https://accounts.google.com";
 
         #region COMPONENTS
@@ -69,13 +70,13 @@ namespace ZENDERO.Droid.Activities
         public static GoogleAuthenticator Auth;
         public const int REQUEST_SIGNUP = 100;
 
-        ZENDERO.Model.CurrentCustomer _vm;
-        public ZENDERO.Model.CurrentCustomer CurrentCustomerInfo
+        VTP.Model.CurrentCustomer _vm;
+        public VTP.Model.CurrentCustomer CurrentCustomerInfo
         {
             get
             {
                 if (_vm == null)
-                    _vm = ServiceLocator.Current.GetInstance<ZENDERO.Model.CurrentCustomer>();
+                    _vm = ServiceLocator.Current.GetInstance<VTP.Model.CurrentCustomer>();
                 return _vm;
             }
             set
@@ -84,7 +85,7 @@ namespace ZENDERO.Droid.Activities
             }
         }
 
-        private ZENDERO.Droid.Models.GoogleProfile _googleProfile;
+        private VTP.Droid.Models.GoogleProfile _googleProfile;
 
         private Drawable _iconError;
         private static LoginResult _result;
@@ -148,7 +149,7 @@ namespace ZENDERO.Droid.Activities
 
             if (CurrentCustomerInfo.SearchCustomerResponse != null && CurrentCustomerInfo.SearchCustomerResponse.IsSuccessful)
             {
-                var priorCustomer = CurrentCustomerInfo.SearchCustomerResponse.ZENDEROPriorCustomer;
+                var priorCustomer = CurrentCustomerInfo.SearchCustomerResponse.VTPPriorCustomer;
                 EmailEditText.Text = priorCustomer.Email;
                 FirstNameEditText.Text = priorCustomer.FirstName;
                 LastNameEditText.Text = priorCustomer.LastName;
@@ -216,7 +217,7 @@ namespace ZENDERO.Droid.Activities
             {
                 RealmDataAccess.ClearAllRealm();
                 IsSocialAccountAvailableResponse response = null;
-                ZenderoLogger.LogInformation(ActivityTag, $"{nameof(OnResume)}: Value of SignInType is {this.CurrentCustomerInfo.SignInType}");
+                VtpLogger.LogInformation(ActivityTag, $"{nameof(OnResume)}: Value of SignInType is {this.CurrentCustomerInfo.SignInType}");
 
                 AndroidHUD.AndHUD.Shared.Show(this, StringConstants.GenericMessageForLoading, -1, AndroidHUD.MaskType.Black);
                 await Task.Run(async () =>
@@ -234,7 +235,7 @@ namespace ZENDERO.Droid.Activities
                             AndroidHUD.AndHUD.Shared.Dismiss(this);
                             RunOnUiThread(() =>
                             {
-                                ZenderoAlertDialog.ShowMessage(this, "We found existing account", "Do you want to login ?", "OK", (obj, args) => LoginExistingSocialUser(), "No, Thanks", (obj, args) => ClearLoginDetails());
+                                VtpAlertDialog.ShowMessage(this, "We found existing account", "Do you want to login ?", "OK", (obj, args) => LoginExistingSocialUser(), "No, Thanks", (obj, args) => ClearLoginDetails());
                             });
                         }
                         else if (response.IsAvailable && CurrentCustomerInfo.SearchCustomerResponse != null && CurrentCustomerInfo.SearchCustomerResponse.IsSuccessful)
@@ -357,7 +358,7 @@ namespace ZENDERO.Droid.Activities
                         RunOnUiThread(() =>
                         {
                             AndroidHUD.AndHUD.Shared.Dismiss(this);
-                            ZenderoAlertDialog.ShowModalMessage(this, string.Empty, StringConstants.TripReturnDateExpiredText, StringConstants.UpdateReturnDateButtonText, OnUpdateReturnDateClicked);
+                            VtpAlertDialog.ShowModalMessage(this, string.Empty, StringConstants.TripReturnDateExpiredText, StringConstants.UpdateReturnDateButtonText, OnUpdateReturnDateClicked);
                         });
                     }
                     else
@@ -402,7 +403,7 @@ namespace ZENDERO.Droid.Activities
         {
             if (resultCode == Android.App.Result.Ok && requestCode == REQUEST_SIGNUP)
             {
-                ZenderoAlertDialog.ShowModalMessage(this, StringConstants.IncompleteGoogleText, StringConstants.StartSignUpAgainText, "OK", (obj, args) =>
+                VtpAlertDialog.ShowModalMessage(this, StringConstants.IncompleteGoogleText, StringConstants.StartSignUpAgainText, "OK", (obj, args) =>
                 {
                     ClearLoginDetails();
                     this._signUpType = SignUpType.Manual;
@@ -421,7 +422,7 @@ namespace ZENDERO.Droid.Activities
 
         void OnSignUpContinueButton(object sender, EventArgs e)
         {
-            if (!ZENDERO.Droid.Models.NetworkConnectivity.IsOnline(this))
+            if (!VTP.Droid.Models.NetworkConnectivity.IsOnline(this))
                 return;
 
             if (!AllDataEntered())
@@ -434,9 +435,9 @@ namespace ZENDERO.Droid.Activities
                 Type nextActivityType = typeof(PasswordDetailsActivity);
                 if (this._signUpType == SignUpType.Social)
                 {
-                    ZenderoLogger.LogInformation(ActivityTag, $"OnSignUpContinueButton: Setting value of SignInType to Social");
+                    VtpLogger.LogInformation(ActivityTag, $"OnSignUpContinueButton: Setting value of SignInType to Social");
                     CurrentCustomerInfo.SignInType = SignInType.Social;
-                    ZenderoLogger.LogInformation(ActivityTag, $"{nameof(OnSignUpContinueButton)}: Value of SignInType is {this.CurrentCustomerInfo.SignInType}");
+                    VtpLogger.LogInformation(ActivityTag, $"{nameof(OnSignUpContinueButton)}: Value of SignInType is {this.CurrentCustomerInfo.SignInType}");
                     nextActivityType = typeof(ContactInfoScreenActivity);
                 }
 
@@ -597,7 +598,7 @@ namespace ZENDERO.Droid.Activities
 
         private async void SignInWithGoogleButton_Click(object sender, EventArgs e)
         {
-            if (!ZENDERO.Droid.Models.NetworkConnectivity.IsOnline(this))
+            if (!VTP.Droid.Models.NetworkConnectivity.IsOnline(this))
                 return;
 
             if (!UserAgreementCheckBox.Checked)

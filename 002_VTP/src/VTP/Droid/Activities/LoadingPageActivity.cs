@@ -2,20 +2,20 @@ using System;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using ZENDERO.Droid.Models;
-using ZENDERO.Droid.Helpers;
+using VTP.Droid.Models;
+using VTP.Droid.Helpers;
 using Android.Content;
 using syberia.Model;
 using CommonServiceLocator;
 using System.Threading.Tasks;
-using ZENDERO.Droid.ApiAccessor.Exceptions;
-using ZENDERO.Model;
+using VTP.Droid.ApiAccessor.Exceptions;
+using VTP.Model;
 using syberia.Helpers;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 
-namespace ZENDERO.Droid.Activities
+namespace VTP.Droid.Activities
 {
     /// <summary>
     /// Launcher splash: shows the loading layout, then moves on to the welcome screen.

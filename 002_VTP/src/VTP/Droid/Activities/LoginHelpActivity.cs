@@ -3,12 +3,12 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.Widget;
-using ZENDERO.Droid.Models;
+using VTP.Droid.Models;
 using syberia.Model;
 using AndroidX.AppCompat.Widget;
 using Android.Views;
 
-namespace ZENDERO.Droid.Activities
+namespace VTP.Droid.Activities
 {
     /// <summary>
     /// Hub screen linking to username recovery, password recovery and reservation search.

@@ -4,7 +4,7 @@ using Android.App;
 using Android.Content.PM;
 using Android.Views;
 using Android.Widget;
-using ZENDERO.Model;
+using VTP.Model;
 using AndroidX.Biometric;
 using AndroidX.Core.Hardware.Fingerprint;
 using AndroidX.Fragment.App;
@@ -15,15 +15,15 @@ using Google.Android.Material.Snackbar;
 using AndroidHUD;
 using syberia.Helpers;
 using syberia.Model;
-using ZENDERO.Droid.Models;
-using ZENDERO.Droid.FingerPrintAuth;
-using ZENDERO.Droid.Helpers;
+using VTP.Droid.Models;
+using VTP.Droid.FingerPrintAuth;
+using VTP.Droid.Helpers;
 using syberia.Droid.Model;
-using ZENDERO.Droid.ApiAccessor.Exceptions;
+using VTP.Droid.ApiAccessor.Exceptions;
 using Application = Android.App.Application;
 using Debug = System.Diagnostics.Debug;
 
-namespace ZENDERO.Droid.Activities
+namespace VTP.Droid.Activities
 {
     /// <summary>
     /// Settings screen for a new password, confirmed either by the biometric prompt or by typing

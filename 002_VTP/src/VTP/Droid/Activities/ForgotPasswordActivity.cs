@@ -10,11 +10,11 @@ using Google.Android.Material.Snackbar;
 using AndroidHUD;
 using syberia.Helpers;
 using syberia.Model;
-using ZENDERO.Model;
-using ZENDERO.Droid.Models;
-using ZENDERO.Droid.ApiAccessor.Exceptions;
+using VTP.Model;
+using VTP.Droid.Models;
+using VTP.Droid.ApiAccessor.Exceptions;
 
-namespace ZENDERO.Droid.Activities
+namespace VTP.Droid.Activities
 {
     /// <summary>
     /// Requests a password reset e-mail. The request also carries the client IP, a fixed browser

@@ -3,7 +3,7 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 
-namespace ZENDERO.Droid.Activities
+namespace VTP.Droid.Activities
 {
     [Activity(Label = "OidcCallbackActivity", ScreenOrientation = ScreenOrientation.Portrait, Exported = true)]
     [IntentFilter(new[] { Android.Content.Intent.ActionView },
