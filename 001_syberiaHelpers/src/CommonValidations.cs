@@ -155,7 +155,7 @@ namespace syberia.Helpers
             return AmountInt <= Constants.ValidationMaxReplenishAmount;
         }
 
-        public static bool IsValidCC(string digits)
+        public static bool IsValidCC(this string digits)
         {
             if (!IsValid(Constants.RegexCCLength, digits))
                 return false;
@@ -181,7 +181,7 @@ namespace syberia.Helpers
             return false;
         }
 
-        public static bool IsValidCCMonth(string month)
+        public static bool IsValidCCMonth(this string month)
         {
             if (!int.TryParse(month, out var monthAsInt))
                 return false;
@@ -189,7 +189,7 @@ namespace syberia.Helpers
             return monthAsInt >= 1 && monthAsInt <= 12;
         }
 
-        public static bool IsValidCCYear(string year)
+        public static bool IsValidCCYear(this string year)
         {
             if (!int.TryParse(year, out var yearAsInt))
                 return false;

@@ -12,7 +12,7 @@ namespace VTP.Droid.GooglePlaces
     {
         private  readonly PlacesHttpProvider httpProvider;
         private readonly PlacesConfig authConfig;
-        private const string GooglePlacesUrl = "https://maps.googleapis.com/maps/api/place/details/json";
+        private static readonly string GooglePlacesUrl = PlacesAutocomplete.PlacesServer + "/maps/api/place/details/json";
 
         public PlacesDetail()
         {

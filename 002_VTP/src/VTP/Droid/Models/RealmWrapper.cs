@@ -17,7 +17,7 @@ namespace VTP.Droid.Models
 			{
 				try
 				{
-					return JsonConvert.DeserializeObject<DateTime?>(RealmDataAccess.GetData("Notifications").DataValue);
+					return JsonConvert.DeserializeObject<DateTime?>(RealmDataAccess.GetData("CurrentAppDataDate").DataValue);
 				}
 				catch
 				{
@@ -151,7 +151,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetGuid", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetGuid", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 			return null;
 		}
@@ -169,7 +169,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.username", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.username", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 			return null;
 		}
@@ -182,7 +182,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetCurrentCustomer", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetCurrentCustomer", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 
 			return null;
@@ -196,7 +196,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetCurrentCustomerSummary", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetCurrentCustomerSummary", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 
 			return null;
@@ -210,7 +210,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetApplicationDataDates", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetApplicationDataDates", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 			return null;
 		}
@@ -223,7 +223,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetStateCodes", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetStateCodes", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 			return null;
 		}
@@ -236,7 +236,7 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetCarRentalAgencies", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetCarRentalAgencies", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 			return null;
 		}
@@ -249,13 +249,13 @@ namespace VTP.Droid.Models
 			}
 			catch (Exception ex)
 			{
-				Helpers.TrackEvent("RealmWrapper.GetCountryList", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
+				Helpers.Helpers.TrackEvent("RealmWrapper.GetCountryList", $"{ex.Message}|{AppSession.CurrentUser}|{DeviceInfo.Manufacturer}|{DeviceInfo.Name}|{DeviceInfo.Model}|{DeviceInfo.Idiom}|{DeviceInfo.VersionString}");
 			}
 			
 			return null;
 		}
 
-		public static void SaveData(string key, string value, int duration)
+		public static void SaveData(string key, string value, int duration = DURATION2000DAYS)
 		{
 			RealmDataAccess.SaveData(key, value, duration);
 		}

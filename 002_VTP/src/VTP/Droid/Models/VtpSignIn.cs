@@ -77,7 +77,7 @@ namespace VTP.Droid.Models
 			 return response;
 		 }
 
-		public async Task<GetCustomerAccountSummary> GetCustomerInfoAsync(string email)
+		public async Task<GetCustomerAccountSummary> GetCustomerInfoAsync(string email = null)
 		{
 			GetCustomerAccountSummary response;
 
