@@ -1,0 +1,39 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using VTP.Droid.Models;
+
+namespace VTP.Droid.Activities
+{
+    /// <summary>
+    /// Sign-in screen: username and password, Google or fingerprint sign-in.
+    /// </summary>
+    [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class SignInScreenActivity : BaseActivity
+    {
+        public static GoogleAuthenticator Auth;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            ActivityTag = nameof(SignInScreenActivity);
+            SetContentView(Resource.Layout.activity_signin_screen);
+            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
+            if (SupportActionBar != null)
+            {
+                SupportActionBar.SetHomeButtonEnabled(true);
+                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+            }
+        }
+
+        public override bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item.ItemId == Android.Resource.Id.Home)
+            {
+                Finish();
+            }
+            return base.OnOptionsItemSelected(item);
+        }
+    }
+}
