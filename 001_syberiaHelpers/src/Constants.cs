@@ -213,12 +213,12 @@ namespace syberia.Helpers
 
 
 		//Base Url
-		public static readonly string BASEURL ="https://api.tollservice.example";
+		public static readonly string BASEURL = System.Environment.GetEnvironmentVariable("VTP_BASEURL") ?? "https://api.tollservice.example";
 
 		public static readonly string CERTIFICATEFILENAME = "vtp.tollservice.example_prod_2023.pfx";
 
 		//Prod
-		private static string EPASSSERVER = "https://portal.tollservice.example";
+		private static string EPASSSERVER = System.Environment.GetEnvironmentVariable("VTP_EPASSSERVER") ?? "https://portal.tollservice.example";
 
 		public static readonly string LOCALSTORAGEIDAPPLICANTS = "LocalApplicants";
 		public static readonly string REALMCOUNTRIES = "CountryCodes";

@@ -9,5 +9,9 @@ namespace syberia.Model
     public static class AppData
     {
         public static List<StateNames> StateCodes { get; set; }
+        public static List<Country> Countries { get; set; }
+        public static List<PhoneCodesResponse> PhoneCodes { get; set; }
+        public static List<GetCarRentalAgency> RentalAgencies { get; set; }
+        public static List<TransactionDetails> TransactionList { get; set; }
     }
 }
