@@ -1,9 +1,12 @@
 // The device's UI thread: one thread that runs posted work in order, with a
 // SynchronizationContext so that RunOnUiThread, posts and await continuations run on it. The
-// device waits on it until the app is idle: nothing queued, no async handler or stand-in work
-// outstanding (except work that waits for a device command such as `scan`).
+// device waits on it until the app is idle: nothing queued, no HTTP call or stand-in work in
+// flight, and no async handler outstanding, unless it waits for a device command (such as
+// `scan`) or has shown no sign of life for a while (then it waits for the person, e.g. in a
+// browser).
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 
@@ -16,12 +19,17 @@ namespace StandIn
         static Thread thread;
         static bool executing;
         static int outstanding;
+        static int asyncHandlers;
         static int waitingForUser;
+        static int http;
         static long lastActivity;
 
         public static bool IsUiThread => Thread.CurrentThread == thread;
 
         public static bool TimedOut { get; private set; }
+
+        // How long an async handler with nothing else going on still counts as busy.
+        public static int AsyncGraceMs { get; set; } = 3000;
 
         public static void Start()
         {
@@ -31,6 +39,7 @@ namespace StandIn
                 {
                     return;
                 }
+                DiagnosticListener.AllListeners.Subscribe(new HttpWatch());
                 thread = new Thread(Loop) { IsBackground = true, Name = "ui" };
                 thread.Start();
             }
@@ -150,11 +159,12 @@ namespace StandIn
             Phone.Note("crash " + e.GetType().Name + ": " + e.Message);
         }
 
-        static bool Busy()
+        static bool Busy(long now)
         {
             lock (Gate)
             {
-                return Queue.Count > 0 || executing || outstanding - waitingForUser > 0;
+                return Queue.Count > 0 || executing || outstanding > 0 || http > 0
+                    || (asyncHandlers - waitingForUser > 0 && now - lastActivity < AsyncGraceMs);
             }
         }
 
@@ -166,7 +176,7 @@ namespace StandIn
             while (true)
             {
                 var now = Environment.TickCount64;
-                if (!Busy() && now - Interlocked.Read(ref lastActivity) >= quietMs)
+                if (!Busy(now) && now - Interlocked.Read(ref lastActivity) >= quietMs)
                 {
                     return true;
                 }
@@ -179,15 +189,58 @@ namespace StandIn
             }
         }
 
+        // Counts the app's HttpClient requests in flight from the runtime's diagnostic events.
+        sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+        {
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                {
+                    listener.Subscribe(this, (name, a, b) => true);
+                }
+            }
+
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                {
+                    Interlocked.Increment(ref http);
+                }
+                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                {
+                    lock (Gate)
+                    {
+                        http--;
+                        lastActivity = Environment.TickCount64;
+                    }
+                }
+            }
+
+            public void OnCompleted()
+            {
+            }
+
+            public void OnError(Exception error)
+            {
+            }
+        }
+
         sealed class UiContext : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state) => Looper.Post(() => d(state));
 
             public override void Send(SendOrPostCallback d, object state) => Invoke(() => d(state));
 
-            public override void OperationStarted() => BeginWork();
+            public override void OperationStarted() => Interlocked.Increment(ref asyncHandlers);
 
-            public override void OperationCompleted() => EndWork();
+            public override void OperationCompleted()
+            {
+                lock (Gate)
+                {
+                    asyncHandlers--;
+                    lastActivity = Environment.TickCount64;
+                }
+            }
 
             public override SynchronizationContext CreateCopy() => this;
         }

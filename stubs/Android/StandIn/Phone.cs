@@ -80,6 +80,27 @@ namespace StandIn
             Looper.Post(() => Start(Android.App.Application.Instance, new Intent(Android.App.Application.Instance, launcher[0]), -1));
         }
 
+        // Closes whatever a previous launch left (for a device started again in the same process).
+        public static void Reset()
+        {
+            foreach (var activity in Enumerable.Reverse(Stack.ToList()))
+            {
+                Destroy(activity);
+            }
+            Stack.Clear();
+            if (scanner != null)
+            {
+                CloseScanner(null);
+            }
+            if (Prompt != null)
+            {
+                ClosePrompt(Prompt);
+            }
+            Focused = null;
+            Snackbar = null;
+            TakeNotes();
+        }
+
         internal static void StartActivity(Context from, Intent intent, int requestCode)
         {
             Looper.Post(() => Start(from, intent, requestCode));
@@ -102,7 +123,7 @@ namespace StandIn
             {
                 if (ExternalIntentHandler?.Invoke(intent) != true)
                 {
-                    Note("open " + intent);
+                    Note("open " + Describe(intent));
                 }
                 if (requestCode >= 0 && from is Activity waiting)
                 {
@@ -258,6 +279,20 @@ namespace StandIn
             if (top.Stage == Activity.State.Started || top.Stage == Activity.State.Paused)
             {
                 top.PerformResume();
+            }
+        }
+
+        static string Describe(Intent intent)
+        {
+            switch (intent.Data?.Scheme)
+            {
+                case "http":
+                case "https": return "browser " + intent.Data;
+                case "tel": return "dialer " + intent.Data;
+                case "mailto": return "mail " + intent.Data;
+                case "geo": return "maps " + intent.Data;
+                case "content": return "calendar " + intent.Data;
+                default: return "app for " + intent;
             }
         }
 

@@ -108,7 +108,7 @@ namespace StandIn
             {
                 return value;
             }
-            if (kind != "id")
+            if (kind != "id" && !System.IO.File.Exists(Path.Combine(Dir, kind, name + ".xml")))
             {
                 return 0;
             }

@@ -203,7 +203,12 @@ namespace Android.Widget
             {
                 return Rows.Count + " rows";
             }
-            return selected >= 0 ? $"{Screen.Quote(SelectedItem?.ToString())} ({selected + 1}/{Rows.Count})" : "(empty)";
+            if (selected < 0)
+            {
+                return "(empty)";
+            }
+            var state = $"{Screen.Quote(SelectedItem?.ToString())} #{selected} of {Rows.Count}";
+            return Rows.Count > 10 ? state : state + ": " + string.Join(" | ", Rows.Select(r => Screen.Quote((r as TextView)?.Text)));
         }
 
         public class ItemSelectedEventArgs : EventArgs
