@@ -233,7 +233,7 @@ namespace StandIn
             {
                 activity.PerformPause();
             }
-            if (activity.Stage == Activity.State.Paused || activity.Stage == Activity.State.Started || activity.Stage == Activity.State.Created)
+            if (activity.Stage == Activity.State.Paused || activity.Stage == Activity.State.Started)
             {
                 activity.PerformStop();
             }

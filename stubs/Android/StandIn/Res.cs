@@ -20,7 +20,10 @@ namespace StandIn
         {
             ["id/content"] = Android.Resource.Id.Content,
             ["id/home"] = Android.Resource.Id.Home,
-            ["id/text1"] = Android.Resource.Id.Text1
+            ["id/text1"] = Android.Resource.Id.Text1,
+            ["id/day"] = 16909003,
+            ["id/month"] = 16909004,
+            ["id/year"] = 16909005
         };
         static int fresh = 0x7e000000;
 

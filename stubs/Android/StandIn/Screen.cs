@@ -128,7 +128,7 @@ namespace StandIn
             {
                 output.AppendLine(new string(' ', depth * 2) + "#" + index + " " + RowText(row));
             }
-            if (view is ViewGroup group && !(view is AdapterView))
+            if (view is ViewGroup group && !(view is AdapterView) && !(view is DatePicker))
             {
                 PrintChildren(output, group, depth);
             }

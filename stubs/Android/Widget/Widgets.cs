@@ -117,7 +117,12 @@ namespace Android.Widget
             DayOfMonth = date.Day;
         }
 
-        internal override string Describe() => $"{Year:D4}-{Month + 1:D2}-{DayOfMonth:D2}";
+        // The parts the code left visible (a month picker hides the day).
+        internal override string Describe()
+        {
+            var parts = new[] { ("year", $"{Year:D4}"), ("month", $"{Month + 1:D2}"), ("day", $"{DayOfMonth:D2}") };
+            return string.Join("-", System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(parts, p => Find(v => v.IdName == p.Item1)?.Visibility != ViewStates.Gone), p => p.Item2));
+        }
     }
 
     public class TimePicker : FrameLayout
