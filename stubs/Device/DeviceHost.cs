@@ -81,7 +81,9 @@ namespace Device
             Looper.Start();
             Looper.Invoke(Phone.Reset);
             Phone.Launch(app);
-            return Idle();
+            var first = Looper.Invoke(StandIn.Screen.Print);
+            var now = Idle();
+            return first == now ? now : first + now;
         }
 
         public string Screen()

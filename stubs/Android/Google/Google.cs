@@ -1,6 +1,7 @@
 // Stand-in for Google's Android libraries: Material (bottom navigation, floating action button,
 // snackbar, bottom sheets), Play Services availability and the Firebase instance id.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Android.Content;
 using Android.Views;
@@ -200,6 +201,24 @@ namespace Firebase.Iid
                 }
                 return File.ReadAllText(path);
             }
+        }
+    }
+}
+
+namespace Firebase.Messaging
+{
+    // A push message as the device hands it to the app (device command `push TEXT`).
+    public class RemoteMessage : Java.Lang.Object
+    {
+        public RemoteMessage(string body) => Data = new Dictionary<string, string> { { "body", body } };
+
+        public IDictionary<string, string> Data { get; }
+    }
+
+    public class FirebaseMessagingService : Java.Lang.Object
+    {
+        public virtual void OnMessageReceived(RemoteMessage message)
+        {
         }
     }
 }

@@ -162,13 +162,6 @@ namespace Xamarin.Essentials
     }
 }
 
-namespace Xamarin.Auth
-{
-    internal static class NamespaceMarker
-    {
-    }
-}
-
 namespace ZXing.Mobile
 {
     public class MobileBarcodeScanningOptions

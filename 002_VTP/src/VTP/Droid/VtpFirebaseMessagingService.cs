@@ -1,7 +1,5 @@
 using System;
 using Firebase.Messaging;
-using syberia.Model;
-using VTP.Droid.Models;
 
 namespace VTP.Droid
 {
@@ -16,20 +14,6 @@ namespace VTP.Droid
         {
             base.OnMessageReceived(message);
             OnAlertNotificationReceived?.Invoke(this, new BackgroundNotificationEventArgs());
-        }
-
-        /// <summary>
-        /// The back end must learn a new token: a signed-in device is enrolled again at once, otherwise
-        /// at the next sign-in. (CheckDeviceEnrollment stores the token once it is enrolled; storing it
-        /// here first would make it look enrolled already.)
-        /// </summary>
-        public override void OnNewToken(string token)
-        {
-            base.OnNewToken(token);
-            if (AppSession.SessionGuid != null)
-            {
-                _ = new VtpSignIn().CheckDeviceEnrollment();
-            }
         }
 
         public class BackgroundNotificationEventArgs : EventArgs
