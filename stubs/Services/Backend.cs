@@ -86,6 +86,10 @@ namespace Services
         private const string States = "AL Alabama|AK Alaska|AZ Arizona|AR Arkansas|CA California|CO Colorado|CT Connecticut|DE Delaware|DC District of Columbia|FL Florida|GA Georgia|HI Hawaii|ID Idaho|IL Illinois|IN Indiana|IA Iowa|KS Kansas|KY Kentucky|LA Louisiana|ME Maine|MD Maryland|MA Massachusetts|MI Michigan|MN Minnesota|MS Mississippi|MO Missouri|MT Montana|NE Nebraska|NV Nevada|NH New Hampshire|NJ New Jersey|NM New Mexico|NY New York|NC North Carolina|ND North Dakota|OH Ohio|OK Oklahoma|OR Oregon|PA Pennsylvania|RI Rhode Island|SC South Carolina|SD South Dakota|TN Tennessee|TX Texas|UT Utah|VT Vermont|VA Virginia|WA Washington|WV West Virginia|WI Wisconsin|WY Wyoming|AB Alberta|BC British Columbia|MB Manitoba|NB New Brunswick|NL Newfoundland and Labrador|NS Nova Scotia|ON Ontario|PE Prince Edward Island|QC Quebec|SK Saskatchewan";
         private const string Countries = "USA United States|CAN Canada|BRA Brazil|DEU Germany|FRA France|GBR United Kingdom|MEX Mexico";
         private const string Agencies = "HZ Hertz|AV Avis|EN Enterprise|AL Alamo|BU Budget|NA National|DO Dollar|TH Thrifty";
+        /// <summary>
+        /// The hang tags the vending machines hand out: numbers 4100000000 to 4199999999.
+        /// </summary>
+        private const string StockedPass = @"^41\d{8}$";
         private const string SessionExpired = "M004: Your session has expired. Please sign in again.";
 
         private static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNamingPolicy = null };
@@ -112,11 +116,7 @@ namespace Services
             Post(app, "/CustomerProfile/ModifyProfile/88", Reserve);
             Post(app, "/Authentication/Authenticate/91", Login);
             Post(app, "/CustomerSecurity/Authorize/106", BiometricLogin);
-            Post(app, "/Authentication/Authenticate/90", r =>
-            {
-                var a = Session(r);
-                return new { IsSuccessful = true, IsAssigned = a.Status != "R", a.TransponderNumber, a.AccountNumber };
-            });
+            Post(app, "/Authentication/Authenticate/90", PairTransponder);
             Post(app, "/Activity/GetActivity/93", r => new { IsSuccessful = true, VTPCustomer = Summary(Session(r)) });
             Post(app, "/Activity/GetActivity/92", r => new
             {
@@ -539,6 +539,33 @@ namespace Services
         }
 
         /// <summary>
+        /// Whether the session's trip has its hang tag. A TransponderNumber scanned at the pick-up
+        /// point pairs that pass to the reserved trip, which makes it active; a number the vending
+        /// machines do not stock is no pass and leaves the trip unpaired. The card is charged at
+        /// the pickup, so a card problem refuses it.
+        /// </summary>
+        private static object PairTransponder(Req r)
+        {
+            var a = Session(r);
+            var number = r["TransponderNumber"]?.Trim();
+            if (a.Status == "R" && number != null && Regex.IsMatch(number, StockedPass))
+            {
+                Check(!Accounts.Any(x => x.Status == "S" && x.TransponderNumber == number), "This hang tag is already paired with another trip.");
+                Check(!a.CardProblem, "There was a payment failure. Please update your payment details.");
+                PickUp(a, number);
+                a.Events.Add(new TripEvent("PickedUp", Now, Now));
+            }
+
+            return new { IsSuccessful = true, IsAssigned = a.Status != "R", a.TransponderNumber, a.AccountNumber };
+        }
+
+        private static void PickUp(Account a, string transponderNumber)
+        {
+            a.AccountNumber = ++_lastAccountNumber;
+            a.TransponderNumber = transponderNumber;
+        }
+
+        /// <summary>
         /// What happens to a trip outside the app: PickedUp (the vending machine hands out the
         /// transponder), Returned, Toll (Amount, Location), CardDeclined.
         /// </summary>
@@ -552,8 +579,7 @@ namespace Services
             {
                 case "PickedUp":
                     Check(a.Status == "R", "The trip is not reserved.");
-                    a.AccountNumber = ++_lastAccountNumber;
-                    a.TransponderNumber = (4100000000L + a.ShortTripId).ToString();
+                    PickUp(a, (4100000000L + a.ShortTripId).ToString());
                     break;
                 case "Returned":
                     Check(a.Status == "S", "The trip is not active.");

@@ -280,13 +280,21 @@ namespace StandIn
             Top.OnBackPressed();
         }
 
+        // The open camera scanner reads the code; otherwise an NFC reader on the top screen finds a
+        // tag carrying it.
         public static void Scan(string code)
         {
-            if (!Phone.ScannerOpen)
+            if (Phone.ScannerOpen)
             {
-                throw new InvalidOperationException("the scanner is not open");
+                Phone.CloseScanner(code);
+                return;
             }
-            Phone.CloseScanner(code);
+            var reader = Phone.NfcReader;
+            if (reader.Callback == null || reader.Activity != Top)
+            {
+                throw new InvalidOperationException("neither the scanner nor an NFC reader is open");
+            }
+            reader.Callback.OnTagDiscovered(new Android.Nfc.Tag(code));
         }
 
         public static void Finger(bool ok)

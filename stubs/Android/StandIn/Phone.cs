@@ -48,6 +48,9 @@ namespace StandIn
 
         public static bool ScannerOpen => scanner != null;
 
+        // The activity with NFC reader mode on and its callback, which `scan CODE` reaches.
+        internal static (Activity Activity, Android.Nfc.NfcAdapter.IReaderCallback Callback) NfcReader { get; set; }
+
         public static void Note(string line)
         {
             lock (NotesGate)
@@ -88,6 +91,7 @@ namespace StandIn
                 Destroy(activity);
             }
             Stack.Clear();
+            NfcReader = default;
             if (scanner != null)
             {
                 CloseScanner(null);
@@ -133,7 +137,14 @@ namespace StandIn
             }
             var attribute = type.GetCustomAttributes<ActivityAttribute>().FirstOrDefault() ?? new ActivityAttribute();
             var singleTop = intent.Flags.HasFlag(ActivityFlags.SingleTop) || attribute.LaunchMode == LaunchMode.SingleTop;
-            if (intent.Flags.HasFlag(ActivityFlags.ClearTop))
+            if (intent.Flags.HasFlag(ActivityFlags.ClearTask | ActivityFlags.NewTask))
+            {
+                foreach (var old in Enumerable.Reverse(Stack.ToList()))
+                {
+                    Destroy(old);
+                }
+            }
+            else if (intent.Flags.HasFlag(ActivityFlags.ClearTop))
             {
                 var existing = Stack.LastOrDefault(a => a.GetType() == type && !a.IsFinishing);
                 if (existing != null)

@@ -1,7 +1,7 @@
 // Prints what the device shows: the top activity's class and title, its action bar and menu,
 // each visible view as `id Type "text"` with its state (list rows below their list), then open
-// dialogs with their buttons, the scanner or fingerprint prompt, and the notes (toasts, links
-// opened, crashes) that came since the last print.
+// dialogs with their buttons, the scanner, NFC reader or fingerprint prompt, and the notes
+// (toasts, links opened, crashes) that came since the last print.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,6 +45,10 @@ namespace StandIn
             if (Phone.ScannerOpen)
             {
                 output.AppendLine("  [scanner open" + (string.IsNullOrEmpty(Phone.ScannerText) ? "" : ": " + Phone.ScannerText) + "] (scan CODE / back)");
+            }
+            if (top != null && Phone.NfcReader.Activity == top)
+            {
+                output.AppendLine("  [NFC reader on] (scan CODE)");
             }
             if (Phone.Prompt != null)
             {

@@ -200,6 +200,13 @@ namespace VTP.Droid
             public const int viewPager = 0x7f0a0094;
             public const int visitors_toll_pass_location = 0x7f0a0095;
             public const int vtp_faqs_about_syberia = 0x7f0a0096;
+            public const int pickupMapText = 0x7f0a0600;
+            public const int scanQrCodeButton = 0x7f0a0601;
+            public const int enterHangTagText = 0x7f0a0602;
+            public const int troubleScanningText = 0x7f0a0603;
+            public const int notificationContainer = 0x7f0a0604;
+            public const int enableNotificationButton = 0x7f0a0605;
+            public const int noThanksButton = 0x7f0a0606;
         }
 
         public partial class Layout

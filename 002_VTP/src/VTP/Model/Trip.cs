@@ -56,10 +56,15 @@ namespace VTP.Model
         public DateTime EstimatedEndDate { get; set; }
     }
 
+    /// <summary>
+    /// TransponderNumber, when set, is the hang tag scanned at the pick-up point, to be paired with
+    /// the trip.
+    /// </summary>
     public class IsTransponderAssignedRequest : BaseApiRequest
     {
         public int ShortTripId { get; set; }
         public string TripUuid { get; set; }
+        public string TransponderNumber { get; set; }
     }
 
     /// <summary>

@@ -1,13 +1,18 @@
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
+using Android.Widget;
+using VTP.Droid.Fragments;
 using VTP.Droid.Models;
 
 namespace VTP.Droid.Activities
 {
     /// <summary>
-    /// Asks the customer to turn on notifications.
+    /// Asks the customer, once the hang tag is paired, to turn on notifications, then opens the
+    /// signed-in home with the sign-up screens closed. The answer is kept where the home screen
+    /// looks for it (it makes the notification channel and does not ask again).
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class EnableNotificationActivity : BaseActivity
@@ -23,6 +28,20 @@ namespace VTP.Droid.Activities
                 SupportActionBar.SetHomeButtonEnabled(true);
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             }
+
+            SupportFragmentManager.BeginTransaction().Replace(Resource.Id.notificationContainer, NotificationRemainderFragment.NewInstance()).Commit();
+            FindViewById<Button>(Resource.Id.enableNotificationButton).Click += (s, e) => OnAnswer(true);
+            FindViewById<Button>(Resource.Id.noThanksButton).Click += (s, e) => OnAnswer(false);
+        }
+
+        private void OnAnswer(bool allow)
+        {
+            RealmWrapper.SaveData(RealmWrapper.ALLOWPUSHNOTIFICATION, allow ? "1" : "0", 2000);
+            var intent = new Intent(this, typeof(BottomNavActivity));
+            intent.PutExtra("HasActiveTrip", true);
+            intent.AddFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask);
+            StartActivity(intent);
+            Finish();
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
