@@ -68,6 +68,8 @@ namespace StandIn
 
         public static void Launch(Assembly app)
         {
+            // The phone's language is US English: dates and money read as they do in Orlando.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.GetCultureInfo("en-US");
             Res.Load(app);
             var launcher = app.GetTypes()
                 .Where(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttributes<ActivityAttribute>().Any(a => a.MainLauncher))

@@ -200,6 +200,9 @@ namespace VTP.Droid
             public const int viewPager = 0x7f0a0094;
             public const int visitors_toll_pass_location = 0x7f0a0095;
             public const int vtp_faqs_about_syberia = 0x7f0a0096;
+            public const int passwordEditText = 0x7f0a0700;
+            public const int rememberMeCheckBox = 0x7f0a0701;
+            public const int troubleLoginText = 0x7f0a0702;
         }
 
         public partial class Layout

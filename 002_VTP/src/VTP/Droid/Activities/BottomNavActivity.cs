@@ -97,12 +97,13 @@ namespace VTP.Droid.Activities
 
             _hasActiveTrip = Intent.GetBooleanExtra("HasActiveTrip", false);
             _fromLoginScreen = Intent.GetBooleanExtra("FromLoginScreen", false);
+            int toFragmentId = Intent.GetIntExtra(TOFRAGMENT, Resource.Id.home_page);
+            string toFragmentMessage = Intent.GetStringExtra(TOFRAGMENTMESSAGE);
             
             BottomNavigation.NavigationItemSelected += OnNavigationItemSelected;
 
             // The extras are read into fields and then cleared, so a restarted intent does not
-            // repeat the login flag. TOFRAGMENT and TOFRAGMENTMESSAGE are read only after this, so
-            // they always fall back to home_page and null.
+            // repeat the login flag.
             Intent.ReplaceExtras(new Bundle());
 
             //create notif channel only in case of valid push notification permission
@@ -112,8 +113,6 @@ namespace VTP.Droid.Activities
                 CreateNotificationChannel();
             }
 
-            int toFragmentId = Intent.GetIntExtra(TOFRAGMENT, Resource.Id.home_page);
-            string toFragmentMessage = Intent.GetStringExtra(TOFRAGMENTMESSAGE);
             // Setting the selected item raises NavigationItemSelected, which loads the matching
             // fragment.
             SelectFragmentAsync(toFragmentId, toFragmentMessage);

@@ -1,18 +1,42 @@
+using System;
+using System.Threading.Tasks;
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
+using Android.Widget;
+using syberia.Helpers;
+using syberia.Model;
+using VTP.Droid.ApiAccessor.Exceptions;
+using VTP.Droid.Extensions;
 using VTP.Droid.Models;
+using VTP.Droid.Utilities;
+using VTP.Model;
+using VTP.ViewModels;
 
 namespace VTP.Droid.Activities
 {
     /// <summary>
-    /// Sign-in screen: username and password, Google or fingerprint sign-in.
+    /// Sign-in screen: username and password, remembered on this device when asked; links to login
+    /// help and to a new reservation. A customer with an active trip goes to the main screen, one
+    /// with a reservation to the vending machine, or to the trip dates when they have passed.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class SignInScreenActivity : BaseActivity
     {
         public static GoogleAuthenticator Auth;
+
+        private readonly VtpSignIn _vtpSignIn = new VtpSignIn();
+        private CurrentCustomer _vm;
+        private EditText _usernameEditText;
+        private EditText _passwordEditText;
+        private CheckBox _rememberMeCheckBox;
+
+        public CurrentCustomer CurrentCustomerInfo => _vm ?? (_vm = VtpApp.Locator.GetCurrentCustomer);
+        public EditText UsernameEditText => _usernameEditText ?? (_usernameEditText = FindViewById<EditText>(Resource.Id.usernameEditText));
+        public EditText PasswordEditText => _passwordEditText ?? (_passwordEditText = FindViewById<EditText>(Resource.Id.passwordEditText));
+        public CheckBox RememberMeCheckBox => _rememberMeCheckBox ?? (_rememberMeCheckBox = FindViewById<CheckBox>(Resource.Id.rememberMeCheckBox));
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -25,6 +49,130 @@ namespace VTP.Droid.Activities
                 SupportActionBar.SetHomeButtonEnabled(true);
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             }
+
+            FindViewById<Button>(Resource.Id.signInButton).Click += OnSignInClick;
+            // Login help leads back to a new sign-in screen, so this one closes.
+            FindViewById<TextView>(Resource.Id.troubleLoginText).Click += (sender, e) =>
+            {
+                StartActivity(new Intent(this, typeof(LoginHelpActivity)));
+                Finish();
+            };
+            FindViewById<TextView>(Resource.Id.createReservationButton).Click += (sender, e) => StartActivity(new Intent(this, typeof(RentalAgencyRemainderActivity)));
+
+            if (RealmWrapper.RememberUserCredentials())
+            {
+                UsernameEditText.Text = RealmWrapper.GetUserName();
+                PasswordEditText.Text = RealmWrapper.GetUserPassword();
+                RememberMeCheckBox.Checked = true;
+            }
+        }
+
+        private async void OnSignInClick(object sender, EventArgs e)
+        {
+            var username = UsernameEditText.Text.Trim();
+            var password = PasswordEditText.Text;
+            if (!NetworkConnectivity.IsOnline(this))
+            {
+                return;
+            }
+
+            if (username.Length == 0 || password.Length == 0)
+            {
+                Toast.MakeText(this, StringConstants.UsernamePasswordBlankText, ToastLength.Short).Show();
+                return;
+            }
+
+            if (!CommonValidations.IsValidLoginUsername(username))
+            {
+                Toast.MakeText(this, StringConstants.UsernameInvalidText, ToastLength.Short).Show();
+                return;
+            }
+
+            AndroidHUD.AndHUD.Shared.Show(this, StringConstants.GenericMessageForLoading, -1, AndroidHUD.MaskType.Black);
+            try
+            {
+                var response = await _vtpSignIn.AuthenticateAsync(username, password, null, null, null, null, null, null);
+                if (response == null || !response.IsSuccessful)
+                {
+                    DismissProgressBar(this);
+                    Toast.MakeText(this, response?.Message ?? StringConstants.LoginTrouble, ToastLength.Long).Show();
+                    return;
+                }
+
+                RememberCredentials(username, password);
+                LoginGuid = response.Guid;
+                CurrentCustomerInfo.SignInType = SignInType.Pincode;
+                CurrentCustomerInfo.CurrentUserType = CurrentUserType.Customer;
+                CurrentCustomerInfo.SetLoginAccountInfo(response);
+                CurrentCustomerInfo.SetUsernameAndPasswordForAccount(new UsernameAndPasswordViewModel { Username = username, Password = password });
+
+                if (response.IsEnrollment == true)
+                {
+                    await OpenReservationAsync();
+                    return;
+                }
+
+                CurrentCustomerInfo.SetAccountAlerts(await GetAlertsAsync());
+                DismissProgressBar(this);
+                var intent = new Intent(this, typeof(BottomNavActivity));
+                intent.PutExtra("FromLoginScreen", true);
+                intent.PutExtra("HasActiveTrip", CurrentCustomerInfo.AccountSummary?.ReservationStatus == Constants.ActiveReservationStatus);
+                StartActivity(intent);
+                Finish();
+            }
+            catch (MaintenanceException)
+            {
+                ShowMaintenanceActivity(true, this);
+            }
+            catch (Exception)
+            {
+                DismissProgressBar(this);
+                Toast.MakeText(this, StringConstants.LoginTrouble, ToastLength.Long).Show();
+            }
+        }
+
+        /// <summary>
+        /// A trip reserved but not picked up: its return date decides between the trip dates and
+        /// the vending machine.
+        /// </summary>
+        private async Task OpenReservationAsync()
+        {
+            var status = await DroidDataAccess.GetTripStatusAsync();
+            DismissProgressBar(this);
+            if (status == null || !status.IsSuccessful)
+            {
+                Toast.MakeText(this, status?.Message ?? StringConstants.LoginTrouble, ToastLength.Long).Show();
+                return;
+            }
+
+            CurrentCustomerInfo.SetReserveTripDetails(new ReserveTripDetails { TripId = status.ShortTripId });
+            if (status.EstimatedEndDate < DateTime.Now.EasternTime())
+            {
+                VtpAlertDialog.ShowModalMessage(this, string.Empty, StringConstants.TripReturnDateExpiredText, StringConstants.UpdateReturnDateButtonText, (sender, e) =>
+                {
+                    var intent = new Intent(this, typeof(TripInfoScreenActivity));
+                    intent.PutExtra("Fromlogin", true);
+                    StartActivityForResult(intent, (int)BaseIdActivityForResult.TripEstimatedDates);
+                });
+                return;
+            }
+
+            StartActivityForResult(new Intent(this, typeof(LocateVmActivity)), (int)BaseIdActivityForResult.LocateVm);
+        }
+
+        private void RememberCredentials(string username, string password)
+        {
+            if (RememberMeCheckBox.Checked)
+            {
+                RealmWrapper.SaveData(RealmWrapper.REMEMBERUSERCREDENTIALS, "1");
+                RealmWrapper.SaveData(RealmWrapper.USERNAME, username);
+                RealmWrapper.SaveData(RealmWrapper.USERPASSWORD, password);
+                return;
+            }
+
+            RealmDataAccess.DeleteData(RealmWrapper.REMEMBERUSERCREDENTIALS);
+            RealmDataAccess.DeleteData(RealmWrapper.USERNAME);
+            RealmDataAccess.DeleteData(RealmWrapper.USERPASSWORD);
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)

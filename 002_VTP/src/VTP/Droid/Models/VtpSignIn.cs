@@ -42,7 +42,7 @@ namespace VTP.Droid.Models
 				 {
 					 response = await _dataAccess.LoginAuthAsync(loginRequest);
 				 }
-				 catch (Exception)
+				 catch (Exception e) when (!(e is MaintenanceException))
 				 {
 					 return response;
 				 }
