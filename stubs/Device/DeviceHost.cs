@@ -42,7 +42,8 @@ namespace Device
             ["back"] = new Command("back", (d, a) => d.Back()),
             ["wait"] = new Command("wait MS", (d, a) => d.Wait(int.Parse(a.Trim()))),
             ["scan"] = new Command("scan CODE", (d, a) => d.Scan(a.Trim())),
-            ["finger"] = new Command("finger ok|fail", (d, a) => d.Finger(a.Trim() == "ok"))
+            ["finger"] = new Command("finger ok|fail", (d, a) => d.Finger(a.Trim() == "ok")),
+            ["push"] = new Command("push TEXT", (d, a) => d.Push(a))
         };
 
         readonly Assembly app;
@@ -145,6 +146,15 @@ namespace Device
         public string Scan(string code) => Do(() => Input.Scan(code));
 
         public string Finger(bool ok) => Do(() => Input.Finger(ok));
+
+        // A push message reaches the app's messaging service off the UI thread, as on a device.
+        public string Push(string text)
+        {
+            var service = app.GetTypes().First(t => typeof(Firebase.Messaging.FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract);
+            var instance = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(service);
+            System.Threading.Tasks.Task.Run(() => instance.OnMessageReceived(new Firebase.Messaging.RemoteMessage(text))).Wait();
+            return Idle();
+        }
 
         // One typed command line: its screen, or the error and the screen as it is.
         public string Run(string line)

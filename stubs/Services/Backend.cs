@@ -1,7 +1,8 @@
 // Stand-in for the toll back end (Constants.BASEURL): the 26 calls of DroidDataAccess, each a POST
 // of JSON, answered from accounts kept in memory. Every reply carries IsSuccessful and Message; a
 // call that needs a session and brings an unknown or missing Guid fails with "M004". While the
-// maintenance switch is on every call answers HTTP 503, while the outage switch is on HTTP 500.
+// maintenance switch is on every call answers HTTP 503 (the maintenance status call tells until
+// when), while the outage switch is on HTTP 500.
 // Admin paths (/_admin/...) drive what happens outside the app; README lists them.
 using System;
 using System.Collections.Generic;
@@ -96,6 +97,7 @@ namespace Services
         private static readonly List<Account> Accounts = new List<Account>();
         private static readonly List<(string To, string Text)> Outbox = new List<(string, string)>();
         private static bool _maintenance = Environment.GetEnvironmentVariable("VTP_MAINTENANCE") == "1", _outage;
+        private static DateTime _maintenanceUntil = Now.AddHours(1);
         private static int _lastTripId = 100000;
         private static uint _lastAccountNumber = 5000000;
 
@@ -204,7 +206,20 @@ namespace Services
             Post(app, "/CustomerSecurity/Authorize/112", ForgotUsername);
             Post(app, "/CustomerSecurity/Authorize/113", ForgotPassword);
 
-            Post(app, "/_admin/maintenance", r => Switch(ref _maintenance, r), admin: true);
+            Post(app, "/_admin/maintenance", r =>
+            {
+                _maintenanceUntil = r["Until"] == null ? Now.AddHours(1) : r.Date("Until");
+                return Switch(ref _maintenance, r);
+            }, admin: true);
+            Post(app, "/portal.webapi/api/maintenance/VTPAPP", r => new { IsSuccessful = true, IsInMaintenance = _maintenance, MaintenanceEndDate = _maintenance ? _maintenanceUntil : (DateTime?)null }, admin: true);
+            Post(app, "/_admin/expire", r =>
+            {
+                foreach (var guid in Sessions.Where(s => s.Value?.ShortTripId.ToString() == r["ShortTripId"]).Select(s => s.Key).ToList())
+                {
+                    Sessions.Remove(guid);
+                }
+                return Done("Signed out.");
+            }, admin: true);
             Post(app, "/_admin/outage", r => Switch(ref _outage, r), admin: true);
             Post(app, "/_admin/event", TripHappened, admin: true);
             app.MapGet("/_admin/outbox", (string to) =>

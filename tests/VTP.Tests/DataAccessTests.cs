@@ -22,7 +22,7 @@ namespace VTP.Tests
         private readonly DroidDataAccess _data = new DroidDataAccess();
 
         /// <summary>A new customer as the sign-up screens leave it, with a unique username and e-mail.</summary>
-        private static CurrentCustomer NewCustomer(string socialId = null)
+        internal static CurrentCustomer NewCustomer(string socialId = null)
         {
             var user = "u" + Guid.NewGuid().ToString("N").Substring(0, 12);
             var email = user + "@mail.example.com";

@@ -203,6 +203,10 @@ namespace VTP.Droid
             public const int passwordEditText = 0x7f0a0700;
             public const int rememberMeCheckBox = 0x7f0a0701;
             public const int troubleLoginText = 0x7f0a0702;
+            public const int alertsList = 0x7f0a0703;
+            public const int noAlertsText = 0x7f0a0704;
+            public const int expected_return_text = 0x7f0a0705;
+            public const int rountine_maintenance_text = 0x7f0a0706;
         }
 
         public partial class Layout

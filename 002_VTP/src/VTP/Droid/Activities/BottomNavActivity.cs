@@ -187,6 +187,10 @@ namespace VTP.Droid.Activities
                 {
                     ShowMaintenanceActivity(true);
                 }
+                catch (syberia.Droid.ApiAccessor.Exceptions.LoginException)
+                {
+                    RunOnUiThread(ShowLoginDialog);
+                }
                 catch
                 {
                     RunOnUiThread(() =>

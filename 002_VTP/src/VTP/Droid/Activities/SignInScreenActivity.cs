@@ -20,7 +20,8 @@ namespace VTP.Droid.Activities
     /// <summary>
     /// Sign-in screen: username and password, remembered on this device when asked; links to login
     /// help and to a new reservation. A customer with an active trip goes to the main screen, one
-    /// with a reservation to the vending machine, or to the trip dates when they have passed.
+    /// with a reservation to the vending machine, or to the trip dates when they have passed. It
+    /// stays below the main screen, so an expired session clears back to it.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class SignInScreenActivity : BaseActivity
@@ -118,7 +119,6 @@ namespace VTP.Droid.Activities
                 intent.PutExtra("FromLoginScreen", true);
                 intent.PutExtra("HasActiveTrip", CurrentCustomerInfo.AccountSummary?.ReservationStatus == Constants.ActiveReservationStatus);
                 StartActivity(intent);
-                Finish();
             }
             catch (MaintenanceException)
             {
