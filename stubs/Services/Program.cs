@@ -1,5 +1,6 @@
 // Stand-in for the outside servers the app calls, in one ASP.NET Core process on 127.0.0.1. Each
-// server is served from a file of its own (Backend.cs: the toll back end). Run it as a program
+// server is served from a file of its own (Backend.cs: the toll back end; Places.cs: Google Places;
+// Tokenizer.cs: the card tokenizer). Run it as a program
 // (port from --port N or --urls, default 5080) or start it in-process with StartAsync.
 using System;
 using System.Linq;
@@ -40,6 +41,8 @@ namespace Services
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             var app = builder.Build();
             Backend.Map(app);
+            Places.Map(app);
+            Tokenizer.Map(app);
             return app;
         }
     }

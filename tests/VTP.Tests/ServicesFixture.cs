@@ -30,6 +30,8 @@ namespace VTP.Tests
             BaseUrl = ServicesHost.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("VTP_BASEURL", BaseUrl);
             Environment.SetEnvironmentVariable("VTP_EPASSSERVER", BaseUrl);
+            Environment.SetEnvironmentVariable("VTP_PLACES_URL", BaseUrl);
+            Environment.SetEnvironmentVariable("VTP_TOKENIZER_URL", BaseUrl);
         }
 
         /// <summary>
