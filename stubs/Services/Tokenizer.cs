@@ -24,8 +24,7 @@ namespace Services
                 var expiry = card?["exp_date"]?.ToString() ?? "";
                 var refusal = !Regex.IsMatch(number, @"^\d{13,19}$") || !Luhn(number) ? "invalid_card_number"
                     : Brand(number) == null || !string.Equals(Brand(number), type, StringComparison.OrdinalIgnoreCase) ? "invalid_card_type"
-                    : !Regex.IsMatch(expiry, @"^(0[1-9]|1[0-2])\d\d$") || new DateTime(2000 + int.Parse(expiry.Substring(2)), int.Parse(expiry.Substring(0, 2)), 1).AddMonths(1) <= DateTime.Today ? "card_expired"
-                    : string.IsNullOrWhiteSpace(card?["cardholder_name"]?.ToString()) ? "invalid_cardholder_name" : null;
+                    : !Regex.IsMatch(expiry, @"^(0[1-9]|1[0-2])\d\d$") || new DateTime(2000 + int.Parse(expiry.Substring(2)), int.Parse(expiry.Substring(0, 2)), 1).AddMonths(1) <= DateTime.Today ? "card_expired" : null;
                 if (refusal != null)
                 {
                     return Results.Json(new { status = "failed", error = refusal }, statusCode: 400);
@@ -33,7 +32,7 @@ namespace Services
 
                 var digits = string.Concat(SHA256.HashData(Encoding.UTF8.GetBytes(number)).Select(b => (b % 10).ToString()));
                 var token = "9" + digits.Substring(0, number.Length - 5) + number.Substring(number.Length - 4);
-                return Results.Json(new { status = "success", token = new { type = Brand(number), cardholder_name = card["cardholder_name"].ToString(), exp_date = expiry, value = token } });
+                return Results.Json(new { status = "success", token = new { type = Brand(number), cardholder_name = card["cardholder_name"]?.ToString(), exp_date = expiry, value = token } });
             });
         }
 

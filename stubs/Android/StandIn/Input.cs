@@ -185,10 +185,10 @@ namespace StandIn
             }
         }
 
-        // A number is a position; text picks the item that reads so (or the only one starting so).
+        // Digits are a position; text (e.g. "+44") picks the item that reads so (or the only one starting so).
         static int Index(string choice, IList<string> items)
         {
-            if (int.TryParse(choice, out var index))
+            if (int.TryParse(choice, System.Globalization.NumberStyles.None, null, out var index))
             {
                 return index;
             }

@@ -200,6 +200,7 @@ namespace VTP.Droid
             public const int viewPager = 0x7f0a0094;
             public const int visitors_toll_pass_location = 0x7f0a0095;
             public const int vtp_faqs_about_syberia = 0x7f0a0096;
+            public const int pageIndicator = 0x7f0a0500;
         }
 
         public partial class Layout

@@ -137,7 +137,7 @@ namespace VTP.Droid.Activities
 			// (focus changes, taps) see unbuilt spinners.
 			await InitVtpDataAsync();
 
-			_phoneCodesResponses = GetCountryPhoneCodes();
+			_phoneCodesResponses = GetCountryPhoneCodes().OrderBy(c => c.dial_code).ToArray();
 
 			var states = syberia.Model.AppData.StateCodes.Select( s => s.StateName ).ToList();
 			var stateAdapter = new ArrayAdapter<string>( this, Android.Resource.Layout.SimpleSpinnerItem, states );
@@ -153,10 +153,6 @@ namespace VTP.Droid.Activities
 			CountrySpinner.ItemSelected += OnCountrySelected;
 			SetCountrySelection( Constants.DEFAULTCOUNTRY );
 
-			// The phone spinner lists codes sorted by dial_code, but OnCountryPhoneCodeSelected
-			// and PopulateSearchData index the unsorted _phoneCodesResponses array, so a spinner
-			// position and an array position match only when that array is already in dial_code
-			// order.
 			var phones = _phoneCodesResponses.OrderBy(c => c.dial_code).Select( c => c.dial_code ?? "" ).ToList();
 
 			var phoneAdapter = new ArrayAdapter<string>( this, Android.Resource.Layout.SimpleSpinnerItem, phones );

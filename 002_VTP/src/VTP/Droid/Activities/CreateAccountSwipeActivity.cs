@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -25,7 +26,9 @@ namespace VTP.Droid.Activities
             SetContentView(Resource.Layout.swipe_create_account);
             _fromSignUpActivity = Intent.GetBooleanExtra("FROMSIGNUPACTIVITY", false);
 
-            FindViewById<ViewPager>(Resource.Id.viewPager).Adapter = new SlidesAdapter(SupportFragmentManager);
+            var pager = FindViewById<ViewPager>(Resource.Id.viewPager);
+            pager.Adapter = new SlidesAdapter(SupportFragmentManager);
+            new DotsPageIndicator(FindViewById<TextView>(Resource.Id.pageIndicator)).SetViewPager(pager);
             FindViewById<Button>(Resource.Id.getStartedButton).Click += OnGetStartedButtonClick;
         }
 
@@ -39,6 +42,57 @@ namespace VTP.Droid.Activities
                 StartActivity(new Intent(this, typeof(RentalAgencyRemainderActivity)));
             }
             Finish();
+        }
+
+        /// <summary>
+        /// One dot a slide, the current one filled.
+        /// </summary>
+        private class DotsPageIndicator : Java.Lang.Object, IPageIndicator
+        {
+            private readonly TextView _dots;
+            private ViewPager _pager;
+            private ViewPager.IOnPageChangeListener _listener;
+
+            public DotsPageIndicator(TextView dots)
+            {
+                _dots = dots;
+            }
+
+            public int CurrentItem
+            {
+                get => _pager?.CurrentItem ?? 0;
+                set => _pager.CurrentItem = value;
+            }
+
+            public void SetViewPager(ViewPager view) => SetViewPager(view, 0);
+
+            public void SetViewPager(ViewPager view, int initialPosition)
+            {
+                _pager?.RemoveOnPageChangeListener(this);
+                _pager = view;
+                _pager?.AddOnPageChangeListener(this);
+                if (_pager != null)
+                {
+                    _pager.CurrentItem = initialPosition;
+                }
+                NotifyDataSetChanged();
+            }
+
+            public void SetOnPageChangeListener(ViewPager.IOnPageChangeListener listener) => _listener = listener;
+
+            public void NotifyDataSetChanged() =>
+                _dots.Text = string.Join(" ", Enumerable.Range(0, _pager?.Adapter?.Count ?? 0).Select(i => i == CurrentItem ? "●" : "○"));
+
+            public void OnPageScrollStateChanged(int state) => _listener?.OnPageScrollStateChanged(state);
+
+            public void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) =>
+                _listener?.OnPageScrolled(position, positionOffset, positionOffsetPixels);
+
+            public void OnPageSelected(int position)
+            {
+                NotifyDataSetChanged();
+                _listener?.OnPageSelected(position);
+            }
         }
 
         private class SlidesAdapter : FragmentPagerAdapter

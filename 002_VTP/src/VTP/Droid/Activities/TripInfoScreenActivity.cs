@@ -292,7 +292,9 @@ namespace VTP.Droid.Activities
 				AndroidHUD.AndHUD.Shared.Dismiss(this);
             }
 
-            // The spinner shows agency names in alphabetical order.
+            // The spinner shows agency names in alphabetical order, the list sorted alike so that
+            // spinner positions index it.
+            syberia.Model.AppData.RentalAgencies.Sort((a, b) => string.Compare(a.RentalAgency, b.RentalAgency));
             var countryList = (from s in syberia.Model.AppData.RentalAgencies select s.RentalAgency).OrderBy(s => s).ToList();
             var rentalAgencyCodes = (from s in syberia.Model.AppData.RentalAgencies select s.RentalAgencyCode).ToArray();
 
