@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using syberia.Model;
+using Android.Text;
 using VTP.Droid.Extensions;
+using VTP.Droid.Filters;
 using Xunit;
 
 namespace VTP.Tests
@@ -42,6 +44,21 @@ namespace VTP.Tests
                 Directory.Delete(folder, true);
                 Directory.Delete(folder + "-other", true);
             }
+        }
+
+        [Fact]
+        public void ZipFilterRefusesAnEditThatBreaksThePattern()
+        {
+            var filter = new InputLengthFilter();
+            filter.ZipCodeRegex += () => "^[0-9]{1,5}$";
+            bool Accepts(string text, string typed, int at, int upTo) =>
+                filter.FilterFormatted(new Java.Lang.String(typed), 0, typed.Length, new SpannedString(text), at, upTo) == null;
+
+            Assert.True(Accepts("1234", "5", 4, 4));
+            Assert.False(Accepts("12345", "6", 5, 5));
+            Assert.False(Accepts("123", "A", 3, 3));
+            Assert.True(Accepts("12345", "9", 0, 1));   // replaces a digit
+            Assert.True(Accepts("1", "", 0, 1));        // clears the field
         }
 
         [Fact]

@@ -6,7 +6,7 @@ using VTP.Model;
 namespace VTP.Droid.Adapter
 {
     /// <summary>
-    /// One row per toll charge: posted date, description and amount.
+    /// One row per toll charge: posted date, location and amount.
     /// </summary>
     public class TransactionsAdapter : RecyclerView.Adapter
     {
@@ -25,7 +25,7 @@ namespace VTP.Droid.Adapter
             var transaction = _transactions[position];
 
             vh.TollActivityPostedDateTextView.Text = transaction.PostedDate.ToShortDateString();
-            vh.TollActivityDetailTextView.Text = transaction.Description;
+            vh.TollActivityDetailTextView.Text = transaction.Location;
             vh.TollActivityAmountChargedTextView.Text = string.Format("{0:C}", transaction.Amount);
         }
 
