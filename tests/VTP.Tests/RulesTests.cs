@@ -8,7 +8,10 @@ using Xunit;
 
 namespace VTP.Tests
 {
-    /// <summary>The stored settings and the date rules that sign-in, trips and card checks rest on.</summary>
+    /// <summary>The stored settings, the zip filter and the date rules that sign-in, trips and cards rest on.
+    /// Not run beside other tests: the store test points HOME elsewhere for a while.</summary>
+    [CollectionDefinition(nameof(RulesTests), DisableParallelization = true)]
+    [Collection(nameof(RulesTests))]
     public class RulesTests
     {
         [Fact]
