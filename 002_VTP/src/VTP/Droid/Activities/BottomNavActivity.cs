@@ -187,10 +187,6 @@ namespace VTP.Droid.Activities
                 {
                     ShowMaintenanceActivity(true);
                 }
-                catch (syberia.Droid.ApiAccessor.Exceptions.LoginException)
-                {
-                    RunOnUiThread(ShowLoginDialog);
-                }
                 catch
                 {
                     RunOnUiThread(() =>
