@@ -1,64 +1,51 @@
 using System;
-using System.IO;
 using System.Threading.Tasks;
-using Android.Content;
 using Device;
-using syberia.Model;
 using VTP.Droid;
-using VTP.Droid.Activities;
-using VTP.Model;
-using VTP.ViewModels;
 using Xunit;
 
 namespace VTP.Tests
 {
+    /// <summary>Picking up the hang tag after reserving and pairing it with the trip.</summary>
     [Collection(ServicesFixture.Name)]
     public class PickUpTests
     {
-        private readonly DroidDataAccess _data = new DroidDataAccess();
-
         /// <summary>A hang tag the vending machines stock, unique to the trip.</summary>
         private static string Tag(int tripId) => (4150000000L + tripId).ToString();
 
-        private async Task<(DeviceHost Device, int TripId)> ReservedAsync()
+        /// <summary>A customer with a reserved trip, signed in on a new device, at LocateVmActivity.</summary>
+        private static async Task<(DeviceHost Device, int TripId)> ReservedAsync()
         {
-            var device = new DeviceHost(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            device.Launch();
-            var user = "p" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            var customer = VtpApp.Locator.GetCurrentCustomer;
-            customer.SetCreateAccountDetails(new CreateAccountViewModel { FirstName = "Ana", LastName = "Lopez", Email = user + "@mail.example.com", SignUpType = SignUpType.Manual });
-            customer.SetUsernameAndPasswordForAccount(new UsernameAndPasswordViewModel { Username = user, Password = "Orlando2025" });
-            customer.SetContactForCustomer(new ContactInfoViewModel { Phone = "(407) 555-0100", PhoneCountryCode = "1", Address = "1 Main St", City = "Orlando", State = "FL", Country = "USA", ZipCode = "32801" });
-            customer.SetTripInfoForCustomer(new TripInfoViewModel { RentalCompany = "HZ", ArrivalDate = DateTime.Now.AddDays(1), ReturnDate = DateTime.Now.AddDays(5) });
-            customer.SetCreditCardDetails(new CCPaymentDetails { CardNumber = "tok-4242", CardType = "VISA", CardExpirationDate = DateTime.Now.AddYears(2) });
-            await _data.GetStateNamesAsync();
-            var reply = await _data.CreateTripReservationAccountAsync(customer);
-            customer.SetReserveTripDetails(new ReserveTripDetails { TripId = reply.ShortTripId, TripUuid = reply.TripUuid });
-            StandIn.Looper.Invoke(() => device.CurrentActivity.StartActivity(new Intent(device.CurrentActivity, typeof(LocateVmActivity))));
-            return (device, reply.ShortTripId);
+            var customer = await SignInSteps.CustomerAsync(pickedUp: false);
+            var device = SignInSteps.SignIn(customer.User, customer.Password);
+            Assert.Contains("== LocateVmActivity", device.Screen());
+            return (device, customer.TripId);
         }
 
-        private async Task AssertActiveAsync(string tag)
+        private static async Task AssertActiveAsync(string tag)
         {
-            var customer = (await _data.GetCustomerAsync()).VTPCustomer;
+            var customer = (await new DroidDataAccess().GetCustomerAsync()).VTPCustomer;
             Assert.Equal(("S", tag), (customer.ReservationStatus, customer.TransponderNumber));
         }
 
         [Fact]
-        public async Task ScanningTheHangTagPairsItWithTheTripAndHomeShowsIt()
+        public async Task ScanningTheHangTagAfterSignUpPairsItWithTheTripAndHomeShowsIt()
         {
-            var (device, trip) = await ReservedAsync();
+            var device = SignUpTests.NewDevice();
+            SignUpTests.SignUp(device);
+            var tag = Tag(VtpApp.Locator.GetCurrentCustomer.ReserveTripDetails.TripId);
 
             device.Click("scanQrCodeButton");
             Assert.Contains("toast \"Invalid transponder number\"", device.Scan("https://vending.example/machine/7"));
             device.Click("scanQrCodeButton");
-            Assert.Contains("\"Paired Successfully\": \"Your hangtag has been paired successfully\"", device.Scan(Tag(trip)));
+            Assert.Contains("\"Paired Successfully\": \"Your hangtag has been paired successfully\"", device.Scan(tag));
             Assert.Contains("== EnableNotificationActivity", device.Click("Okay"));
             var home = device.Click("enableNotificationButton");
 
-            await AssertActiveAsync(Tag(trip));
-            Assert.Contains("HTP_number_textview TextView \"" + Tag(trip) + "\"", home);
+            await AssertActiveAsync(tag);
+            Assert.Contains("HTP_number_textview TextView \"" + tag + "\"", home);
             Assert.Contains("TripStatus TextView \"Your trip is active\"", home);
+            Assert.DoesNotContain("[No Thanks]", home);
         }
 
         [Fact]
@@ -72,6 +59,31 @@ namespace VTP.Tests
             Assert.Contains("toast \"Invalid transponder number\"", device.Scan(Tag(trip + 1)));
             Assert.Contains("== RegistrationCompleteActivity", device.Scan(Tag(trip)));
             Assert.Contains("== EnableNotificationActivity", device.Click("closeButton"));
+            await AssertActiveAsync(Tag(trip));
+        }
+
+        [Fact]
+        public async Task ADeclinedCardIsUpdatedFromThePickUpThenTheTagPairs()
+        {
+            var (device, trip) = await ReservedAsync();
+            await SignInSteps.EventAsync(trip, "CardDeclined");
+
+            device.Click("scanQrCodeButton");
+            Assert.Contains("\"There was a payment failure. Please update your payment details.\"", device.Scan(Tag(trip)));
+            device.Click("Update Payment");
+            device.Type("input_cc_number", "5555555555554444");
+            device.Date("input_exp_month", new DateTime(2000, 5, 1));
+            device.Date("input_exp_year", new DateTime(DateTime.Today.Year + 2, 1, 1));
+            var screen = device.Click("action_update");
+            // The update runs on a worker the device does not follow; the person waits for it.
+            for (var i = 0; i < 50 && !screen.Contains("[Ok]"); i++)
+            {
+                screen = device.Wait(200);
+            }
+            Assert.Contains("\"Information Updated\"", screen);
+            Assert.Contains("== LocateVmActivity", device.Click("Ok"));
+            device.Click("scanQrCodeButton");
+            Assert.Contains("\"Paired Successfully\"", device.Scan(Tag(trip)));
             await AssertActiveAsync(Tag(trip));
         }
     }

@@ -37,6 +37,9 @@ namespace VTP.Droid.Activities
         private void OnAnswer(bool allow)
         {
             RealmWrapper.SaveData(RealmWrapper.ALLOWPUSHNOTIFICATION, allow ? "1" : "0", 2000);
+            // Home reloads the customer only when it holds no alerts; what it holds predates the
+            // pairing.
+            VtpApp.Locator.GetCurrentCustomer.SetAccountAlerts(null);
             var intent = new Intent(this, typeof(BottomNavActivity));
             intent.PutExtra("HasActiveTrip", true);
             intent.AddFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask);

@@ -11,7 +11,6 @@ using Android.Widget;
 using AndroidHUD;
 using CommonServiceLocator;
 using GalaSoft.MvvmLight.Views;
-using syberia.Droid.ApiAccessor.Exceptions;
 using syberia.Helpers;
 using syberia.Model;
 using VTP.Droid.ApiAccessor.Exceptions;
@@ -27,7 +26,8 @@ namespace VTP.Droid.Activities
     /// Where to pick up the hang tag at the vending machine, and pairing it with the reserved
     /// trip: scanning the QR code on the tag, entering its number on the hang-tag screen, or, when
     /// scanning fails, entering the reservation number at the machine. Started after the
-    /// reservation, or after sign-in (Fromlogin) for a trip that is still reserved.
+    /// reservation, and after sign-in for a trip that is still reserved (Fromlogin when its dates
+    /// were just updated).
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class LocateVmActivity : BaseActivity
@@ -57,8 +57,8 @@ namespace VTP.Droid.Activities
         }
 
         /// <summary>
-        /// The machine may have handed out the tag meanwhile (entered reservation number); after a
-        /// payment update the customer has still to scan, so that return skips the check.
+        /// The machine may have paired a tag meanwhile (reservation number entered there). Back
+        /// from a payment update the customer has yet to scan, so that return skips the check.
         /// </summary>
         protected override async void OnResume()
         {
@@ -139,7 +139,7 @@ namespace VTP.Droid.Activities
                 activity.ShowMaintenanceActivity(true, activity);
                 return null;
             }
-            catch (LoginException)
+            catch (syberia.Droid.ApiAccessor.Exceptions.LoginException)
             {
                 activity.DismissProgressBar(activity);
                 activity.ShowLoginDialog();
@@ -168,8 +168,8 @@ namespace VTP.Droid.Activities
         }
 
         /// <summary>
-        /// After sign-in leaving goes back; after a reservation, which is done, it goes to the
-        /// welcome screen, where the customer can sign in later.
+        /// Fromlogin, leaving goes back to the trip dates; otherwise the reservation is done and
+        /// leaving goes to the welcome screen, where the customer can sign in later.
         /// </summary>
         public override void OnBackPressed()
         {
