@@ -168,7 +168,9 @@ namespace Services
                 Check(a.Status == "S", "Only an active trip can be extended.");
                 var end = r.Date("EstimatedEndDate");
                 Check(end > Now && end > a.StartDate, "Please choose valid return date");
+                Check(r["RentalAgency"] == null || Agencies.Split('|').Any(p => p.StartsWith(r["RentalAgency"] + " ")), "Please choose your rental agency.");
                 a.EndDate = end;
+                a.RentalAgency = r["RentalAgency"] ?? a.RentalAgency;
                 return Done("Your trip has been extended.");
             });
             Post(app, "/CustomerProfile/ModifyProfile/115", r =>
@@ -480,7 +482,7 @@ namespace Services
         private static object Summary(Account a) => new
         {
             a.FirstName, a.LastName, a.AccountNumber, Balance = a.Tolls.Sum(t => t.Amount), a.StartDate, EstimatedEndDate = a.EndDate,
-            a.TransponderNumber, a.LicensePlate, a.LicenseState, ReservationStatus = a.Status, CreditCardNumber = a.MaskedCard,
+            a.TransponderNumber, a.LicensePlate, a.LicenseState, a.RentalAgency, ReservationStatus = a.Status, CreditCardNumber = a.MaskedCard,
             CreditCardType = a.CardType, CreditCardExpiration = a.CardExpiration, BillingPostalCode = a.CardZip, a.Email, a.DayPhone,
             a.PhoneCountryCode, a.Address1, a.Address2, a.City, a.State, a.CountryCode, a.PostalCode
         };

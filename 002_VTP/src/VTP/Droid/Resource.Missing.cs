@@ -143,7 +143,6 @@ namespace VTP.Droid
             public const int menu_save_home = 0x7f0a005b;
             public const int menu_update = 0x7f0a005c;
             public const int messageText = 0x7f0a005d;
-            public const int navigation_account = 0x7f0a005e;
             public const int newCredentialsEditText = 0x7f0a005f;
             public const int noChargeTillPickUpText = 0x7f0a0060;
             public const int noVtpTagText = 0x7f0a0061;
@@ -200,6 +199,13 @@ namespace VTP.Droid
             public const int viewPager = 0x7f0a0094;
             public const int visitors_toll_pass_location = 0x7f0a0095;
             public const int vtp_faqs_about_syberia = 0x7f0a0096;
+            public const int licensePlateEditText = 0x7f0a0800;
+            public const int licenseStateSpinner = 0x7f0a0801;
+            public const int changeUsernameLayout = 0x7f0a0802;
+            public const int changePasswordLayout = 0x7f0a0803;
+            public const int pushNotificationsSwitch = 0x7f0a0804;
+            public const int fingerprintSwitch = 0x7f0a0805;
+            public const int webView = 0x7f0a0806;
         }
 
         public partial class Layout

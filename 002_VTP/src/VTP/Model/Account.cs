@@ -20,6 +20,7 @@ namespace VTP.Model
         public string TransponderNumber { get; set; }
         public string LicensePlate { get; set; }
         public string LicenseState { get; set; }
+        public string RentalAgency { get; set; }
         public string ReservationStatus { get; set; }
         public string CreditCardNumber { get; set; }
         public string CreditCardType { get; set; }

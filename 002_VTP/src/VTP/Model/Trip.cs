@@ -49,11 +49,12 @@ namespace VTP.Model
     }
 
     /// <summary>
-    /// Moves the return date of an active trip.
+    /// Moves the return date of an active trip; a RentalAgency code, when sent, replaces the agency.
     /// </summary>
     public class ExtendTrip : BaseApiRequest
     {
         public DateTime EstimatedEndDate { get; set; }
+        public string RentalAgency { get; set; }
     }
 
     public class IsTransponderAssignedRequest : BaseApiRequest

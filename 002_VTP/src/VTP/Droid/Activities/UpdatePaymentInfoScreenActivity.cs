@@ -372,7 +372,7 @@ namespace VTP.Droid.Activities
                         var data = new Intent(this, typeof(BottomNavActivity));
 
                         // return ok and carry data.
-                        data.PutExtra("ToFragment", Resource.Id.navigation_account);
+                        data.PutExtra("ToFragment", Resource.Id.account_page);
                         data.PutExtra("ToFragmentmessage", "Updated Successfully");
                         SetResult(Result.Ok, data);
                         Finish();
@@ -620,7 +620,7 @@ namespace VTP.Droid.Activities
             {
                 case Android.Resource.Id.Home:
                     var data = new Intent();
-                    data.PutExtra("ToFragment", Resource.Id.navigation_account);
+                    data.PutExtra("ToFragment", Resource.Id.account_page);
 
                     // Opened from an alert, backing out reports Canceled. From anywhere else it
                     // reports Ok, with the account tab as the target.

@@ -1,13 +1,16 @@
 using Android.App;
+using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
+using Android.Widget;
 using VTP.Droid.Models;
 
 namespace VTP.Droid.Activities
 {
     /// <summary>
-    /// Username and password settings.
+    /// Username and password settings: shows the username and leads to the screens that change
+    /// either.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class UsernamePasswordActivity : BaseActivity
@@ -23,6 +26,14 @@ namespace VTP.Droid.Activities
                 SupportActionBar.SetHomeButtonEnabled(true);
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             }
+            FindViewById(Resource.Id.changeUsernameLayout).Click += (sender, e) => StartActivity(new Intent(this, typeof(ChangeUsernameActivity)));
+            FindViewById(Resource.Id.changePasswordLayout).Click += (sender, e) => StartActivity(new Intent(this, typeof(ChangePasswordActivity)));
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            FindViewById<TextView>(Resource.Id.usernameText).Text = RealmWrapper.GetCurrentCustomerUsername();
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)

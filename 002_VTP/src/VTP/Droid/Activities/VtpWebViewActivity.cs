@@ -2,34 +2,47 @@ using Android.App;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
+using Android.Webkit;
+using AndroidX.AppCompat.Widget;
+using syberia.Helpers;
 using VTP.Droid.Models;
 
 namespace VTP.Droid.Activities
 {
     /// <summary>
-    /// Web page for the FAQ, privacy policy or feedback (extra "WebViewFor").
+    /// Shows a page of the web site in the app: WebViewFor "Policies" (privacy policy),
+    /// "Feedback" (the feedback form) or "Faq" (from the Help tab).
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class VtpWebViewActivity : BaseActivity
     {
+        private string _webViewFor;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(VtpWebViewActivity);
             SetContentView(Resource.Layout.activity_webview);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
+            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
+            SetSupportActionBar(toolbar);
             if (SupportActionBar != null)
             {
                 SupportActionBar.SetHomeButtonEnabled(true);
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             }
+            _webViewFor = Intent.GetStringExtra("WebViewFor");
+            var (title, url) = _webViewFor == "Policies" ? ("Privacy Policy", Constants.EPASSPRIVACYAGREEMENT)
+                : _webViewFor == "Feedback" ? ("Leave Us Feedback", Constants.TRIPWEBFEEDBACKURL)
+                : ("FAQ", Constants.VTPFAQ);
+            toolbar.FindViewById<AppCompatTextView>(Resource.Id.toolbar_title).Text = title;
+            FindViewById<WebView>(Resource.Id.webView).LoadUrl(url);
         }
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
             if (item.ItemId == Android.Resource.Id.Home)
             {
-                Finish();
+                this.ReturnToTab(_webViewFor == "Faq" ? Resource.Id.help_page : Resource.Id.account_page);
             }
             return base.OnOptionsItemSelected(item);
         }
