@@ -527,7 +527,7 @@ namespace Services
         private static object SearchClosedTrip(Req r)
         {
             var a = Accounts.FirstOrDefault(x => x.ShortTripId.ToString() == r["TripId"] && Same(x.Email, r["Email"]));
-            Check(a != null, "No trip was found for this reservation number and e-mail.");
+            Check(a != null, "Please ensure full criteria entered, Criteria includes: Full phone number, email address, previous Trip ID, First Name, Last Name. Cannot search by part of criteria. I.E. for email address, Must type jsmith@example.com; Not jsmith or example.com");
             Check(a.Status == "C", "This trip is still open.");
             return new
             {

@@ -209,6 +209,10 @@ namespace VTP.Droid
             public const int pushNotificationsSwitch = 0x7f0a0804;
             public const int fingerprintSwitch = 0x7f0a0805;
             public const int webView = 0x7f0a0806;
+            public const int pickupMapLayout = 0x7f0a0900;
+            public const int dropBoxMapLayout = 0x7f0a0901;
+            public const int dropBoxLocationText = 0x7f0a0902;
+            public const int callCustomerServiceButton = 0x7f0a0903;
         }
 
         public partial class Layout
