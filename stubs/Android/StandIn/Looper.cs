@@ -164,7 +164,9 @@ namespace StandIn
             lock (Gate)
             {
                 return Queue.Count > 0 || executing || outstanding > 0 || http > 0
-                    || (asyncHandlers - waitingForUser > 0 && now - lastActivity < AsyncGraceMs);
+                    || (asyncHandlers - waitingForUser > 0 && now - lastActivity < AsyncGraceMs)
+                    // A progress overlay means work the app started off the UI thread is not done.
+                    || (AndroidHUD.AndHUD.Shared.CurrentDialog != null && now - lastActivity < AsyncGraceMs);
             }
         }
 

@@ -35,8 +35,8 @@ namespace VTP.Droid.Models
         }
 
         /// <summary>
-        /// Sends a change off the UI thread and, when it is taken, reloads the customer summary
-        /// that Home and Account show. A refusal shows the server's message; an expired session,
+        /// Sends a change off the UI thread and, when it is taken, reloads the customer summary and
+        /// alerts that Home and Account show. A refusal shows the server's message; an expired session,
         /// maintenance or any other failure shows what the app has for it.
         /// </summary>
         public static async Task<bool> SendAsync(this BaseActivity activity, Func<BaseApiResponse> send)
@@ -50,6 +50,7 @@ namespace VTP.Droid.Models
                 if (failure == null)
                 {
                     await new VtpSignIn().GetCustomerInfoAsync();
+                    VtpApp.Locator.GetCurrentCustomer.SetAccountAlerts(await activity.GetAlertsAsync());
                 }
             }
             catch (Exception e)
