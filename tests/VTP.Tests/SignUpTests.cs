@@ -71,7 +71,7 @@ namespace VTP.Tests
             return customer;
         }
 
-        private static string Pay(DeviceHost device, string card)
+        public static string Pay(DeviceHost device, string card)
         {
             device.Type("ccNumberEditText", card);
             device.Date("expYearEditText", new DateTime(DateTime.Today.Year + 2, 1, 1));
