@@ -170,7 +170,9 @@ namespace Services
                 Check(a.Status == "S", "Only an active trip can be extended.");
                 var end = r.Date("EstimatedEndDate");
                 Check(end > Now && end > a.StartDate, "Please choose valid return date");
+                Check(r["RentalAgency"] == null || Agencies.Split('|').Any(p => p.StartsWith(r["RentalAgency"] + " ")), "Please choose your rental agency.");
                 a.EndDate = end;
+                a.RentalAgency = r["RentalAgency"] ?? a.RentalAgency;
                 return Done("Your trip has been extended.");
             });
             Post(app, "/CustomerProfile/ModifyProfile/115", r =>
@@ -495,7 +497,7 @@ namespace Services
         private static object Summary(Account a) => new
         {
             a.FirstName, a.LastName, a.AccountNumber, Balance = a.Tolls.Sum(t => t.Amount), a.StartDate, EstimatedEndDate = a.EndDate,
-            a.TransponderNumber, a.LicensePlate, a.LicenseState, ReservationStatus = a.Status, CreditCardNumber = a.MaskedCard,
+            a.TransponderNumber, a.LicensePlate, a.LicenseState, a.RentalAgency, ReservationStatus = a.Status, CreditCardNumber = a.MaskedCard,
             CreditCardType = a.CardType, CreditCardExpiration = a.CardExpiration, BillingPostalCode = a.CardZip, a.Email, a.DayPhone,
             a.PhoneCountryCode, a.Address1, a.Address2, a.City, a.State, a.CountryCode, a.PostalCode
         };
@@ -540,7 +542,7 @@ namespace Services
         private static object SearchClosedTrip(Req r)
         {
             var a = Accounts.FirstOrDefault(x => x.ShortTripId.ToString() == r["TripId"] && Same(x.Email, r["Email"]));
-            Check(a != null, "No trip was found for this reservation number and e-mail.");
+            Check(a != null, "Please ensure full criteria entered, Criteria includes: Full phone number, email address, previous Trip ID, First Name, Last Name. Cannot search by part of criteria. I.E. for email address, Must type jsmith@example.com; Not jsmith or example.com");
             Check(a.Status == "C", "This trip is still open.");
             return new
             {
