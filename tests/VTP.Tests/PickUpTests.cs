@@ -74,13 +74,7 @@ namespace VTP.Tests
             device.Type("input_cc_number", "5555555555554444");
             device.Date("input_exp_month", new DateTime(2000, 5, 1));
             device.Date("input_exp_year", new DateTime(DateTime.Today.Year + 2, 1, 1));
-            var screen = device.Click("action_update");
-            // The update runs on a worker the device does not follow; the person waits for it.
-            for (var i = 0; i < 50 && !screen.Contains("[Ok]"); i++)
-            {
-                screen = device.Wait(200);
-            }
-            Assert.Contains("\"Information Updated\"", screen);
+            Assert.Contains("\"Information Updated\"", device.Click("action_update"));
             Assert.Contains("== LocateVmActivity", device.Click("Ok"));
             device.Click("scanQrCodeButton");
             Assert.Contains("\"Paired Successfully\"", device.Scan(Tag(trip)));
