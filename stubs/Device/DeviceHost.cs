@@ -43,7 +43,8 @@ namespace Device
             ["wait"] = new Command("wait MS", (d, a) => d.Wait(int.Parse(a.Trim()))),
             ["scan"] = new Command("scan CODE", (d, a) => d.Scan(a.Trim())),
             ["finger"] = new Command("finger ok|fail", (d, a) => d.Finger(a.Trim() == "ok")),
-            ["push"] = new Command("push TEXT", (d, a) => d.Push(a))
+            ["push"] = new Command("push TEXT", (d, a) => d.Push(a)),
+            ["google"] = new Command("google EMAIL GIVEN FAMILY|cancel", (d, a) => d.Google(a))
         };
 
         readonly Assembly app;
@@ -81,6 +82,8 @@ namespace Device
             Phone.DataDir = DataDir;
             Looper.Start();
             Looper.Invoke(Phone.Reset);
+            Browser.Close();
+            Phone.ExternalIntentHandler = Browser.Open;
             Phone.Launch(app);
             var first = Looper.Invoke(StandIn.Screen.Print);
             var now = Idle();
@@ -90,14 +93,17 @@ namespace Device
         public string Screen()
         {
             Looper.WaitIdle(IdleCapMs);
-            return Looper.Invoke(StandIn.Screen.Print);
+            return Print();
         }
 
         string Idle()
         {
             Looper.WaitIdle(IdleCapMs);
-            return Looper.Invoke(StandIn.Screen.Print);
+            return Print();
         }
+
+        // The browser, while open, is in front of the app.
+        string Print() => Browser.IsOpen ? Browser.Print() : Looper.Invoke(StandIn.Screen.Print);
 
         string Do(Action action)
         {
@@ -135,7 +141,7 @@ namespace Device
 
         public string Up() => Do(Input.Up);
 
-        public string Back() => Do(Input.Back);
+        public string Back() => Browser.IsOpen ? Do(Browser.Close) : Do(Input.Back);
 
         public string Wait(int ms)
         {
@@ -146,6 +152,13 @@ namespace Device
         public string Scan(string code) => Do(() => Input.Scan(code));
 
         public string Finger(bool ok) => Do(() => Input.Finger(ok));
+
+        // The person signs in on the sign-in page the browser shows, as the Google account given, or cancels.
+        public string Google(string account)
+        {
+            Browser.SignIn(account.Trim());
+            return Idle();
+        }
 
         // A push message reaches the app's messaging service off the UI thread, as on a device.
         public string Push(string text)

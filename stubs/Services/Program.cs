@@ -1,6 +1,6 @@
 // Stand-in for the outside servers the app calls, in one ASP.NET Core process on 127.0.0.1. Each
 // server is served from a file of its own (Backend.cs: the toll back end; Places.cs: Google Places;
-// Tokenizer.cs: the card tokenizer). Run it as a program
+// Tokenizer.cs: the card tokenizer; GoogleSignIn.cs: Google's sign-in). Run it as a program
 // (port from --port N or --urls, default 5080) or start it in-process with StartAsync.
 using System;
 using System.Linq;
@@ -43,6 +43,7 @@ namespace Services
             Backend.Map(app);
             Places.Map(app);
             Tokenizer.Map(app);
+            GoogleSignIn.Map(app);
             return app;
         }
     }

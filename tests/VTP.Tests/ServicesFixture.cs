@@ -32,6 +32,9 @@ namespace VTP.Tests
             Environment.SetEnvironmentVariable("VTP_EPASSSERVER", BaseUrl);
             Environment.SetEnvironmentVariable("VTP_PLACES_URL", BaseUrl);
             Environment.SetEnvironmentVariable("VTP_TOKENIZER_URL", BaseUrl);
+            Environment.SetEnvironmentVariable("VTP_GOOGLE_AUTH_URL", BaseUrl);
+            Environment.SetEnvironmentVariable("VTP_GOOGLE_USERINFO_URL", BaseUrl);
+            Environment.SetEnvironmentVariable("VTP_GOOGLE_REDIRECT_URI", "com.googleusercontent.apps.your-client-id:/oauth2redirect");
         }
 
         /// <summary>

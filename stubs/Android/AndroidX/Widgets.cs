@@ -347,6 +347,7 @@ namespace AndroidX.Biometric
             }
             else
             {
+                Phone.Note("fingerprint: Not recognized. Try again.");
                 Run(callback.OnAuthenticationFailed);
             }
         }

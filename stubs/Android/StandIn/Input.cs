@@ -51,6 +51,11 @@ namespace StandIn
 
         public static void Click(string target)
         {
+            if (Phone.Prompt != null && string.Equals(Phone.Prompt.Info.NegativeButtonText, target, StringComparison.OrdinalIgnoreCase))
+            {
+                Phone.Prompt.Abort(AndroidX.Biometric.BiometricPrompt.ErrorNegativeButton, target);
+                return;
+            }
             var dialog = TopDialog;
             var button = dialog?.Buttons.FirstOrDefault(b => string.Equals(b.Text, target, StringComparison.OrdinalIgnoreCase));
             if (button != null)

@@ -208,6 +208,7 @@ namespace VTP.Droid
             public const int noAlertsText = 0x7f0a0704;
             public const int expected_return_text = 0x7f0a0705;
             public const int rountine_maintenance_text = 0x7f0a0706;
+            public const int fingerprintSignInButton = 0x7f0a0a00;
         }
 
         public partial class Layout

@@ -34,7 +34,7 @@ namespace VTP.Droid.Activities
         private DroidDataAccess _dataAccess = new DroidDataAccess();
         SignUpType _signUpType = SignUpType.Manual;
         VTP.Droid.Models.VtpSignIn _zenderoSignIn = new VtpSignIn();
-        string _authority = "https://accounts.google.com";
+        string _authority = Environment.GetEnvironmentVariable("VTP_GOOGLE_AUTH_URL") ?? "https://accounts.google.com";
 
         #region COMPONENTS
         private Button _signInWithGoogleButton;
@@ -138,7 +138,7 @@ namespace VTP.Droid.Activities
                 Authority = this._authority,
                 ClientId = SimpleEncryption.SimpleDecrypt(Constants.CLIENTID),
                 Scope = "openid profile email",
-                RedirectUri = SimpleEncryption.SimpleDecrypt(Constants.REDIRECTURI),
+                RedirectUri = Environment.GetEnvironmentVariable("VTP_GOOGLE_REDIRECT_URI") ?? SimpleEncryption.SimpleDecrypt(Constants.REDIRECTURI),
                 ResponseMode = OidcClientOptions.AuthorizeResponseMode.Redirect,
                 Browser = new ChromeCustomTabsBrowser(this),
             };

@@ -19,7 +19,7 @@ namespace VTP.Droid.Models
             {
                 DefaultRequestHeaders = { Authorization = new AuthenticationHeaderValue(tokenType, accessToken) }
             };
-            var userInfoResponse = await httpClient.GetStringAsync("https://openidconnect.googleapis.com/v1/userinfo?alt=json");
+            var userInfoResponse = await httpClient.GetStringAsync((Environment.GetEnvironmentVariable("VTP_GOOGLE_USERINFO_URL") ?? "https://openidconnect.googleapis.com") + "/v1/userinfo?alt=json");
             return JsonConvert.DeserializeObject<GoogleProfile>(userInfoResponse);
 
         }
