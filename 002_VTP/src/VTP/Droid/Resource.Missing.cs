@@ -206,9 +206,8 @@ namespace VTP.Droid
             public const int licenseStateSpinner = 0x7f0a0801;
             public const int changeUsernameLayout = 0x7f0a0802;
             public const int changePasswordLayout = 0x7f0a0803;
-            public const int pushNotificationsSwitch = 0x7f0a0804;
-            public const int fingerprintSwitch = 0x7f0a0805;
-            public const int webView = 0x7f0a0806;
+            public const int settingSwitch = 0x7f0a0804;
+            public const int webView = 0x7f0a0805;
         }
 
         public partial class Layout

@@ -13,7 +13,7 @@ namespace VTP.Droid.Activities
     /// Changes the username of the account once the current password is given.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class ChangeUsernameActivity : BaseActivity
+    public class ChangeUsernameActivity : AccountEditActivity
     {
         private EditText _usernameEditText;
 
@@ -21,18 +21,12 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(ChangeUsernameActivity);
-            SetContentView(Resource.Layout.activity_change_username);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_change_username);
             _usernameEditText = FindViewById<EditText>(Resource.Id.usernameEditText);
             _usernameEditText.Text = RealmWrapper.GetCurrentCustomerUsername();
         }
 
-        private void OnSave()
+        protected override void OnSave()
         {
             var username = _usernameEditText.Text.Trim();
             if (!CommonValidations.IsValidEditUsername(username) || username.Length < 4)
@@ -68,25 +62,6 @@ namespace VTP.Droid.Activities
                 })
                 .SetNegativeButton("Cancel", delegate { })
                 .Create().Show();
-        }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            MenuInflater.Inflate(Resource.Menu.appbar_save_menu, menu);
-            return true;
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            else if (item.ItemId == Resource.Id.action_update)
-            {
-                OnSave();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

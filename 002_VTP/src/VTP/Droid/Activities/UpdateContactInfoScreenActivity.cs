@@ -19,7 +19,7 @@ namespace VTP.Droid.Activities
     /// Updates the phone and address of the account, with address suggestions from Google Places.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class UpdateContactInfoScreenActivity : BaseActivity
+    public class UpdateContactInfoScreenActivity : AccountEditActivity
     {
         private EditText _phoneEditText, _address2EditText, _cityEditText, _zipEditText;
         private AutoCompleteTextView _addressEditText;
@@ -33,13 +33,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(UpdateContactInfoScreenActivity);
-            SetContentView(Resource.Layout.activity_updatecontactinfo_screen);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_updatecontactinfo_screen);
             _phoneEditText = FindViewById<EditText>(Resource.Id.ContInfoPhoneNumberEditText);
             _addressEditText = FindViewById<AutoCompleteTextView>(Resource.Id.ContInfoAddressEditText);
             _address2EditText = FindViewById<EditText>(Resource.Id.ContInfoAddress2EditText);
@@ -132,7 +126,7 @@ namespace VTP.Droid.Activities
             return null;
         }
 
-        private async void OnUpdate()
+        protected override async void OnSave()
         {
             if (!NetworkConnectivity.IsOnline(this))
             {
@@ -161,25 +155,6 @@ namespace VTP.Droid.Activities
             {
                 this.ReturnToTab(Resource.Id.account_page, StringConstants.UpdatedContactInfo);
             }
-        }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            MenuInflater.Inflate(Resource.Menu.appbar_save_menu, menu);
-            return true;
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            else if (item.ItemId == Resource.Id.action_update)
-            {
-                OnUpdate();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

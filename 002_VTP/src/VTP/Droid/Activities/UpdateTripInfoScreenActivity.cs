@@ -3,7 +3,6 @@ using System.Linq;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 using syberia.Helpers;
 using syberia.Model;
@@ -19,7 +18,7 @@ namespace VTP.Droid.Activities
     /// Updates the return date and vehicle of the active trip.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class UpdateTripInfoScreenActivity : BaseActivity, DatePickerDialog.IOnDateSetListener, TimePickerDialog.IOnTimeSetListener
+    public class UpdateTripInfoScreenActivity : AccountEditActivity, DatePickerDialog.IOnDateSetListener, TimePickerDialog.IOnTimeSetListener
     {
         private EditText _returnDateEditText, _returnTimeEditText, _licensePlateEditText;
         private Spinner _rentalSpinner, _licenseStateSpinner;
@@ -31,13 +30,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(UpdateTripInfoScreenActivity);
-            SetContentView(Resource.Layout.activity_updatetripinfo_screen);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_updatetripinfo_screen);
             _returnDateEditText = FindViewById<EditText>(Resource.Id.returnDateEditText);
             _returnTimeEditText = FindViewById<EditText>(Resource.Id.returnTimeEditText);
             _licensePlateEditText = FindViewById<EditText>(Resource.Id.licensePlateEditText);
@@ -105,7 +98,7 @@ namespace VTP.Droid.Activities
             _returnTimeEditText.Text = _returnDate.ToString("hh:mm tt");
         }
 
-        private async void OnUpdate()
+        protected override async void OnSave()
         {
             if (!NetworkConnectivity.IsOnline(this))
             {
@@ -144,25 +137,6 @@ namespace VTP.Droid.Activities
             {
                 this.ReturnToTab(Resource.Id.account_page, StringConstants.UpdatedTripInfo);
             }
-        }
-
-        public override bool OnCreateOptionsMenu(IMenu menu)
-        {
-            MenuInflater.Inflate(Resource.Menu.appbar_save_menu, menu);
-            return true;
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            else if (item.ItemId == Resource.Id.action_update)
-            {
-                OnUpdate();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

@@ -19,13 +19,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(UsernamePasswordActivity);
-            SetContentView(Resource.Layout.activity_username_password);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_username_password);
             FindViewById(Resource.Id.changeUsernameLayout).Click += (sender, e) => StartActivity(new Intent(this, typeof(ChangeUsernameActivity)));
             FindViewById(Resource.Id.changePasswordLayout).Click += (sender, e) => StartActivity(new Intent(this, typeof(ChangePasswordActivity)));
         }

@@ -22,19 +22,12 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(VtpWebViewActivity);
-            SetContentView(Resource.Layout.activity_webview);
-            var toolbar = FindViewById<Toolbar>(Resource.Id.toolbar);
-            SetSupportActionBar(toolbar);
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_webview);
             _webViewFor = Intent.GetStringExtra("WebViewFor");
             var (title, url) = _webViewFor == "Policies" ? ("Privacy Policy", Constants.EPASSPRIVACYAGREEMENT)
                 : _webViewFor == "Feedback" ? ("Leave Us Feedback", Constants.TRIPWEBFEEDBACKURL)
                 : ("FAQ", Constants.VTPFAQ);
-            toolbar.FindViewById<AppCompatTextView>(Resource.Id.toolbar_title).Text = title;
+            FindViewById<AppCompatTextView>(Resource.Id.toolbar_title).Text = title;
             FindViewById<WebView>(Resource.Id.webView).LoadUrl(url);
         }
 

@@ -70,6 +70,17 @@ namespace VTP.Droid.Models
             return failure == null;
         }
 
+        /// <summary>
+        /// Shows the screen's layout with its toolbar as the action bar, Up enabled.
+        /// </summary>
+        public static void ShowWithUp(this BaseActivity activity, int layoutId)
+        {
+            activity.SetContentView(layoutId);
+            activity.SetSupportActionBar(activity.FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
+            activity.SupportActionBar.SetHomeButtonEnabled(true);
+            activity.SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+        }
+
         public static void ReturnToTab(this Activity activity, int tab, string message = null)
         {
             var data = new Intent();
