@@ -199,9 +199,14 @@ namespace VTP.Droid
             public const int viewPager = 0x7f0a0094;
             public const int visitors_toll_pass_location = 0x7f0a0095;
             public const int vtp_faqs_about_syberia = 0x7f0a0096;
+            public const int pageIndicator = 0x7f0a0500;
             public const int passwordEditText = 0x7f0a0700;
             public const int rememberMeCheckBox = 0x7f0a0701;
             public const int troubleLoginText = 0x7f0a0702;
+            public const int alertsList = 0x7f0a0703;
+            public const int noAlertsText = 0x7f0a0704;
+            public const int expected_return_text = 0x7f0a0705;
+            public const int rountine_maintenance_text = 0x7f0a0706;
             public const int licensePlateEditText = 0x7f0a0800;
             public const int licenseStateSpinner = 0x7f0a0801;
             public const int changeUsernameLayout = 0x7f0a0802;
