@@ -143,7 +143,6 @@ namespace VTP.Droid
             public const int menu_save_home = 0x7f0a005b;
             public const int menu_update = 0x7f0a005c;
             public const int messageText = 0x7f0a005d;
-            public const int navigation_account = 0x7f0a005e;
             public const int newCredentialsEditText = 0x7f0a005f;
             public const int noChargeTillPickUpText = 0x7f0a0060;
             public const int noVtpTagText = 0x7f0a0061;
@@ -208,6 +207,12 @@ namespace VTP.Droid
             public const int noAlertsText = 0x7f0a0704;
             public const int expected_return_text = 0x7f0a0705;
             public const int rountine_maintenance_text = 0x7f0a0706;
+            public const int licensePlateEditText = 0x7f0a0800;
+            public const int licenseStateSpinner = 0x7f0a0801;
+            public const int changeUsernameLayout = 0x7f0a0802;
+            public const int changePasswordLayout = 0x7f0a0803;
+            public const int settingSwitch = 0x7f0a0804;
+            public const int webView = 0x7f0a0805;
             public const int fingerprintSignInButton = 0x7f0a0a00;
         }
 

@@ -1,37 +1,29 @@
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
 using VTP.Droid.Models;
 
 namespace VTP.Droid.Activities
 {
     /// <summary>
-    /// Push notification setting.
+    /// Push notification setting; turning it on creates the notification channel.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class PushNotificationsActivity : BaseActivity
+    public class PushNotificationsActivity : SettingActivity
     {
+        protected override string Key => RealmWrapper.ALLOWPUSHNOTIFICATION;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(PushNotificationsActivity);
-            SetContentView(Resource.Layout.activity_pushnotifications);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            Show(Resource.Layout.activity_pushnotifications, RealmWrapper.AllowPushNotification());
         }
 
-        public override bool OnOptionsItemSelected(IMenuItem item)
+        protected override bool OnTurningOn()
         {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
+            CreateNotificationChannel();
+            return true;
         }
     }
 }
