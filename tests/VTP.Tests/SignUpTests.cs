@@ -45,6 +45,13 @@ namespace VTP.Tests
             device.Type("credentailEditText", customer.Password);
             device.Type("confirmCredentialEditText", customer.Password);
             device.Click("credentailsContinueButton");
+            ContactAndTrip(device, phoneCode);
+            return customer;
+        }
+
+        /// <summary>The contact and trip screens of a sign-up, on to the payment screen (returned).</summary>
+        public static string ContactAndTrip(DeviceHost device, string phoneCode = "+1")
+        {
             device.Select("countryPhoneCodeSpinner", phoneCode);
             device.Type("ContInfoPhoneNumberEditText", "4075550123");
             device.Type("ContInfoAddressEditText", "6000 univ");
@@ -56,8 +63,9 @@ namespace VTP.Tests
             device.Date("returnDateEditText", arrival.AddDays(7));
             device.Time("returnTimeEditText", new TimeSpan(16, 0, 0));
             device.Select("rentalSpinner", "Hertz");
-            Assert.Contains("== AddPaymentInfoActivity", device.Click("tripInfoContinueButton"));
-            return customer;
+            var payment = device.Click("tripInfoContinueButton");
+            Assert.Contains("== AddPaymentInfoActivity", payment);
+            return payment;
         }
 
         /// <summary>
@@ -71,7 +79,7 @@ namespace VTP.Tests
             return customer;
         }
 
-        private static string Pay(DeviceHost device, string card)
+        public static string Pay(DeviceHost device, string card)
         {
             device.Type("ccNumberEditText", card);
             device.Date("expYearEditText", new DateTime(DateTime.Today.Year + 2, 1, 1));
