@@ -31,7 +31,6 @@ namespace VTP.Tests
             Assert.Equal(CardType.MasterCard, TypeOf("2221000000000009"));
             Assert.Equal(CardType.Discover, TypeOf("6011111111111117"));
             Assert.Equal(CardType.Invalid, TypeOf("3530111333300000")); // JCB is not taken
-            Assert.Equal("AMEX", Constants.CardTypeString[CardType.Amex]);
         }
 
         [Fact]

@@ -74,7 +74,6 @@ namespace VTP.Model
     /// </summary>
     public class TransactionDetails
     {
-        public DateTime TransactionDate { get; set; }
         public DateTime PostedDate { get; set; }
         public string Location { get; set; }
         public decimal Amount { get; set; }

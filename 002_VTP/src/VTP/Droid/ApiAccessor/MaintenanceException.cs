@@ -7,7 +7,7 @@ namespace VTP.Droid.ApiAccessor.Exceptions
     /// </summary>
     public class MaintenanceException : Exception
     {
-        public MaintenanceException(string message = "The service is down for maintenance.") : base(message)
+        public MaintenanceException() : base("The service is down for maintenance.")
         {
         }
     }
