@@ -21,7 +21,7 @@ namespace VTP.Droid.Activities
     /// the screen that settles it, and the list reloads when that screen reports success.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class AlertsActivity : BaseActivity
+    public class AlertsActivity : UpFinishesActivity
     {
         public const string CHANNEL_ID = "vtp_alert_channel";
         private const int SETTLEALERT_REQUESTCODE = 1;
@@ -38,13 +38,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(AlertsActivity);
-            SetContentView(Resource.Layout.view_alert);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.view_alert);
 
             AlertsList.SetLayoutManager(new LinearLayoutManager(this));
             LoadAlertsAsync();
@@ -109,15 +103,6 @@ namespace VTP.Droid.Activities
             {
                 LoadAlertsAsync();
             }
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 using syberia.Helpers;
 using VTP.Droid.Models;
@@ -14,31 +13,16 @@ namespace VTP.Droid.Activities
     /// Customer service contact: the call button opens the dialer on the customer-service number.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class ContactUsAcitivity : BaseActivity
+    public class ContactUsAcitivity : UpFinishesActivity
     {
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(ContactUsAcitivity);
-            SetContentView(Resource.Layout.activity_contactus);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_contactus);
             var call = FindViewById<Button>(Resource.Id.callCustomerServiceButton);
             call.Text = "Call " + Regex.Replace(StringConstants.CallCustomerService, @"^(\d)(\d{3})(\d{3})(\d{4})$", "$1-$2-$3-$4");
             call.Click += (sender, e) => StartActivity(new Intent(Intent.ActionDial, Android.Net.Uri.Parse("tel:" + StringConstants.CallCustomerService)));
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 using VTP.Droid.Fragments;
 using VTP.Droid.Models;
@@ -15,19 +14,13 @@ namespace VTP.Droid.Activities
     /// looks for it (it makes the notification channel and does not ask again).
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class EnableNotificationActivity : BaseActivity
+    public class EnableNotificationActivity : UpFinishesActivity
     {
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(EnableNotificationActivity);
-            SetContentView(Resource.Layout.activity_notificationRemainder);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_notificationRemainder);
 
             SupportFragmentManager.BeginTransaction().Replace(Resource.Id.notificationContainer, NotificationRemainderFragment.NewInstance()).Commit();
             FindViewById<Button>(Resource.Id.enableNotificationButton).Click += (s, e) => OnAnswer(true);
@@ -45,15 +38,6 @@ namespace VTP.Droid.Activities
             intent.AddFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask);
             StartActivity(intent);
             Finish();
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

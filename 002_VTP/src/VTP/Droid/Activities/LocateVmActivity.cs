@@ -41,13 +41,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(LocateVmActivity);
-            SetContentView(Resource.Layout.activity_locate_screen);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_locate_screen);
 
             FindViewById<TextView>(Resource.Id.reservationNumberText).Text = "Reservation Number: " + ReservationNumber;
             FindViewById<TextView>(Resource.Id.pickupMapText).Click += (s, e) => StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(Constants.VTPPICKUPMAP)));

@@ -5,7 +5,6 @@ using Android.Content.PM;
 using Android.Nfc;
 using Android.Nfc.Tech;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 using CommonServiceLocator;
 using syberia.Helpers;
@@ -20,7 +19,7 @@ namespace VTP.Droid.Activities
     /// screen, the tag touched must carry it.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class NfcReaderActivity : BaseActivity, NfcAdapter.IReaderCallback
+    public class NfcReaderActivity : UpFinishesActivity, NfcAdapter.IReaderCallback
     {
         private static VerifyTransponderViewModel Transponder => ServiceLocator.Current.GetInstance<VerifyTransponderViewModel>();
 
@@ -28,13 +27,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(NfcReaderActivity);
-            SetContentView(Resource.Layout.NfcReaderLayout);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.NfcReaderLayout);
         }
 
         protected override void OnResume()
@@ -75,15 +68,6 @@ namespace VTP.Droid.Activities
                 Transponder.TransponderNumber = number.Trim();
                 Transponder.VerifyTransponderDetailsCommand.Execute(null);
             }
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace VTP.Droid.Activities
     /// passed. It stays below the main screen, so an expired session clears back to it.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class SignInScreenActivity : BaseActivity, IGoogleAuthenticationDelegate
+    public class SignInScreenActivity : UpFinishesActivity, IGoogleAuthenticationDelegate
     {
         public static GoogleAuthenticator Auth;
 
@@ -49,13 +49,7 @@ namespace VTP.Droid.Activities
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(SignInScreenActivity);
-            SetContentView(Resource.Layout.activity_signin_screen);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_signin_screen);
 
             FindViewById<Button>(Resource.Id.signInButton).Click += OnSignInClick;
             // Login help leads back to a new sign-in screen, so this one closes.
@@ -270,15 +264,6 @@ namespace VTP.Droid.Activities
             RealmDataAccess.DeleteData(RealmWrapper.REMEMBERUSERCREDENTIALS);
             RealmDataAccess.DeleteData(RealmWrapper.USERNAME);
             RealmDataAccess.DeleteData(RealmWrapper.USERPASSWORD);
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 using VTP.Droid.Models;
 
@@ -13,7 +12,7 @@ namespace VTP.Droid.Activities
     /// either.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class UsernamePasswordActivity : BaseActivity
+    public class UsernamePasswordActivity : UpFinishesActivity
     {
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -28,15 +27,6 @@ namespace VTP.Droid.Activities
         {
             base.OnResume();
             FindViewById<TextView>(Resource.Id.usernameText).Text = RealmWrapper.GetCurrentCustomerUsername();
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 using syberia.Helpers;
 using VTP.Droid.Models;
@@ -14,19 +13,13 @@ namespace VTP.Droid.Activities
     /// with its map.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
-    public class VtpLocationActivity : BaseActivity
+    public class VtpLocationActivity : UpFinishesActivity
     {
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             ActivityTag = nameof(VtpLocationActivity);
-            SetContentView(Resource.Layout.activity_locate_vtp_location);
-            SetSupportActionBar(FindViewById<AndroidX.AppCompat.Widget.Toolbar>(Resource.Id.toolbar));
-            if (SupportActionBar != null)
-            {
-                SupportActionBar.SetHomeButtonEnabled(true);
-                SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            }
+            this.ShowWithUp(Resource.Layout.activity_locate_vtp_location);
             FindViewById<TextView>(Resource.Id.dropBoxLocationText).Text = $"Return: {StringConstants.CalendarLocation}. Tap for the drop box map.";
             FindViewById<LinearLayout>(Resource.Id.pickupMapLayout).Click += (sender, e) => OpenMap(Constants.VTPPICKUPMAP);
             FindViewById<LinearLayout>(Resource.Id.dropBoxMapLayout).Click += (sender, e) => OpenMap(Constants.VTPDROPBOXMAP);
@@ -38,15 +31,6 @@ namespace VTP.Droid.Activities
             {
                 StartActivity(new Intent(Intent.ActionView, Android.Net.Uri.Parse(url)));
             }
-        }
-
-        public override bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            return base.OnOptionsItemSelected(item);
         }
     }
 }

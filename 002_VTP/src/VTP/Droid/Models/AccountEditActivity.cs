@@ -6,7 +6,7 @@ namespace VTP.Droid.Models
     /// A screen of the Account tab that edits something: its toolbar has Up and an Update item,
     /// which calls OnSave.
     /// </summary>
-    public abstract class AccountEditActivity : BaseActivity
+    public abstract class AccountEditActivity : UpFinishesActivity
     {
         protected abstract void OnSave();
 
@@ -18,11 +18,7 @@ namespace VTP.Droid.Models
 
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
-            if (item.ItemId == Android.Resource.Id.Home)
-            {
-                Finish();
-            }
-            else if (item.ItemId == Resource.Id.action_update)
+            if (item.ItemId == Resource.Id.action_update)
             {
                 OnSave();
             }
