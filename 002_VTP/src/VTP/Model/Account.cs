@@ -110,14 +110,12 @@ namespace VTP.Model
         public string LicenseState { get; set; }
     }
 
-    public class CCPaymentDetailsForExistingCustomer : BaseApiRequest
+    /// <summary>
+    /// The card fields of CCPaymentDetails, sent with the session of a signed-in customer.
+    /// </summary>
+    public class CCPaymentDetailsForExistingCustomer : CCPaymentDetails
     {
-        public string CardNumber { get; set; }
-        public DateTime CardExpirationDate { get; set; }
-        public string CardType { get; set; }
-        public string NameOnCard { get; set; }
-        public string ZipCode { get; set; }
-        public bool IsToken { get; set; }
+        public string Guid { get; set; }
     }
 
     public class EnrollDeviceRequest : BaseApiRequest
