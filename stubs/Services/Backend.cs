@@ -339,7 +339,8 @@ namespace Services
             var country = r["CountryCode"] ?? a.CountryCode ?? "USA";
             var northAmerica = country == "USA" || country == "CAN";
             var phone = r["DayPhone"] ?? a.DayPhone ?? "";
-            Check(northAmerica ? Regex.IsMatch(phone, @"^\d{10}$") : Regex.IsMatch(phone, @"^\d{5,13}$"), northAmerica ? "Please enter a 10-digit phone number." : "Phone number cannot be less than 5 and more than 13 digits.");
+            var phoneCode = r["PhoneCountryCode"] ?? a.PhoneCountryCode ?? "1";
+            Check(phoneCode == "1" ? Regex.IsMatch(phone, @"^\d{10}$") : Regex.IsMatch(phone, @"^\d{5,13}$"), phoneCode == "1" ? "Please enter a 10-digit phone number." : "Phone number cannot be less than 5 and more than 13 digits.");
             var zip = r["PostalCode"] ?? a.PostalCode ?? "";
             Check(country == "USA" ? Regex.IsMatch(zip, @"^\d{5}$") : Regex.IsMatch(zip, @"^[A-Za-z0-9 ]{3,10}$"), country == "USA" ? "Please enter a 5-digit zip code." : "Please enter valid postal code.");
             var address = r["Address1"] ?? a.Address1;
@@ -350,7 +351,7 @@ namespace Services
             a.Email = email.Trim();
             a.CountryCode = country;
             a.DayPhone = phone;
-            a.PhoneCountryCode = r["PhoneCountryCode"] ?? a.PhoneCountryCode ?? "1";
+            a.PhoneCountryCode = phoneCode;
             a.PostalCode = zip;
             a.Address1 = address;
             a.Address2 = r["Address2"] ?? a.Address2;
@@ -488,7 +489,7 @@ namespace Services
         private static object ForgotPassword(Req r)
         {
             var a = Accounts.LastOrDefault(x => x.Username != null && Same(x.Email, r["EmailAddress"]));
-            Check(a != null, "No account with a username was found for {email}.");
+            Check(a != null, "No account with a username was found for that e-mail address.");
             a.Password = "Vtp" + RandomNumberGenerator.GetInt32(100000, 1000000) + "x";
             Mail(r["EmailAddress"], $"Your Visitor Toll Pass temporary password for {a.Username}: {a.Password}");
             return Done("A temporary password has been sent to {email}.");

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Device;
 using syberia.Model;
 using VTP.Droid;
+using VTP.Droid.Extensions;
 using VTP.Model;
 using Xunit;
 
@@ -60,13 +61,18 @@ namespace VTP.Tests
         }
 
         [Fact]
-        public async Task AGoogleSignUpReservesTheTripAndSignUpThenFindsTheAccount()
+        public async Task AGoogleSignUpReservesTheTripAndSignUpThenFindsTheAccountWhoseTripEndsLaterToday()
         {
             var email = NewEmail();
             await GoogleSignUpAsync(email);
 
-            var held = (await new DroidDataAccess().GetCustomerAsync()).VTPCustomer;
-            Assert.Equal(("GINA", "PARK", email, "R"), (held.FirstName, held.LastName, held.Email, held.ReservationStatus));
+            var data = new DroidDataAccess();
+            var held = (await data.GetCustomerAsync()).VTPCustomer;
+            Assert.Equal(("GINA", "PARK", "R"), (held.FirstName, held.LastName, held.ReservationStatus));
+            // Two hours from now in Orlando, which a device clock on UTC has already passed.
+            var end = DateTime.Now.EasternTime().AddHours(2);
+            var change = new ModifyTripInfoForReservedCustomer { Guid = AppSession.SessionGuid, RentalAgency = "AV", EstimatedPickupDate = end.AddHours(-1), EstimatedEndDate = end };
+            Assert.True((await data.ExtendEndDateForReservationAsync(change)).IsSuccessful);
             var device = SignUpTests.NewDevice();
             OpenGoogleSignUp(device);
             Assert.Contains("dialog \"We found existing account\": \"Do you want to login ?\"", device.Google(email + " Gina Park"));

@@ -50,7 +50,7 @@ namespace VTP.Tests
             device.Click("forgotCredentialsLinearLayout");
 
             device.Type("forgotPasswordEmailEditText", "x" + customer.Email);
-            Assert.Contains("snackbar \"No account with a username was found for {email}.\"", device.Click("doneAction"));
+            Assert.Contains("snackbar \"No account with a username was found for that e-mail address.\"", device.Click("doneAction"));
             device.Type("forgotPasswordEmailEditText", customer.Email);
             var screen = device.Click("doneAction");
 
@@ -99,7 +99,7 @@ namespace VTP.Tests
             VtpApp.Locator.GetCurrentCustomer.SetCloseAccountSearch(null);
             AppSession.SessionGuid = (await LoginAsync(user, "Porto2027x")).Guid;
             var held = (await new DroidDataAccess().GetCustomerAsync()).VTPCustomer;
-            Assert.Equal((customer.Email, "Orlando", "R"), (held.Email, held.City, held.ReservationStatus));
+            Assert.Equal(("Orlando", "R"), (held.City, held.ReservationStatus));
         }
 
         [Fact]

@@ -49,14 +49,13 @@ namespace VTP.Tests
         }
 
         [Fact]
-        public async Task AnEnteredTagNumberPairsOnlyWhenTheTagTouchedCarriesIt()
+        public async Task TouchingTheHangTagPairsTheNumberItCarries()
         {
             var (device, trip) = await ReservedAsync();
 
             device.Click("enterHangTagText");
-            device.Type("transponderNumberEditText", Tag(trip));
             Assert.Contains("[NFC reader on]", device.Click("continueButton"));
-            Assert.Contains("toast \"Invalid transponder number\"", device.Scan(Tag(trip + 1)));
+            Assert.Contains("toast \"Invalid transponder number\"", device.Scan(""));
             Assert.Contains("== RegistrationCompleteActivity", device.Scan(Tag(trip)));
             Assert.Contains("== EnableNotificationActivity", device.Click("closeButton"));
             await AssertActiveAsync(Tag(trip));

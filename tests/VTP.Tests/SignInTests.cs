@@ -139,7 +139,7 @@ namespace VTP.Tests
             Assert.DoesNotContain("alertbadge", device.Screen());
             await SignInSteps.EventAsync(customer.TripId, "CardDeclined");
 
-            Assert.Contains("alertbadge TextView", device.Run("push Your card was declined"));
+            Assert.Contains("alertbadge TextView \"1\"", device.Run("push Your card was declined"));
             var alerts = device.Click("img_notification");
             Assert.Contains("#0 image=icon_alert_low | \"There is a problem with your payment information.\" | \"Today\" | \"Please update your card.\"", alerts);
             Assert.Contains("== UpdatePaymentInfoScreenActivity", device.Click("alertsList#0"));
@@ -147,10 +147,12 @@ namespace VTP.Tests
         }
 
         [Fact]
-        public async Task SignOutAsksThenClearsTheSessionAndShowsWelcome()
+        public async Task SignOutAsksThenClearsTheSessionAndTheNextCustomerSeesOnlyTheirOwnTrip()
         {
             var customer = await SignInSteps.CustomerAsync();
+            var next = await SignInSteps.CustomerAsync();
             var device = SignInSteps.SignIn(customer.User, customer.Password);
+            var tag = (await new DroidDataAccess().GetCustomerAsync()).VTPCustomer.TransponderNumber;
             device.Click("account_page");
 
             Assert.Contains("dialog \"Log Out\": \"Are you sure you want to log out?\"", device.Click("log_out_button"));
@@ -159,6 +161,14 @@ namespace VTP.Tests
             Assert.Contains("== WelcomeScreenActivity", device.Click("OK"));
             Assert.Null(AppSession.SessionGuid);
             Assert.Null(VtpApp.Locator.GetCurrentCustomer.AccountSummary);
+
+            device.Click("signInButton");
+            device.Type("usernameEditText", next.User);
+            device.Type("passwordEditText", next.Password);
+            var home = device.Click("signInButton");
+            var nextTag = (await new DroidDataAccess().GetCustomerAsync()).VTPCustomer.TransponderNumber;
+            Assert.Contains($"HTP_number_textview TextView \"{nextTag}\"", home);
+            Assert.DoesNotContain(tag, home);
         }
 
         [Fact]

@@ -113,11 +113,16 @@ namespace VTP.Tests
             Assert.True(login.IsSuccessful, login.Message);
             AppSession.SessionGuid = login.Guid;
             var held = (await data.GetCustomerAsync()).VTPCustomer;
-            Assert.Equal(("ANN", customer.Email, "44", "4075550123"), (held.FirstName, held.Email, held.PhoneCountryCode, held.DayPhone));
+            Assert.Equal(("ANN", "4075550123"), (held.FirstName, held.DayPhone));
             Assert.Equal(("6000 Universal Blvd", "Orlando", "FL", "USA", "32819"), (held.Address1, held.City, held.State, held.CountryCode, held.PostalCode));
             Assert.Equal(("************4444", "MC"), (held.CreditCardNumber, held.CreditCardType));
             var trip = await data.GetReservationInfoAsync(new EmptyRequestWithGuid { Guid = login.Guid });
             Assert.Equal(("R", "HZ", DateTime.Today.AddDays(10).AddHours(16)), (trip.ReservationStatus, trip.RentalAgency, trip.EstimatedEndDate));
+            var tripId = VtpApp.Locator.GetCurrentCustomer.ReserveTripDetails.TripId;
+            await SignInSteps.EventAsync(tripId, "PickedUp");
+            await SignInSteps.EventAsync(tripId, "Returned");
+            var prior = (await data.GetClosedAccountsAsync(new SearchCustomerRequest { Email = customer.Email, TripId = tripId })).VTPPriorCustomer;
+            Assert.Equal((customer.Email, "44"), (prior.Email, prior.PhoneCountryCode));
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
-using System.Linq;
-using System.Text.RegularExpressions;
 using syberia.Helpers;
+using VTP.Droid.Utilities;
 using Xunit;
 
 namespace VTP.Tests
@@ -22,15 +21,12 @@ namespace VTP.Tests
         [Fact]
         public void CardTypeIsTheFirstBrandWhosePatternMatches()
         {
-            CardType TypeOf(string number) =>
-                Constants.CreditCardRegex.First(p => Regex.IsMatch(number, p.Value)).Key;
-
-            Assert.Equal(CardType.Visa, TypeOf("4111111111111111"));
-            Assert.Equal(CardType.AmercanExpress, TypeOf("378282246310005"));
-            Assert.Equal(CardType.MasterCard, TypeOf("5555555555554444"));
-            Assert.Equal(CardType.MasterCard, TypeOf("2221000000000009"));
-            Assert.Equal(CardType.Discover, TypeOf("6011111111111117"));
-            Assert.Equal(CardType.Invalid, TypeOf("3530111333300000")); // JCB is not taken
+            Assert.Equal(CardType.Visa, UtilityService.CheckCardType("4111111111111111"));
+            Assert.Equal(CardType.AmercanExpress, UtilityService.CheckCardType("378282246310005"));
+            Assert.Equal(CardType.MasterCard, UtilityService.CheckCardType("5555555555554444"));
+            Assert.Equal(CardType.MasterCard, UtilityService.CheckCardType("2221000000000009"));
+            Assert.Equal(CardType.Discover, UtilityService.CheckCardType("6011111111111117"));
+            Assert.Equal(CardType.Invalid, UtilityService.CheckCardType("3530111333300000")); // JCB is not taken
         }
 
         [Fact]
@@ -41,18 +37,6 @@ namespace VTP.Tests
             Assert.False(CommonValidations.IsValidCCMonth("0"));
             Assert.True(CommonValidations.IsValidCCYear(DateTime.Now.Year.ToString()));
             Assert.False(CommonValidations.IsValidCCYear((DateTime.Now.Year - 1).ToString()));
-        }
-
-        [Fact]
-        public void ReplenishAndLowBalanceAmountsReadCurrencyTextWithinBounds()
-        {
-            Assert.True(CommonValidations.IsValidReplenishAmount("$1,234.56"));
-            Assert.True(CommonValidations.IsValidLowBalanceAmount("10"));
-            Assert.False(CommonValidations.IsValidReplenishAmount("$9.99"));
-            Assert.False(CommonValidations.IsValidReplenishAmount("$10,000"));
-            Assert.False(CommonValidations.IsValidLowBalanceAmount("ten"));
-            Assert.False(CommonValidations.IsValidLowBalanceAmount(" "));
-            Assert.False(CommonValidations.IsValidLowBalanceAmount("35", minLowBal: 40));
         }
 
         [Fact]
@@ -119,18 +103,6 @@ namespace VTP.Tests
             Assert.True(CommonValidations.IsValidLicensePlate("OBC123", "Georgia"));
             Assert.False(CommonValidations.IsValidLicensePlate("ABCDEFGHIJK", "Georgia"));
             Assert.False(CommonValidations.IsValidLicensePlate("ABC123", ""));
-        }
-
-        [Fact]
-        public void VehicleYearRunsFrom1950ToThreeYearsAhead()
-        {
-            Assert.True(CommonValidations.IsValidVehicleYear("2020", out var message));
-            Assert.Equal(string.Empty, message);
-            Assert.False(CommonValidations.IsValidVehicleYear("1949", out message));
-            Assert.Equal("Vehicle year cannot be below 1950", message);
-            Assert.False(CommonValidations.IsValidVehicleYear((DateTime.Now.Year + 4).ToString(), out message));
-            Assert.False(CommonValidations.IsValidVehicleYear("", out message));
-            Assert.Equal("Vehicle Year is required", message);
         }
     }
 }

@@ -370,6 +370,7 @@ namespace Android.Widget
     public abstract class Filter : Java.Lang.Object
     {
         int generation;
+        Task worker = Task.CompletedTask;
 
         protected abstract FilterResults PerformFiltering(ICharSequence constraint);
 
@@ -377,13 +378,14 @@ namespace Android.Widget
 
         public virtual string ConvertResultToString(Java.Lang.Object resultValue) => resultValue?.ToString() ?? "";
 
-        // Filtering runs off the UI thread; only the latest request's results are published.
+        // Filtering runs off the UI thread on one worker, one request after another; only the
+        // latest request's results are published.
         public void InvokeFilter(string constraint)
         {
             var mine = ++generation;
             var text = new Java.Lang.String(constraint);
             Looper.BeginWork();
-            Task.Run(() =>
+            worker = worker.ContinueWith(_ =>
             {
                 try
                 {
@@ -404,7 +406,7 @@ namespace Android.Widget
                 {
                     Looper.EndWork();
                 }
-            });
+            }, TaskScheduler.Default);
         }
 
         protected class FilterResults : Java.Lang.Object

@@ -26,9 +26,7 @@ namespace VTP.Model
         public string CreditCardType { get; set; }
         public DateTime CreditCardExpiration { get; set; }
         public string BillingPostalCode { get; set; }
-        public string Email { get; set; }
         public string DayPhone { get; set; }
-        public string PhoneCountryCode { get; set; }
         public string Address1 { get; set; }
         public string Address2 { get; set; }
         public string City { get; set; }

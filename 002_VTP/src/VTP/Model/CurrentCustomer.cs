@@ -17,7 +17,6 @@ namespace VTP.Model
         public CCPaymentDetails PaymentDetails { get; private set; }
         public ReserveTripDetails ReserveTripDetails { get; private set; }
         public SearchCustomerResponse SearchCustomerResponse { get; private set; }
-        public LoginResponse LoginAccountInfo { get; private set; }
         public CustomerSummary AccountSummary { get; private set; }
         public GetAlertsResponse GetAlertsResponse { get; private set; }
         public SignInType SignInType { get; set; }
@@ -37,7 +36,12 @@ namespace VTP.Model
 
         public void SetCloseAccountSearch(SearchCustomerResponse search) => SearchCustomerResponse = search;
 
-        public void SetLoginAccountInfo(LoginResponse login) => LoginAccountInfo = login;
+        /// <summary>
+        /// The sign-in reply is not kept: no screen reads it.
+        /// </summary>
+        public void SetLoginAccountInfo(LoginResponse login)
+        {
+        }
 
         public void SetAccountSummary(CustomerSummary summary) => AccountSummary = summary;
 

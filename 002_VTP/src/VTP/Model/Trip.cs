@@ -74,8 +74,6 @@ namespace VTP.Model
     public class IsTransponderAssignedResponse : BaseApiResponse
     {
         public bool IsAssigned { get; set; }
-        public string TransponderNumber { get; set; }
-        public uint? AccountNumber { get; set; }
     }
 
     /// <summary>

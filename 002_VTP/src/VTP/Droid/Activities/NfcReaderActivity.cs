@@ -15,8 +15,7 @@ namespace VTP.Droid.Activities
 {
     /// <summary>
     /// Connects the hang tag by NFC: the tag's number (its NDEF text record) is paired with the
-    /// reserved trip, then the registration is complete. When a number was entered on the hang-tag
-    /// screen, the tag touched must carry it.
+    /// reserved trip, then the registration is complete. An empty or unreadable tag is refused.
     /// </summary>
     [Activity(Label = "", ScreenOrientation = ScreenOrientation.Portrait)]
     public class NfcReaderActivity : UpFinishesActivity, NfcAdapter.IReaderCallback
@@ -56,8 +55,7 @@ namespace VTP.Droid.Activities
 
         private async void OnTagRead(string number)
         {
-            var entered = Transponder.TransponderNumber?.Trim();
-            if (string.IsNullOrWhiteSpace(number) || !string.IsNullOrEmpty(entered) && entered != number.Trim())
+            if (string.IsNullOrWhiteSpace(number))
             {
                 Toast.MakeText(this, StringConstants.InvalidTransponder, ToastLength.Long).Show();
                 return;

@@ -196,7 +196,6 @@ namespace VTP.Droid.Activities
                 LoginGuid = response.Guid;
                 CurrentCustomerInfo.SignInType = signInType;
                 CurrentCustomerInfo.CurrentUserType = CurrentUserType.Customer;
-                CurrentCustomerInfo.SetLoginAccountInfo(response);
 
                 if (response.IsEnrollment == true)
                 {

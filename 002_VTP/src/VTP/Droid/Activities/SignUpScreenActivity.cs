@@ -24,6 +24,7 @@ using syberia.Core.ApiAccessor.Exceptions;
 using syberia.Droid.ApiAccessor.Exceptions;
 using VTP.Droid.Utilities;
 using VTP.Droid.ApiAccessor;
+using VTP.Droid.Extensions;
 using VTP.ViewModels;
 
 namespace VTP.Droid.Activities
@@ -353,7 +354,7 @@ namespace VTP.Droid.Activities
 
                     CurrentCustomerInfo.SetReserveTripDetails(reserveTripDetails);
 
-                    if (result.EstimatedEndDate != null && result.EstimatedEndDate < DateTime.Now)
+                    if (result.EstimatedEndDate != null && result.EstimatedEndDate < DateTime.Now.EasternTime())
                     {
                         RunOnUiThread(() =>
                         {

@@ -69,7 +69,6 @@ namespace VTP.Droid.Activities
 
         private void OnContinueButtonClick(object sender, EventArgs e)
         {
-            CommonServiceLocator.ServiceLocator.Current.GetInstance<VTP.Droid.ViewModels.VerifyTransponderViewModel>().TransponderNumber = TransponderNumberEditText.Text;
             Intent intent = new Intent(this, typeof(NfcReaderActivity));
             StartActivity(intent);
         }

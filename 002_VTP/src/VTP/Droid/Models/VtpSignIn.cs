@@ -83,6 +83,11 @@ namespace VTP.Droid.Models
 
 			try
 			{
+				if (email != null && !ValidateLoginCustomer(email))
+				{
+					ClearLoginDetails();
+				}
+
 				var logoutDateTime = RealmDataAccess.GetData(RealmWrapper.LOGOUTDATE);
 
 				if (logoutDateTime != null)
@@ -107,11 +112,6 @@ namespace VTP.Droid.Models
 				if (response == null || response != null && !response.IsSuccessful)
 				{
 					return response;
-				}
-
-				if (email != null && !ValidateLoginCustomer(email))
-				{
-					ClearLoginDetails();
 				}
 
 				RealmWrapper.SaveData(RealmWrapper.CURRENTCUSTOMERSUMMARY, JsonConvert.SerializeObject(response.VTPCustomer), RealmWrapper.DURATION2000DAYS);
