@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Android.App;
-using Android.Views;
 using StandIn;
 
 namespace Device
@@ -65,12 +64,6 @@ namespace Device
             get => Phone.FingerEnrolled;
             set => Phone.FingerEnrolled = value;
         }
-
-        public Activity CurrentActivity => Looper.Invoke(() => Phone.Top);
-
-        public View FindView(string id) => Looper.Invoke(() => Input.Find(id));
-
-        public T FindView<T>(string id) where T : View => (T)FindView(id);
 
         // The app keeps its data under the home folder (SpecialFolder.Personal), so each device
         // gets its own by pointing HOME at its data folder before the app starts.

@@ -16,10 +16,6 @@ namespace AndroidX.AppCompat.App
         public abstract void SetDisplayHomeAsUpEnabled(bool showHomeAsUp);
 
         public abstract void SetHomeButtonEnabled(bool enabled);
-
-        public abstract void SetDisplayShowTitleEnabled(bool showTitle);
-
-        public abstract string Title { get; set; }
     }
 
     internal sealed class SupportActionBar : ActionBar
@@ -35,15 +31,13 @@ namespace AndroidX.AppCompat.App
 
         public bool ShowTitle { get; private set; } = true;
 
-        public override string Title { get; set; }
+        public string Title { get; set; }
 
         public override void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
 
         public override void SetHomeButtonEnabled(bool enabled)
         {
         }
-
-        public override void SetDisplayShowTitleEnabled(bool showTitle) => ShowTitle = showTitle;
     }
 
     public class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
@@ -87,10 +81,6 @@ namespace AndroidX.AppCompat.App
                 dialog = new AlertDialog(context);
             }
 
-            public Builder(Context context, int themeResId) : this(context)
-            {
-            }
-
             public virtual Builder SetTitle(string title)
             {
                 dialog.SetTitle(title);
@@ -124,12 +114,6 @@ namespace AndroidX.AppCompat.App
             public virtual Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.SetButton(Android.App.AlertDialog.ButtonNegative, text, handler);
-                return this;
-            }
-
-            public virtual Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler)
-            {
-                dialog.SetButton(Android.App.AlertDialog.ButtonNeutral, text, handler);
                 return this;
             }
 
@@ -173,10 +157,6 @@ namespace AndroidX.Core.Content
     public class ContextCompat : Java.Lang.Object
     {
         public static IExecutor GetMainExecutor(Context context) => MainExecutor.Instance;
-
-        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id) => context.GetDrawable(id);
-
-        public static Android.Graphics.Color GetColor(Context context, int id) => context.Resources.GetColor(id);
     }
 
     internal sealed class MainExecutor : Java.Lang.Object, IExecutor

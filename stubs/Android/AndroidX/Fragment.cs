@@ -22,8 +22,6 @@ namespace AndroidX.Fragment.App
 
         public FragmentActivity Activity { get; internal set; }
 
-        public Context Context => Activity;
-
         public Bundle Arguments { get; set; }
 
         public View View { get; internal set; }
@@ -31,8 +29,6 @@ namespace AndroidX.Fragment.App
         public bool IsAdded { get; internal set; }
 
         public FragmentManager FragmentManager => Activity?.SupportFragmentManager;
-
-        public FragmentManager ParentFragmentManager => FragmentManager;
 
         public Resources Resources => Resources.Instance;
 
@@ -84,10 +80,6 @@ namespace AndroidX.Fragment.App
 
         public virtual void StartActivity(Intent intent) => Activity.StartActivity(intent);
 
-        public virtual void StartActivityForResult(Intent intent, int requestCode) => Activity.StartActivityForResult(intent, requestCode);
-
-        public string GetString(int resId) => Resources.GetString(resId);
-
         internal virtual void CreateView(ViewGroup container)
         {
             View = OnCreateView(LayoutInflater.From(Activity), container, null);
@@ -110,8 +102,6 @@ namespace AndroidX.Fragment.App
     public class DialogFragment : Fragment
     {
         internal Dialog ShownDialog;
-
-        public Dialog Dialog => ShownDialog;
 
         public bool Cancelable { get; set; } = true;
 
@@ -227,10 +217,6 @@ namespace AndroidX.Fragment.App
         public int BackStackEntryCount => backStack.Count;
 
         public virtual FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-
-        public Fragment FindFragmentByTag(string tag) => added.LastOrDefault(f => f.Tag == tag);
-
-        public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.ContainerId == id);
 
         public void PopBackStack()
         {

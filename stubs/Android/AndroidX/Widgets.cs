@@ -25,19 +25,9 @@ namespace AndroidX.RecyclerView.Widget
 
         public virtual void SetAdapter(Adapter adapter)
         {
-            if (this.adapter != null)
-            {
-                this.adapter.Changed -= RequestLayout;
-            }
             this.adapter = adapter;
-            if (adapter != null)
-            {
-                adapter.Changed += RequestLayout;
-            }
             RequestLayout();
         }
-
-        public Adapter GetAdapter() => adapter;
 
         public virtual void SetLayoutManager(LayoutManager layout)
         {
@@ -74,8 +64,6 @@ namespace AndroidX.RecyclerView.Widget
 
         public abstract class Adapter : Java.Lang.Object
         {
-            internal event Action Changed;
-
             public abstract int ItemCount { get; }
 
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
@@ -83,16 +71,6 @@ namespace AndroidX.RecyclerView.Widget
             public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
 
             public virtual int GetItemViewType(int position) => 0;
-
-            public virtual long GetItemId(int position) => -1;
-
-            public void NotifyDataSetChanged() => Changed?.Invoke();
-
-            public void NotifyItemChanged(int position) => Changed?.Invoke();
-
-            public void NotifyItemInserted(int position) => Changed?.Invoke();
-
-            public void NotifyItemRemoved(int position) => Changed?.Invoke();
         }
 
         public abstract class ViewHolder : Java.Lang.Object
@@ -107,10 +85,6 @@ namespace AndroidX.RecyclerView.Widget
             internal int Position { get; set; } = -1;
 
             public int AdapterPosition => Position;
-
-            public int LayoutPosition => Position;
-
-            public int BindingAdapterPosition => Position;
         }
 
         public abstract class LayoutManager : Java.Lang.Object
@@ -124,23 +98,13 @@ namespace AndroidX.RecyclerView.Widget
 
     public class LinearLayoutManager : RecyclerView.LayoutManager
     {
-        public const int Vertical = 1;
-        public const int Horizontal = 0;
-
         public LinearLayoutManager(Context context)
-        {
-        }
-
-        public LinearLayoutManager(Context context, int orientation, bool reverseLayout)
         {
         }
     }
 
     public class DividerItemDecoration : RecyclerView.ItemDecoration
     {
-        public const int Vertical = 1;
-        public const int Horizontal = 0;
-
         public DividerItemDecoration(Context context, int orientation)
         {
         }
@@ -174,11 +138,7 @@ namespace AndroidX.ViewPager.Widget
 {
     public abstract class PagerAdapter : Java.Lang.Object
     {
-        internal event Action Changed;
-
         public abstract int Count { get; }
-
-        public virtual void NotifyDataSetChanged() => Changed?.Invoke();
     }
 
     public class ViewPager : ViewGroup
@@ -201,10 +161,6 @@ namespace AndroidX.ViewPager.Widget
             {
                 adapter = value;
                 current = 0;
-                if (adapter != null)
-                {
-                    adapter.Changed += ShowPage;
-                }
                 ShowPage();
             }
         }
@@ -214,8 +170,6 @@ namespace AndroidX.ViewPager.Widget
             get => current;
             set => SetCurrentItem(value, true);
         }
-
-        public int OffscreenPageLimit { get; set; }
 
         public void SetCurrentItem(int item, bool smoothScroll)
         {
@@ -286,25 +240,19 @@ namespace AndroidX.Biometric
     {
         public const int BiometricSuccess = 0;
         public const int BiometricErrorNoneEnrolled = 11;
-        public const int BiometricErrorNoHardware = 12;
 
         public static BiometricManager From(Context context) => new BiometricManager();
 
         public virtual int CanAuthenticate() => Phone.FingerEnrolled ? BiometricSuccess : BiometricErrorNoneEnrolled;
 
-        public virtual int CanAuthenticate(int authenticators) => CanAuthenticate();
-
         public static class Authenticators
         {
             public const int BiometricStrong = 15;
-            public const int BiometricWeak = 255;
-            public const int DeviceCredential = 32768;
         }
     }
 
     public class BiometricPrompt : Java.Lang.Object
     {
-        public const int ErrorLockout = 7;
         public const int ErrorUserCanceled = 10;
         public const int ErrorNoBiometrics = 11;
         public const int ErrorNegativeButton = 13;
@@ -329,11 +277,6 @@ namespace AndroidX.Biometric
             }
             Info = info;
             Phone.ShowPrompt(this);
-        }
-
-        public virtual void CancelAuthentication()
-        {
-            Phone.ClosePrompt(this);
         }
 
         void Run(Action action) => executor.Execute(new Runnable(action));
@@ -393,7 +336,6 @@ namespace AndroidX.Biometric
         {
             internal string Title;
             internal string Subtitle;
-            internal string Description;
             internal string NegativeButtonText;
 
             public class Builder : Java.Lang.Object
@@ -411,12 +353,6 @@ namespace AndroidX.Biometric
                 public virtual Builder SetSubtitle(string subtitle)
                 {
                     info.Subtitle = subtitle;
-                    return this;
-                }
-
-                public virtual Builder SetDescription(string description)
-                {
-                    info.Description = description;
                     return this;
                 }
 

@@ -17,8 +17,7 @@ namespace Android.App
     public enum Result
     {
         Canceled = 0,
-        Ok = -1,
-        FirstUser = 1
+        Ok = -1
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -58,8 +57,6 @@ namespace Android.App
         public string DataScheme { get; set; }
 
         public string DataPath { get; set; }
-
-        public string DataHost { get; set; }
 
         public string[] DataSchemes { get; set; }
 
@@ -119,20 +116,10 @@ namespace Android.App
 
         public virtual MenuInflater MenuInflater => new MenuInflater(this);
 
-        public virtual LayoutInflater LayoutInflater => LayoutInflater.From(this);
-
-        public View CurrentFocus => Phone.Focused;
-
         public virtual void SetContentView(int layoutResID)
         {
             Content.RemoveAllViews();
             Inflater.Inflate(this, layoutResID, Content, true);
-        }
-
-        public virtual void SetContentView(View view)
-        {
-            Content.RemoveAllViews();
-            Content.AddView(view);
         }
 
         public T FindViewById<T>(int id) where T : View => Content.FindViewById<T>(id);
@@ -172,11 +159,6 @@ namespace Android.App
             Phone.StartActivity(this, intent, requestCode);
         }
 
-        public virtual void StartActivityForResult(Type activityType, int requestCode)
-        {
-            StartActivityForResult(new Intent(this, activityType), requestCode);
-        }
-
         public virtual void InvalidateOptionsMenu()
         {
             Looper.Post(() =>
@@ -197,11 +179,6 @@ namespace Android.App
                 show = OnPrepareOptionsMenu(menu);
             }
             OptionsMenu = show ? menu : new StandIn.Menu(this);
-        }
-
-        public void RequestPermissions(string[] permissions, int requestCode)
-        {
-            Looper.Post(() => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(p => Permission.Granted).ToArray()));
         }
 
         protected virtual void OnCreate(Bundle savedInstanceState)

@@ -27,10 +27,6 @@ namespace Android.App
             Window = new FrameLayout(context);
         }
 
-        public Dialog(Context context, int themeResId) : this(context)
-        {
-        }
-
         public Context Context { get; }
 
         internal Activity Owner { get; }
@@ -94,14 +90,6 @@ namespace Android.App
             Window.AddView(view);
         }
 
-        public void SetContentView(int layoutResID)
-        {
-            Window.RemoveAllViews();
-            Inflater.Inflate(Context, layoutResID, Window, true);
-        }
-
-        public T FindViewById<T>(int id) where T : View => Window.FindViewById<T>(id);
-
         internal void SetButton(int which, string text, EventHandler<DialogClickEventArgs> handler)
         {
             Buttons.RemoveAll(b => b.Which == which);
@@ -144,13 +132,8 @@ namespace Android.App
     {
         public const int ButtonPositive = -1;
         public const int ButtonNegative = -2;
-        public const int ButtonNeutral = -3;
 
         protected AlertDialog(Context context) : base(context)
-        {
-        }
-
-        protected AlertDialog(Context context, int themeResId) : base(context)
         {
         }
 
@@ -163,13 +146,9 @@ namespace Android.App
 
         public void SetButton2(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(ButtonNegative, text, handler);
 
-        public void SetButton3(string text, EventHandler<DialogClickEventArgs> handler) => SetButton(ButtonNeutral, text, handler);
-
         public void SetInverseBackgroundForced(bool forceInverseBackground)
         {
         }
-
-        public void SetView(View view) => SetContentView(view);
 
         public class Builder : Java.Lang.Object
         {
@@ -202,12 +181,6 @@ namespace Android.App
                 return this;
             }
 
-            public virtual Builder SetView(View view)
-            {
-                dialog.SetView(view);
-                return this;
-            }
-
             public virtual Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.SetButton(ButtonPositive, text, handler);
@@ -217,12 +190,6 @@ namespace Android.App
             public virtual Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.SetButton(ButtonNegative, text, handler);
-                return this;
-            }
-
-            public virtual Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler)
-            {
-                dialog.SetButton(ButtonNeutral, text, handler);
                 return this;
             }
 
@@ -281,11 +248,7 @@ namespace Android.App
 
     public enum NotificationImportance
     {
-        None = 0,
-        Min = 1,
-        Low = 2,
-        Default = 3,
-        High = 4
+        Default = 3
     }
 
     public sealed class NotificationChannel : Java.Lang.Object

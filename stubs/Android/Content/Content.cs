@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using Android.App;
 using Android.Content.PM;
 using Android.Content.Res;
@@ -29,7 +28,6 @@ namespace Android.Content
         public const string ConnectivityService = "connectivity";
         public const string NotificationService = "notification";
         public const string KeyguardService = "keyguard";
-        public const string InputMethodService = "input_method";
 
         public virtual Context ApplicationContext => Android.App.Application.Instance;
 
@@ -42,8 +40,6 @@ namespace Android.Content
         public virtual string PackageName => StandIn.Res.PackageName;
 
         public Drawable GetDrawable(int id) => Resources.GetDrawable(id);
-
-        public string GetString(int resId) => Resources.GetString(resId);
 
         public virtual Java.Lang.Object GetSystemService(string name) => Phone.SystemService(name);
 
@@ -76,17 +72,11 @@ namespace Android.Content
     {
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionDial = "android.intent.action.DIAL";
-        public const string ActionSend = "android.intent.action.SEND";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 
         public Intent()
         {
-        }
-
-        public Intent(string action)
-        {
-            Action = action;
         }
 
         public Intent(string action, Android.Net.Uri uri)
@@ -120,18 +110,6 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetAction(string action)
-        {
-            Action = action;
-            return this;
-        }
-
-        public Intent SetData(Android.Net.Uri data)
-        {
-            Data = data;
-            return this;
-        }
-
         public Intent SetFlags(ActivityFlags flags)
         {
             Flags = flags;
@@ -148,17 +126,7 @@ namespace Android.Content
 
         public Intent PutExtra(string name, int value) => Put(name, value);
 
-        public Intent PutExtra(string name, long value) => Put(name, value);
-
-        public Intent PutExtra(string name, double value) => Put(name, value);
-
         public Intent PutExtra(string name, string value) => Put(name, value);
-
-        public Intent PutExtras(Bundle extras)
-        {
-            Bag.PutAll(extras);
-            return this;
-        }
 
         public Intent ReplaceExtras(Bundle extras)
         {
@@ -172,15 +140,9 @@ namespace Android.Content
             return this;
         }
 
-        public bool HasExtra(string name) => Extras != null && Extras.ContainsKey(name);
-
         public bool GetBooleanExtra(string name, bool defaultValue) => Extras?.Get<bool?>(name) ?? defaultValue;
 
         public int GetIntExtra(string name, int defaultValue) => Extras?.Get<int?>(name) ?? defaultValue;
-
-        public long GetLongExtra(string name, long defaultValue) => Extras?.Get<long?>(name) ?? defaultValue;
-
-        public double GetDoubleExtra(string name, double defaultValue) => Extras?.Get<double?>(name) ?? defaultValue;
 
         public string GetStringExtra(string name) => Extras?.Get<string>(name);
 
@@ -234,40 +196,15 @@ namespace Android.OS
             }
         }
 
-        public bool ContainsKey(string key) => values.ContainsKey(key);
-
-        public ICollection<string> KeySet() => values.Keys.ToList();
-
         public void PutBoolean(string key, bool value) => Put(key, value);
 
         public bool GetBoolean(string key) => GetBoolean(key, false);
 
         public bool GetBoolean(string key, bool defaultValue) => Get<bool?>(key) ?? defaultValue;
-
-        public void PutInt(string key, int value) => Put(key, value);
-
-        public int GetInt(string key) => GetInt(key, 0);
-
-        public int GetInt(string key, int defaultValue) => Get<int?>(key) ?? defaultValue;
-
-        public void PutLong(string key, long value) => Put(key, value);
-
-        public long GetLong(string key) => Get<long?>(key) ?? 0;
-
-        public void PutString(string key, string value) => Put(key, value);
-
-        public string GetString(string key) => Get<string>(key);
-
-        public string GetString(string key, string defaultValue) => Get<string>(key) ?? defaultValue;
     }
 
     public enum BuildVersionCodes
     {
-        O = 26,
-        P = 28,
-        Q = 29,
-        R = 30,
-        S = 31,
         Tiramisu = 33
     }
 
@@ -278,8 +215,6 @@ namespace Android.OS
         public static string Device => "device";
 
         public static string Model => "StandIn Phone";
-
-        public static string Manufacturer => "StandIn";
 
         public class VERSION : Java.Lang.Object
         {
@@ -296,35 +231,26 @@ namespace Android.Content.PM
     public enum ConfigChanges
     {
         Orientation = 0x80,
-        KeyboardHidden = 0x20,
-        ScreenSize = 0x400
+        KeyboardHidden = 0x20
     }
 
     public enum LaunchMode
     {
-        Multiple = 0,
-        SingleTop = 1,
-        SingleTask = 2,
-        SingleInstance = 3
+        SingleTop = 1
     }
 
     public enum ScreenOrientation
     {
-        Unspecified = -1,
-        Landscape = 0,
         Portrait = 1
     }
 
     public enum Permission
     {
-        Denied = -1,
-        Granted = 0
     }
 
     [Flags]
     public enum PackageInfoFlags
     {
-        Activities = 1
     }
 
     public class PackageInfo : Java.Lang.Object

@@ -15,27 +15,11 @@ namespace Android.Graphics
 
         public int ToArgb { get; }
 
-        public byte A => (byte)(ToArgb >> 24);
-
-        public byte R => (byte)(ToArgb >> 16);
-
-        public byte G => (byte)(ToArgb >> 8);
-
-        public byte B => (byte)ToArgb;
-
         public static Color Black => Argb(255, 0, 0, 0);
-
-        public static Color White => Argb(255, 255, 255, 255);
 
         public static Color Red => Argb(255, 255, 0, 0);
 
         public static Color Blue => Argb(255, 0, 0, 255);
-
-        public static Color Green => Argb(255, 0, 255, 0);
-
-        public static Color Gray => Argb(255, 136, 136, 136);
-
-        public static Color Transparent => Argb(0, 0, 0, 0);
 
         public static Color Argb(int alpha, int red, int green, int blue) => new Color((alpha << 24) | (red << 16) | (green << 8) | blue);
 
@@ -90,8 +74,6 @@ namespace Android.Net
 
         public abstract string Path { get; }
 
-        public abstract string Host { get; }
-
         sealed class StringUri : Uri
         {
             readonly string text;
@@ -102,8 +84,6 @@ namespace Android.Net
             }
 
             public override string Scheme => text.Contains(":") ? text.Substring(0, text.IndexOf(':')) : null;
-
-            public override string Host => System.Uri.TryCreate(text, UriKind.Absolute, out var uri) ? uri.Host : null;
 
             public override string Path => System.Uri.TryCreate(text, UriKind.Absolute, out var uri) ? uri.AbsolutePath : null;
 

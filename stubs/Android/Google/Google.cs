@@ -19,8 +19,6 @@ namespace Google.Android.Material.BottomNavigation
 
         internal StandIn.Menu Items { get; set; }
 
-        public IMenu Menu => Items;
-
         internal int SelectedItemIdQuiet
         {
             set => selected = value;
@@ -109,8 +107,6 @@ namespace Google.Android.Material.Snackbar
 {
     public class Snackbar : Java.Lang.Object
     {
-        public const int LengthIndefinite = -2;
-        public const int LengthShort = -1;
         public const int LengthLong = 0;
 
         readonly global::Android.Views.View view;
@@ -130,13 +126,6 @@ namespace Google.Android.Material.Snackbar
         {
             ActionText = text;
             action = v => listener?.OnClick(v);
-            return this;
-        }
-
-        public Snackbar SetAction(string text, Action<global::Android.Views.View> clickHandler)
-        {
-            ActionText = text;
-            action = clickHandler;
             return this;
         }
 

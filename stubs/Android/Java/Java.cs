@@ -62,10 +62,6 @@ namespace Java.Lang
 
     public class Throwable : System.Exception
     {
-        public Throwable()
-        {
-        }
-
         public Throwable(string message) : base(message)
         {
         }
@@ -73,10 +69,6 @@ namespace Java.Lang
 
     public class Exception : Throwable
     {
-        public Exception()
-        {
-        }
-
         public Exception(string message) : base(message)
         {
         }
@@ -84,10 +76,6 @@ namespace Java.Lang
 
     public class RuntimeException : Exception
     {
-        public RuntimeException()
-        {
-        }
-
         public RuntimeException(string message) : base(message)
         {
         }
@@ -95,10 +83,6 @@ namespace Java.Lang
 
     public class IllegalArgumentException : RuntimeException
     {
-        public IllegalArgumentException()
-        {
-        }
-
         public IllegalArgumentException(string message) : base(message)
         {
         }
@@ -131,8 +115,6 @@ namespace Java.Util
                 items.Add(item);
             }
         }
-
-        public int Size() => items.Count;
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }

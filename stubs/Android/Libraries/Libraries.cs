@@ -1,7 +1,6 @@
-// Stand-in for the Android-only libraries: Acr.UserDialogs, AndHUD, JimBobBennett's AppCompat
-// navigation service, MvvmLight's Android DispatcherHelper, Xamarin.Essentials' Platform,
-// Xamarin.Auth (imported only), ZXing.Net.Mobile's scanner (answered by the device's `scan`
-// command) and AppCenter's start and crash service.
+// Stand-in for these Android-only libraries: Acr.UserDialogs, AndHUD, JimBobBennett's AppCompat
+// navigation service, MvvmLight's Android DispatcherHelper, Xamarin.Essentials' Platform and
+// ZXing.Net.Mobile's scanner (answered by the device's `scan` command).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,8 +30,6 @@ namespace AndroidHUD
 {
     public enum MaskType
     {
-        None = 1,
-        Clear = 2,
         Black = 3
     }
 
@@ -129,18 +126,6 @@ namespace GalaSoft.MvvmLight.Threading
         public static void Initialize()
         {
         }
-
-        public static void CheckBeginInvokeOnUI(Action action)
-        {
-            if (Looper.IsUiThread)
-            {
-                action();
-            }
-            else
-            {
-                Looper.Post(action);
-            }
-        }
     }
 }
 
@@ -194,7 +179,5 @@ namespace ZXing.Mobile
             var format = options?.PossibleFormats?.FirstOrDefault() ?? ZXing.BarcodeFormat.QR_CODE;
             return Phone.OpenScanner(TopText, BottomText, format);
         }
-
-        public Task<ZXing.Result> Scan() => Scan(Phone.Top, new MobileBarcodeScanningOptions());
     }
 }

@@ -235,19 +235,9 @@ namespace StandIn
 
         internal bool Visible { get; set; } = true;
 
-        public bool IsEnabled => Enabled;
-
-        public bool IsVisible => Visible;
-
         public IMenuItem SetEnabled(bool enabled)
         {
             Enabled = enabled;
-            return this;
-        }
-
-        public IMenuItem SetVisible(bool visible)
-        {
-            Visible = visible;
             return this;
         }
     }

@@ -36,8 +36,6 @@ namespace StandIn
 
         public static Activity Top => Stack.LastOrDefault(a => !a.IsDestroyed);
 
-        public static IReadOnlyList<Activity> Activities => Stack.ToList();
-
         internal static View Focused { get; set; }
 
         internal static Google.Android.Material.Snackbar.Snackbar Snackbar { get; set; }

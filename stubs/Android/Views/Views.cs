@@ -19,20 +19,13 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0,
-        CenterHorizontal = 1,
-        CenterVertical = 16,
-        Center = 17,
-        Top = 48,
-        Bottom = 80
+        Center = 17
     }
 
     [Flags]
     public enum SoftInput
     {
-        StateUnspecified = 0,
-        AdjustResize = 16,
-        AdjustPan = 32
+        AdjustResize = 16
     }
 
     public class ContextThemeWrapper : ContextWrapper
@@ -43,7 +36,6 @@ namespace Android.Views
     {
         ViewStates visibility;
         bool enabled = true;
-        IOnClickListener clickListener;
 
         public View(Context context)
         {
@@ -60,7 +52,7 @@ namespace Android.Views
 
         internal string BackgroundName { get; private set; }
 
-        internal int ClickHandlerCount => (clickHandlers?.GetInvocationList().Length ?? 0) + (clickListener != null ? 1 : 0);
+        internal int ClickHandlerCount => clickHandlers?.GetInvocationList().Length ?? 0;
 
         EventHandler clickHandlers;
 
@@ -103,17 +95,11 @@ namespace Android.Views
             }
         }
 
-        public void SetOnClickListener(IOnClickListener listener)
-        {
-            clickListener = listener;
-        }
-
         public virtual bool PerformClick()
         {
             var handlers = clickHandlers;
             handlers?.Invoke(this, EventArgs.Empty);
-            clickListener?.OnClick(this);
-            return handlers != null || clickListener != null;
+            return handlers != null;
         }
 
         public virtual bool RequestFocus()
@@ -190,11 +176,7 @@ namespace Android.Views
         {
         }
 
-        public int ChildCount => children.Count;
-
         internal IReadOnlyList<View> Children => children;
-
-        public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
 
         public virtual void AddView(View child)
         {
@@ -248,22 +230,12 @@ namespace Android.Views
     {
         int ItemId { get; }
 
-        bool IsEnabled { get; }
-
-        bool IsVisible { get; }
-
         IMenuItem SetEnabled(bool enabled);
-
-        IMenuItem SetVisible(bool visible);
     }
 
     public interface IMenu : IJavaObject
     {
         IMenuItem GetItem(int index);
-
-        IMenuItem FindItem(int id);
-
-        int Size();
     }
 
     public class LayoutInflater : Java.Lang.Object

@@ -19,8 +19,6 @@ namespace Android.Widget
 
         Java.Lang.Object GetItem(int position);
 
-        long GetItemId(int position);
-
         View GetView(int position, View convertView, ViewGroup parent);
     }
 
@@ -98,8 +96,6 @@ namespace Android.Widget
         public ArrayAdapter(Context context, int textViewResourceId, IList<T> objects) : base(context, textViewResourceId, objects.ToList())
         {
         }
-
-        public new T GetItem(int position) => (T)Items[position];
     }
 
     public abstract class AdapterView : ViewGroup
@@ -271,12 +267,6 @@ namespace Android.Widget
     {
         public ListView(Context context) : base(context)
         {
-        }
-
-        public IListAdapter Adapter
-        {
-            get => (IListAdapter)RawAdapter;
-            set => SetRawAdapter(value);
         }
     }
 

@@ -19,12 +19,8 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
-        Null = 0,
-        ClassText = 1,
         ClassNumber = 2,
-        ClassPhone = 3,
-        TextFlagCapCharacters = 4096,
-        TextVariationPassword = 128
+        TextFlagCapCharacters = 4096
     }
 
     public interface ISpanned : ICharSequence
@@ -198,11 +194,7 @@ namespace Android.Widget
 
         public virtual void SetFilters(IInputFilter[] filters) => this.filters = filters?.ToArray() ?? new IInputFilter[0];
 
-        public virtual IInputFilter[] GetFilters() => filters.ToArray();
-
         public void AddTextChangedListener(ITextWatcher watcher) => watchers.Add(watcher);
-
-        public void RemoveTextChangedListener(ITextWatcher watcher) => watchers.Remove(watcher);
 
         // A key press: the character goes in at the end, through the input filters.
         internal void TypeChar(char c)

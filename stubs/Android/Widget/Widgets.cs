@@ -9,7 +9,6 @@ namespace Android.Widget
 {
     public enum Orientation
     {
-        Horizontal = 0,
         Vertical = 1
     }
 
@@ -79,8 +78,6 @@ namespace Android.Widget
         public ProgressBar(Context context) : base(context)
         {
         }
-
-        public virtual int Progress { get; set; }
     }
 
     public class DatePicker : FrameLayout
@@ -148,8 +145,6 @@ namespace Android.Widget
         }
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
-
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context.GetString(resId));
 
         public virtual void SetGravity(GravityFlags gravity, int xOffset, int yOffset)
         {
