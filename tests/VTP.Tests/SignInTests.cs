@@ -141,7 +141,9 @@ namespace VTP.Tests
 
             Assert.Contains("alertbadge TextView \"1\"", device.Run("push Your card was declined"));
             var alerts = device.Click("img_notification");
-            Assert.Contains("#0 image=icon_alert_low | \"There is a problem with your payment information.\" | \"Today\" | \"Please update your card.\"", alerts);
+            // The row's day (Today, Yesterday) is the device clock's, which may differ from Orlando's.
+            Assert.Contains("#0 image=icon_alert_low | \"There is a problem with your payment information.\" | ", alerts);
+            Assert.Contains(" | \"Please update your card.\"", alerts);
             Assert.Contains("== UpdatePaymentInfoScreenActivity", device.Click("alertsList#0"));
             Assert.Contains("== AlertsActivity", device.Up());
         }
