@@ -158,7 +158,7 @@ namespace Device
         {
             var service = app.GetTypes().First(t => typeof(Firebase.Messaging.FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract);
             var instance = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(service);
-            System.Threading.Tasks.Task.Run(() => instance.OnMessageReceived(new Firebase.Messaging.RemoteMessage(text))).Wait();
+            System.Threading.Tasks.Task.Run(() => instance.OnMessageReceived(new Firebase.Messaging.RemoteMessage())).Wait();
             return Idle();
         }
 

@@ -20,16 +20,7 @@ namespace AndroidX.AppCompat.App
 
     internal sealed class SupportActionBar : ActionBar
     {
-        public SupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar)
-        {
-            Toolbar = toolbar;
-        }
-
-        public AndroidX.AppCompat.Widget.Toolbar Toolbar { get; }
-
         public bool HomeAsUp { get; private set; }
-
-        public bool ShowTitle { get; private set; } = true;
 
         public string Title { get; set; }
 
@@ -48,7 +39,7 @@ namespace AndroidX.AppCompat.App
 
         public virtual void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar)
         {
-            actionBar = toolbar == null ? null : new SupportActionBar(toolbar) { Title = Title };
+            actionBar = toolbar == null ? null : new SupportActionBar { Title = Title };
         }
     }
 

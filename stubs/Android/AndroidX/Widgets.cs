@@ -152,8 +152,6 @@ namespace AndroidX.ViewPager.Widget
         {
         }
 
-        public event EventHandler<PageSelectedEventArgs> PageSelected;
-
         public PagerAdapter Adapter
         {
             get => adapter;
@@ -185,7 +183,6 @@ namespace AndroidX.ViewPager.Widget
             {
                 listener.OnPageSelected(item);
             }
-            PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
         }
 
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
@@ -212,16 +209,6 @@ namespace AndroidX.ViewPager.Widget
         }
 
         internal override string Describe() => adapter == null ? "" : $"page {current + 1}/{adapter.Count}";
-
-        public class PageSelectedEventArgs : EventArgs
-        {
-            public PageSelectedEventArgs(int position)
-            {
-                Position = position;
-            }
-
-            public int Position { get; }
-        }
 
         public interface IOnPageChangeListener : IJavaObject, Java.Interop.IJavaPeerable
         {

@@ -114,7 +114,7 @@ namespace Android.App
             set => title = value;
         }
 
-        public virtual MenuInflater MenuInflater => new MenuInflater(this);
+        public virtual MenuInflater MenuInflater => new MenuInflater();
 
         public virtual void SetContentView(int layoutResID)
         {

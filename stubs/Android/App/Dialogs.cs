@@ -22,12 +22,9 @@ namespace Android.App
 
         public Dialog(Context context)
         {
-            Context = context;
             Owner = context as Activity ?? Phone.Top;
             Window = new FrameLayout(context);
         }
-
-        public Context Context { get; }
 
         internal Activity Owner { get; }
 
@@ -100,7 +97,7 @@ namespace Android.App
         // Pressing a button runs its handler with this dialog as sender, then the dialog closes.
         internal virtual void Press(DialogButton button)
         {
-            button.Handler?.Invoke(this, new DialogClickEventArgs(button.Which));
+            button.Handler?.Invoke(this, new DialogClickEventArgs());
             Dismiss();
         }
     }
@@ -256,15 +253,9 @@ namespace Android.App
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
             Id = id;
-            Name = name;
-            Importance = importance;
         }
 
         public string Id { get; }
-
-        public string Name { get; }
-
-        public NotificationImportance Importance { get; }
 
         public string Description { get; set; }
     }

@@ -60,12 +60,6 @@ namespace Android.Content
 
     public class DialogClickEventArgs : EventArgs
     {
-        public DialogClickEventArgs(int which)
-        {
-            Which = which;
-        }
-
-        public int Which { get; }
     }
 
     public class Intent : Java.Lang.Object
@@ -255,11 +249,7 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; set; }
-
         public string VersionName { get; set; }
-
-        public int VersionCode { get; set; }
     }
 
     public class PackageManager : Java.Lang.Object
@@ -272,7 +262,7 @@ namespace Android.Content.PM
             {
                 throw new NameNotFoundException(packageName);
             }
-            return new PackageInfo { PackageName = packageName, VersionName = StandIn.Res.VersionName, VersionCode = StandIn.Res.VersionCode };
+            return new PackageInfo { VersionName = StandIn.Res.VersionName };
         }
 
         public class NameNotFoundException : Java.Lang.Exception
@@ -319,8 +309,11 @@ namespace Android.Content.Res
 
         public Drawable GetDrawable(int id)
         {
-            var name = StandIn.Res.Name("drawable", id) ?? StandIn.Res.Name("mipmap", id) ?? throw new NotFoundException("Drawable resource ID #0x" + id.ToString("x"));
-            return new BlankDrawable(name);
+            if (StandIn.Res.Name("drawable", id) == null && StandIn.Res.Name("mipmap", id) == null)
+            {
+                throw new NotFoundException("Drawable resource ID #0x" + id.ToString("x"));
+            }
+            return new BlankDrawable();
         }
 
         public int GetIdentifier(string name, string defType, string defPackage)

@@ -55,12 +55,6 @@ namespace Android.Graphics.Drawables
 
     internal sealed class BlankDrawable : Drawable
     {
-        public BlankDrawable(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; }
     }
 }
 

@@ -1,7 +1,6 @@
-// Stand-in for Google's Android libraries: Material (bottom navigation, floating action button,
-// snackbar, bottom sheets), Play Services availability and the Firebase instance id.
+// Stand-in for Google's Android libraries: Material (bottom navigation, snackbar, bottom sheets),
+// Play Services availability and the Firebase instance id.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Android.Content;
 using Android.Views;
@@ -72,16 +71,6 @@ namespace Google.Android.Material.BottomNavigation
             public bool Handled { get; set; }
 
             public IMenuItem Item { get; }
-        }
-    }
-}
-
-namespace Google.Android.Material.FloatingActionButton
-{
-    public class FloatingActionButton : global::Android.Widget.ImageButton
-    {
-        public FloatingActionButton(Context context) : base(context)
-        {
         }
     }
 }
@@ -199,9 +188,6 @@ namespace Firebase.Messaging
     // A push message as the device hands it to the app (device command `push TEXT`).
     public class RemoteMessage : Java.Lang.Object
     {
-        public RemoteMessage(string body) => Data = new Dictionary<string, string> { { "body", body } };
-
-        public IDictionary<string, string> Data { get; }
     }
 
     public class FirebaseMessagingService : Java.Lang.Object

@@ -18,7 +18,6 @@ namespace StandIn
 
         static readonly Dictionary<string, Func<Context, View>> Types = new Dictionary<string, Func<Context, View>>
         {
-            ["View"] = c => new View(c),
             ["TextView"] = c => new TextView(c),
             ["EditText"] = c => new EditText(c),
             ["Button"] = c => new Button(c),
@@ -26,41 +25,17 @@ namespace StandIn
             ["ImageButton"] = c => new ImageButton(c),
             ["CheckBox"] = c => new CheckBox(c),
             ["Switch"] = c => new Switch(c),
-            ["RadioButton"] = c => new RadioButton(c),
-            ["RadioGroup"] = c => new RadioGroup(c),
             ["Spinner"] = c => new Spinner(c),
-            ["ListView"] = c => new ListView(c),
             ["AutoCompleteTextView"] = c => new AutoCompleteTextView(c),
             ["LinearLayout"] = c => new LinearLayout(c),
             ["FrameLayout"] = c => new FrameLayout(c),
-            ["RelativeLayout"] = c => new RelativeLayout(c),
-            ["ScrollView"] = c => new ScrollView(c),
-            ["HorizontalScrollView"] = c => new ScrollView(c),
-            ["ProgressBar"] = c => new ProgressBar(c),
-            ["DatePicker"] = c => new DatePicker(c),
-            ["TimePicker"] = c => new TimePicker(c),
             ["WebView"] = c => new Android.Webkit.WebView(c),
             ["androidx.appcompat.widget.Toolbar"] = c => new AndroidX.AppCompat.Widget.Toolbar(c),
             ["androidx.appcompat.widget.AppCompatTextView"] = c => new AndroidX.AppCompat.Widget.AppCompatTextView(c),
-            ["androidx.appcompat.widget.AppCompatEditText"] = c => new EditText(c),
-            ["androidx.appcompat.widget.AppCompatButton"] = c => new Button(c),
-            ["androidx.appcompat.widget.AppCompatImageView"] = c => new ImageView(c),
-            ["androidx.appcompat.widget.AppCompatCheckBox"] = c => new CheckBox(c),
-            ["androidx.appcompat.widget.SwitchCompat"] = c => new Switch(c),
-            ["androidx.appcompat.widget.AppCompatSpinner"] = c => new Spinner(c),
-            ["androidx.appcompat.widget.AppCompatAutoCompleteTextView"] = c => new AutoCompleteTextView(c),
             ["androidx.recyclerview.widget.RecyclerView"] = c => new AndroidX.RecyclerView.Widget.RecyclerView(c),
             ["androidx.swiperefreshlayout.widget.SwipeRefreshLayout"] = c => new AndroidX.SwipeRefreshLayout.Widget.SwipeRefreshLayout(c),
             ["androidx.viewpager.widget.ViewPager"] = c => new AndroidX.ViewPager.Widget.ViewPager(c),
-            ["androidx.coordinatorlayout.widget.CoordinatorLayout"] = c => new FrameLayout(c),
-            ["androidx.constraintlayout.widget.ConstraintLayout"] = c => new FrameLayout(c),
-            ["androidx.cardview.widget.CardView"] = c => new FrameLayout(c),
-            ["androidx.core.widget.NestedScrollView"] = c => new ScrollView(c),
-            ["com.google.android.material.bottomnavigation.BottomNavigationView"] = c => new Google.Android.Material.BottomNavigation.BottomNavigationView(c),
-            ["com.google.android.material.floatingactionbutton.FloatingActionButton"] = c => new Google.Android.Material.FloatingActionButton.FloatingActionButton(c),
-            ["com.google.android.material.appbar.AppBarLayout"] = c => new LinearLayout(c),
-            ["com.google.android.material.textfield.TextInputLayout"] = c => new LinearLayout(c),
-            ["com.google.android.material.textfield.TextInputEditText"] = c => new EditText(c)
+            ["com.google.android.material.bottomnavigation.BottomNavigationView"] = c => new Google.Android.Material.BottomNavigation.BottomNavigationView(c)
         };
 
         static readonly Dictionary<int, string> BuiltIn = new Dictionary<int, string>

@@ -132,9 +132,6 @@ namespace StandIn
                 case AutoCompleteTextView auto:
                     auto.PerformCompletion(index);
                     break;
-                case AdapterView adapterView:
-                    adapterView.PerformItemClick(index);
-                    break;
                 default:
                     rows[index].PerformClick();
                     break;

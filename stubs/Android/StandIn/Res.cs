@@ -37,8 +37,6 @@ namespace StandIn
 
         public static string VersionName { get; private set; } = "1.0";
 
-        public static int VersionCode { get; private set; } = 1;
-
         public static void Load(Assembly app)
         {
             App = app;
@@ -63,7 +61,6 @@ namespace StandIn
                 var root = XElement.Load(manifest);
                 PackageName = (string)root.Attribute("package") ?? PackageName;
                 VersionName = (string)root.Attribute(Inflater.Android + "versionName") ?? VersionName;
-                VersionCode = int.TryParse((string)root.Attribute(Inflater.Android + "versionCode"), out var code) ? code : VersionCode;
             }
             if (Directory.Exists(Path.Combine(Dir, "values")))
             {

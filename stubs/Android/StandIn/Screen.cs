@@ -29,7 +29,7 @@ namespace StandIn
                 output.AppendLine($"== {top.GetType().Name} {Quote(top.Title)}");
                 if (top is AndroidX.AppCompat.App.AppCompatActivity compat && compat.SupportActionBar is AndroidX.AppCompat.App.SupportActionBar bar)
                 {
-                    output.AppendLine("  action bar" + (bar.HomeAsUp ? " [up]" : "") + (bar.ShowTitle ? " " + Quote(bar.Title) : ""));
+                    output.AppendLine("  action bar" + (bar.HomeAsUp ? " [up]" : "") + " " + Quote(bar.Title));
                 }
                 var menu = top.OptionsMenu?.Items.Where(i => i.Visible).ToList();
                 if (menu != null && menu.Count > 0)

@@ -259,11 +259,8 @@ namespace Android.Views
 
     public class MenuInflater : Java.Lang.Object
     {
-        readonly Context context;
-
-        internal MenuInflater(Context context)
+        internal MenuInflater()
         {
-            this.context = context;
         }
 
         public virtual void Inflate(int menuRes, IMenu menu)

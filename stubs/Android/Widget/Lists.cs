@@ -1,4 +1,4 @@
-// Stand-in for Android.Widget's adapters and adapter views (Spinner, ListView,
+// Stand-in for Android.Widget's adapters and adapter views (Spinner,
 // AutoCompleteTextView) and Filter. Adapters are asked for their rows the way a device asks
 // them, so rows are on screen and can be selected or clicked.
 using System;
@@ -112,8 +112,6 @@ namespace Android.Widget
 
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
-        public event EventHandler<ItemClickEventArgs> ItemClick;
-
         internal IAdapter RawAdapter { get; private set; }
 
         public virtual int SelectedItemPosition => selected;
@@ -183,14 +181,9 @@ namespace Android.Widget
                 if (selected != notified && selected >= 0)
                 {
                     notified = selected;
-                    ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, Rows.ElementAtOrDefault(selected), selected, selected));
+                    ItemSelected?.Invoke(this, new ItemSelectedEventArgs(selected));
                 }
             });
-        }
-
-        internal void PerformItemClick(int position)
-        {
-            ItemClick?.Invoke(this, new ItemClickEventArgs(this, Rows.ElementAtOrDefault(position), position, position));
         }
 
         internal override string Describe()
@@ -209,40 +202,22 @@ namespace Android.Widget
 
         public class ItemSelectedEventArgs : EventArgs
         {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemSelectedEventArgs(int position)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
-                Id = id;
             }
 
-            public AdapterView Parent { get; }
-
-            public View View { get; }
-
             public int Position { get; }
-
-            public long Id { get; }
         }
 
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id)
+            public ItemClickEventArgs(int position)
             {
-                Parent = parent;
-                View = view;
                 Position = position;
-                Id = id;
             }
 
-            public AdapterView Parent { get; }
-
-            public View View { get; }
-
             public int Position { get; }
-
-            public long Id { get; }
         }
     }
 
@@ -261,13 +236,6 @@ namespace Android.Widget
         }
 
         public void SetSelection(int position, bool animate) => SetSelection(position);
-    }
-
-    public class ListView : AdapterView
-    {
-        public ListView(Context context) : base(context)
-        {
-        }
     }
 
     public class AutoCompleteTextView : EditText
@@ -353,7 +321,7 @@ namespace Android.Widget
                 blockCompletion = false;
             }
             DismissDropDown();
-            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, Rows.ElementAtOrDefault(position), position, position));
+            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(position));
         }
     }
 

@@ -74,31 +74,6 @@ namespace Android.Text
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text, int start, int beforeCount, int afterCount)
-        {
-            Text = text;
-            Start = start;
-            BeforeCount = beforeCount;
-            AfterCount = afterCount;
-        }
-
-        public IEnumerable<char> Text { get; }
-
-        public int Start { get; }
-
-        public int BeforeCount { get; }
-
-        public int AfterCount { get; }
-    }
-
-    public class AfterTextChangedEventArgs : EventArgs
-    {
-        public AfterTextChangedEventArgs(IEditable editable)
-        {
-            Editable = editable;
-        }
-
-        public IEditable Editable { get; }
     }
 }
 
@@ -162,8 +137,6 @@ namespace Android.Widget
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
 
-        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
-
         public string Text
         {
             get => text;
@@ -186,11 +159,11 @@ namespace Android.Widget
 
         public IMovementMethod MovementMethod { get; set; }
 
-        internal Color? TextColor { get; private set; }
-
         public void SetError(string error, Drawable icon) => Error = error;
 
-        public void SetTextColor(Color color) => TextColor = color;
+        public void SetTextColor(Color color)
+        {
+        }
 
         public virtual void SetFilters(IInputFilter[] filters) => this.filters = filters?.ToArray() ?? new IInputFilter[0];
 
@@ -223,16 +196,11 @@ namespace Android.Widget
             }
             var old = text;
             text = value;
-            var start = 0;
-            while (start < old.Length && start < value.Length && old[start] == value[start])
-            {
-                start++;
-            }
             errorChanged = false;
             changing++;
             try
             {
-                TextChanged?.Invoke(this, new TextChangedEventArgs(value, start, old.Length - start, value.Length - start));
+                TextChanged?.Invoke(this, new TextChangedEventArgs());
                 var editable = new Editable(text);
                 foreach (var watcher in watchers.ToList())
                 {
@@ -242,7 +210,6 @@ namespace Android.Widget
                         ChangeText(editable.Text);
                     }
                 }
-                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(editable));
             }
             finally
             {
@@ -311,12 +278,7 @@ namespace Android.Widget
                 }
                 isChecked = value;
                 CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
-                OnCheckedInternal();
             }
-        }
-
-        internal virtual void OnCheckedInternal()
-        {
         }
 
         public virtual void Toggle() => Checked = !Checked;
@@ -351,32 +313,6 @@ namespace Android.Widget
     {
         public Switch(Context context) : base(context)
         {
-        }
-    }
-
-    public class RadioButton : CompoundButton
-    {
-        public RadioButton(Context context) : base(context)
-        {
-        }
-
-        public override void Toggle()
-        {
-            if (!Checked)
-            {
-                Checked = true;
-            }
-        }
-
-        internal override void OnCheckedInternal()
-        {
-            if (Checked && ParentGroup is RadioGroup group)
-            {
-                foreach (var other in group.Children.OfType<RadioButton>().Where(r => r != this))
-                {
-                    other.Checked = false;
-                }
-            }
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the rest of Android.Widget and Android.Webkit: layouts, images, progress bars,
-// the date and time pickers, toasts and the web view.
+// Stand-in for the rest of Android.Widget and Android.Webkit: layouts, images, the date and
+// time pickers, toasts and the web view.
 using System;
 using Android.Content;
 using Android.Views;
@@ -32,27 +32,6 @@ namespace Android.Widget
         }
     }
 
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-    }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context)
-        {
-        }
-    }
-
-    public class RadioGroup : LinearLayout
-    {
-        public RadioGroup(Context context) : base(context)
-        {
-        }
-    }
-
     public class ImageView : View
     {
         public ImageView(Context context) : base(context)
@@ -69,13 +48,6 @@ namespace Android.Widget
     public class ImageButton : ImageView
     {
         public ImageButton(Context context) : base(context)
-        {
-        }
-    }
-
-    public class ProgressBar : View
-    {
-        public ProgressBar(Context context) : base(context)
         {
         }
     }
