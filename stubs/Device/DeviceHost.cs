@@ -42,7 +42,7 @@ namespace Device
             ["wait"] = new Command("wait MS", (d, a) => d.Wait(int.Parse(a.Trim()))),
             ["scan"] = new Command("scan CODE", (d, a) => d.Scan(a.Trim())),
             ["finger"] = new Command("finger ok|fail", (d, a) => d.Finger(a.Trim() == "ok")),
-            ["push"] = new Command("push TEXT", (d, a) => d.Push(a)),
+            ["push"] = new Command("push TEXT", (d, a) => d.Push()),
             ["google"] = new Command("google EMAIL GIVEN FAMILY|cancel", (d, a) => d.Google(a))
         };
 
@@ -154,7 +154,7 @@ namespace Device
         }
 
         // A push message reaches the app's messaging service off the UI thread, as on a device.
-        public string Push(string text)
+        public string Push()
         {
             var service = app.GetTypes().First(t => typeof(Firebase.Messaging.FirebaseMessagingService).IsAssignableFrom(t) && !t.IsAbstract);
             var instance = (Firebase.Messaging.FirebaseMessagingService)Activator.CreateInstance(service);

@@ -252,10 +252,7 @@ namespace Android.App
     {
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
-            Id = id;
         }
-
-        public string Id { get; }
 
         public string Description { get; set; }
     }
@@ -263,11 +260,8 @@ namespace Android.App
     public class NotificationManager : Java.Lang.Object
     {
         internal static readonly NotificationManager Instance = new NotificationManager();
-        internal readonly Dictionary<string, NotificationChannel> Channels = new Dictionary<string, NotificationChannel>();
-
         public void CreateNotificationChannel(NotificationChannel channel)
         {
-            Channels[channel.Id] = channel;
         }
     }
 

@@ -118,8 +118,6 @@ namespace Android.Widget
 
         public virtual Java.Lang.Object SelectedItem => selected >= 0 && selected < (RawAdapter?.Count ?? 0) ? RawAdapter.GetItem(selected) : null;
 
-        internal virtual bool Selects => false;
-
         internal void SetRawAdapter(IAdapter adapter)
         {
             if (observed != null)
@@ -148,18 +146,15 @@ namespace Android.Widget
                 row.ParentGroup = this;
                 Rows.Add(row);
             }
-            if (Selects)
+            if (count == 0)
             {
-                if (count == 0)
-                {
-                    selected = -1;
-                }
-                else if (selected < 0 || selected >= count)
-                {
-                    selected = 0;
-                }
-                PostSelectionNotice();
+                selected = -1;
             }
+            else if (selected < 0 || selected >= count)
+            {
+                selected = 0;
+            }
+            PostSelectionNotice();
         }
 
         public virtual void SetSelection(int position)
@@ -188,10 +183,6 @@ namespace Android.Widget
 
         internal override string Describe()
         {
-            if (!Selects)
-            {
-                return Rows.Count + " rows";
-            }
             if (selected < 0)
             {
                 return "(empty)";
@@ -226,8 +217,6 @@ namespace Android.Widget
         public Spinner(Context context) : base(context)
         {
         }
-
-        internal override bool Selects => true;
 
         public ISpinnerAdapter Adapter
         {
