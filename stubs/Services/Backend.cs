@@ -340,7 +340,7 @@ namespace Services
             var northAmerica = country == "USA" || country == "CAN";
             var phone = r["DayPhone"] ?? a.DayPhone ?? "";
             var phoneCode = r["PhoneCountryCode"] ?? a.PhoneCountryCode ?? "1";
-            Check(phoneCode == "1" ? Regex.IsMatch(phone, @"^\d{10}$") : Regex.IsMatch(phone, @"^\d{5,13}$"), phoneCode == "1" ? "Please enter a 10-digit phone number." : "Phone number cannot be less than 5 and more than 13 digits.");
+            Check(phoneCode == "1" ? Regex.IsMatch(phone, @"^\d{10}$") : Regex.IsMatch(phone, @"^\d{4,13}$"), phoneCode == "1" ? "Please enter a 10-digit phone number." : "Phone number cannot be less than 5 and more than 13 digits.");
             var zip = r["PostalCode"] ?? a.PostalCode ?? "";
             Check(country == "USA" ? Regex.IsMatch(zip, @"^\d{5}$") : Regex.IsMatch(zip, @"^[A-Za-z0-9 ]{3,10}$"), country == "USA" ? "Please enter a 5-digit zip code." : "Please enter valid postal code.");
             var address = r["Address1"] ?? a.Address1;

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Device;
 using syberia.Model;
@@ -165,16 +166,15 @@ namespace VTP.Tests
         {
             var (device, _) = await SignedInAsync("account_page");
 
+            var agreement = device.Click("user_agreement_layout");
+            Assert.Contains("open browser https://portal.tollservice.example/SyberiaWeb/docs/SYBERIAUserAgreement.pdf", agreement);
+            Assert.Contains("account_page*", agreement);
             var privacy = device.Click("privacy_policy_layout");
             Assert.Contains("toolbar_title AppCompatTextView \"Privacy Policy\"", privacy);
             Assert.Contains("url=https://www.tollservice.example/agency-information/legal/policies/privacy-policy/", privacy);
-            device.Up();
-            Assert.Contains($"url={ServicesFixture.BaseUrl}/SyberiaWeb/feedback/index/TRIP", device.Click("leave_us_feedback_layout"));
-            device.Back();
-            var agreement = device.Click("user_agreement_layout");
+            Assert.Single(Regex.Matches(device.Up(), "account_name_text_view"));
 
-            Assert.Contains("open browser https://portal.tollservice.example/SyberiaWeb/docs/SYBERIAUserAgreement.pdf", agreement);
-            Assert.Contains("account_page*", agreement);
+            Assert.Contains($"url={ServicesFixture.BaseUrl}/SyberiaWeb/feedback/index/TRIP", device.Click("leave_us_feedback_layout"));
         }
     }
 }

@@ -236,6 +236,7 @@ namespace AndroidX.Fragment.App
                 if (op.Add)
                 {
                     Destroy(op.Fragment);
+                    op.Replaced?.ForEach(f => Attach(f, op.ContainerId, f.Tag));
                 }
                 else
                 {
@@ -264,22 +265,32 @@ namespace AndroidX.Fragment.App
             }
             foreach (var op in transaction.Ops)
             {
+                op.Replaced?.AddRange(InContainer(op.ContainerId));
+                op.Replaced?.ForEach(f => Remove(transaction, f));
                 if (op.Add)
                 {
                     Attach(op.Fragment, op.ContainerId, op.Tag);
                 }
-                else if (transaction.BackStackName != null || transaction.OnBackStack)
-                {
-                    Detach(op.Fragment);
-                }
                 else
                 {
-                    Destroy(op.Fragment);
+                    Remove(transaction, op.Fragment);
                 }
             }
             if (transaction.OnBackStack)
             {
                 backStack.Add(transaction);
+            }
+        }
+
+        void Remove(FragmentTransaction transaction, Fragment f)
+        {
+            if (transaction.BackStackName != null || transaction.OnBackStack)
+            {
+                Detach(f);
+            }
+            else
+            {
+                Destroy(f);
             }
         }
 
@@ -357,6 +368,7 @@ namespace AndroidX.Fragment.App
             public Fragment Fragment;
             public int ContainerId;
             public string Tag;
+            public List<Fragment> Replaced;
         }
 
         readonly FragmentManager manager;
@@ -383,11 +395,8 @@ namespace AndroidX.Fragment.App
 
         public virtual FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag)
         {
-            foreach (var old in manager.InContainer(containerViewId))
-            {
-                Ops.Add(new Op { Add = false, Fragment = old, ContainerId = containerViewId, Tag = old.Tag });
-            }
-            return Add(containerViewId, fragment, tag);
+            Ops.Add(new Op { Add = true, Fragment = fragment, ContainerId = containerViewId, Tag = tag, Replaced = new List<Fragment>() });
+            return this;
         }
 
         public virtual FragmentTransaction Remove(Fragment fragment)
