@@ -284,7 +284,7 @@ namespace AndroidX.Fragment.App
 
         void Remove(FragmentTransaction transaction, Fragment f)
         {
-            if (transaction.BackStackName != null || transaction.OnBackStack)
+            if (transaction.OnBackStack)
             {
                 Detach(f);
             }
@@ -294,7 +294,7 @@ namespace AndroidX.Fragment.App
             }
         }
 
-        internal IEnumerable<Fragment> InContainer(int containerId) => added.Where(f => f.ContainerId == containerId && containerId != 0).ToList();
+        IEnumerable<Fragment> InContainer(int containerId) => added.Where(f => f.ContainerId == containerId && containerId != 0).ToList();
 
         void Attach(Fragment f, int containerId, string tag)
         {
@@ -374,7 +374,6 @@ namespace AndroidX.Fragment.App
         readonly FragmentManager manager;
         internal readonly List<Op> Ops = new List<Op>();
         internal bool OnBackStack;
-        internal string BackStackName;
 
         internal FragmentTransaction(FragmentManager manager)
         {
@@ -408,7 +407,6 @@ namespace AndroidX.Fragment.App
         public virtual FragmentTransaction AddToBackStack(string name)
         {
             OnBackStack = true;
-            BackStackName = name;
             return this;
         }
 
