@@ -15,11 +15,13 @@ namespace syberia.Helpers
             return Name.Split(' ');
         }
 
+        public static string Name { get; set; }
+
         public static string FirstName
         {
             get
             {
-                string[] NameArray = GetNameArray(FirstName);
+                string[] NameArray = GetNameArray(Name);
                 string Firstname = String.Empty;
                 if (NameArray != null && NameArray.Length > 0)
                 {
@@ -33,7 +35,7 @@ namespace syberia.Helpers
         {
             get
             {
-                string[] NameArray = GetNameArray(LastName);
+                string[] NameArray = GetNameArray(Name);
                 string Lastname = String.Empty;
                 if (NameArray != null && NameArray.Length > 1)
                 {

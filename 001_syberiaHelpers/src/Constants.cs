@@ -158,14 +158,14 @@ namespace syberia.Helpers
 		/// succeeds whenever such a run appears anywhere in the input.
 		/// </summary>
 		public static readonly string RegexCCLength = @"[0-9][0-9]{12,15}";
-		public static readonly string RegexUsername = @"^[a-zA-Z0-9.@-_]{1,}$";
-		public static readonly string RegexFloridaLicensePlate = @"^[a-np-zA-NP-Z0-10]+$";
+		public static readonly string RegexUsername = @"^[a-zA-Z0-9.@_-]{1,}$";
+		public static readonly string RegexFloridaLicensePlate = @"^[a-np-zA-NP-Z0-9]+$";
 		public static readonly string RegexUsernameLoginScreen = @"^[a-zA-Z0-9.@#-_=?%*! ]{1,}$";
 		/// <summary>
 		/// Two digits, with a non-zero first digit, then a hyphen and seven digits, e.g.
 		/// 12-3456789. ValidationMaxLengthEINNumber counts only the nine digits.
 		/// </summary>
-		public static readonly string RegexEINNumber = @"^[1-9]\d?-\d{7}$";
+		public static readonly string RegexEINNumber = @"^[1-9]\d-\d{7}$";
 
 		public static readonly string RegexDrivingLicenseNumber = @"[^A-Za-z0-9- ]$";
 

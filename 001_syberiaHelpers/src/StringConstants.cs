@@ -305,7 +305,7 @@ namespace syberia.Helpers
         /// The X placeholders mark positions in the EIN layout, two digits, a hyphen, then seven
         /// digits, nine digits in all.
         /// </summary>
-        public static readonly string EINFormatMessage = "Must Contain XX-XXXXXX format";
+        public static readonly string EINFormatMessage = "Must Contain XX-XXXXXXX format";
         public static readonly string EINAlertMessage = "A business EIN number is required to register a new E-PASS business account. For more information please contact E-PASS";
         public static readonly string PINAlertMessage = "Create a unique 4 digit Personal Identification Number. This Number is used for account recovery. PIN must not begin with a zero";
         public static readonly string TryAgainLaterMessage = "Something went wrong. Please try to login again.";

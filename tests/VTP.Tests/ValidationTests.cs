@@ -88,6 +88,8 @@ namespace VTP.Tests
         {
             Assert.True(CommonValidations.IsValidUserName("ana.lopez"));
             Assert.False(CommonValidations.IsValidUserName("ana lopez"));
+            Assert.True(CommonValidations.IsValidUserName("ana-lopez_1"));
+            Assert.False(CommonValidations.IsValidUserName("ana[lopez]"));
             Assert.False(CommonValidations.IsValidUserName(new string('a', 33)));
             Assert.True(CommonValidations.IsValidEditUsername("ana.lopez@mail.com"));
             Assert.False(CommonValidations.IsValidEditUsername(""));
