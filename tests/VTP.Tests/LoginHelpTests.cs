@@ -103,6 +103,56 @@ namespace VTP.Tests
         }
 
         [Fact]
+        public async Task AClosedTripFoundDuringMaintenanceOrAnOutageOpensNoBrokenContactScreen()
+        {
+            var customer = await SignInSteps.CustomerAsync();
+            await SignInSteps.EventAsync(customer.TripId, "Returned");
+            AppData.StateCodes ??= await new DroidDataAccess().GetStateNamesAsync();
+            var device = LoginHelp();
+            void Search()
+            {
+                device.Click("searchPreviousReservationsLinearLayout");
+                device.Type("emailField", customer.Email);
+                device.Type("reservationNumberField", customer.TripId.ToString());
+                device.Click("searchButton");
+            }
+
+            Search();
+            AppData.Countries = null;
+            await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = true });
+            try
+            {
+                var screen = device.Click("Yes");
+                Assert.Contains("== MaintenanceModeActivity", screen);
+                Assert.DoesNotContain("crash", screen);
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = false });
+            }
+
+            device.Back();
+            Search();
+            // An outage leaves the country lookup empty.
+            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
+            try
+            {
+                var screen = device.Click("Yes");
+                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+                screen += device.Type("ContInfoZipCodeditText", "32801");
+                screen += device.Type("ContInfoCityEditText", "Orlando");
+                screen += device.Click("continueContactButton");
+                Assert.DoesNotContain("crash", screen);
+                Assert.Contains("== TripInfoScreenActivity", screen);
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+                AppData.Countries = null;
+            }
+        }
+
+        [Fact]
         public async Task HelpTabShowsWhereThePassIsTheFaqAndCallsCustomerService()
         {
             var customer = await SignInSteps.CustomerAsync();

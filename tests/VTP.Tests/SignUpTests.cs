@@ -31,6 +31,14 @@ namespace VTP.Tests
         /// </summary>
         public static SignedUp SignUpUpToPayment(DeviceHost device, string phoneCode = "+1")
         {
+            var customer = SignUpUpToContact(device);
+            ContactAndTrip(device, phoneCode);
+            return customer;
+        }
+
+        /// <summary>As SignUpUpToPayment, up to the contact screen.</summary>
+        public static SignedUp SignUpUpToContact(DeviceHost device)
+        {
             VtpApp.Locator.GetCurrentCustomer.SetCloseAccountSearch(null);
             var user = "su" + Guid.NewGuid().ToString("N").Substring(0, 10);
             var customer = new SignedUp(user, "Orlando2030", user + "@mail.example.com");
@@ -45,7 +53,6 @@ namespace VTP.Tests
             device.Type("credentailEditText", customer.Password);
             device.Type("confirmCredentialEditText", customer.Password);
             device.Click("credentailsContinueButton");
-            ContactAndTrip(device, phoneCode);
             return customer;
         }
 
@@ -123,6 +130,16 @@ namespace VTP.Tests
             await SignInSteps.EventAsync(tripId, "Returned");
             var prior = (await data.GetClosedAccountsAsync(new SearchCustomerRequest { Email = customer.Email, TripId = tripId })).VTPPriorCustomer;
             Assert.Equal((customer.Email, "44"), (prior.Email, prior.PhoneCountryCode));
+        }
+
+        [Fact]
+        public void ACanadianPostalCodeTakesItsLetters()
+        {
+            var device = NewDevice();
+            SignUpUpToContact(device);
+            device.Select("countrySpinner", "Canada");
+
+            Assert.Contains("ContInfoZipCodeditText EditText \"K1A0B1\"", device.Type("ContInfoZipCodeditText", "K1A0B1"));
         }
 
         [Fact]

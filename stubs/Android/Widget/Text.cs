@@ -19,6 +19,7 @@ namespace Android.Text
     [Flags]
     public enum InputTypes
     {
+        ClassText = 1,
         ClassNumber = 2,
         TextFlagCapCharacters = 4096
     }

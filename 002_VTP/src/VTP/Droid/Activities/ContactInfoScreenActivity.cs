@@ -136,6 +136,10 @@ namespace VTP.Droid.Activities
 			// is async void, so code after this await runs later, and events raised before it
 			// (focus changes, taps) see unbuilt spinners.
 			await InitVtpDataAsync();
+			if( IsFinishing )
+			{
+				return;
+			}
 
 			_phoneCodesResponses = GetCountryPhoneCodes().OrderBy(c => c.dial_code).ToArray();
 
@@ -210,14 +214,13 @@ namespace VTP.Droid.Activities
 		}
 
 		/// <summary>
-		/// Supplies the character pattern for the zip input filter: up to 5 digits for the US or
-		/// Canada, otherwise up to 10 letters or digits. It compares the country's display name, so
-		/// it depends on the country names as listed.
+		/// Supplies the character pattern for the zip input filter: up to 5 digits for the US,
+		/// otherwise (Canada too, and while no country is selected) up to 10 letters or digits. It
+		/// compares the country's display name, so it depends on the country names as listed.
 		/// </summary>
 		private string OnZipCodeRegexFilter()
 		{
-			return CountrySpinner.SelectedItem.ToString() == "United States"
-				   || CountrySpinner.SelectedItem.ToString() == "Canada"
+			return CountrySpinner.SelectedItem?.ToString() == "United States"
 					   ? "^[0-9]{1,5}$"
 					   : "^[a-zA-Z0-9]{1,10}$";
 		}
@@ -257,7 +260,7 @@ namespace VTP.Droid.Activities
 		{
 			var newCountry = syberia.Model.AppData.Countries[e.Position];
 			_contactInfoViewModel.Country = newCountry.CountryCode;
-			var zipcodeType = InputTypes.ClassNumber;
+			var zipcodeType = newCountry.CountryCode == Constants.CANADACODE ? InputTypes.ClassText | InputTypes.TextFlagCapCharacters : InputTypes.ClassNumber;
 
 			if( newCountry.CountryCode != Constants.DEFAULTCOUNTRY
 				&& newCountry.CountryCode != Constants.CANADACODE )
@@ -265,9 +268,9 @@ namespace VTP.Droid.Activities
 				StateText.Visibility = ViewStates.Gone;
                 StateLinearLayout.Visibility = ViewStates.Gone;
 				_zipValidationMessage = StringConstants.InvalidPostal;
-				// Lets postal codes with letters be typed; the US and Canada keep the numeric
-				// keyboard.
-				zipcodeType = InputTypes.TextFlagCapCharacters;
+				// Lets postal codes with letters be typed, as Canada's are; the US keeps the
+				// numeric keyboard.
+				zipcodeType = InputTypes.ClassText | InputTypes.TextFlagCapCharacters;
 			}
 			else
 			{
@@ -303,10 +306,10 @@ namespace VTP.Droid.Activities
 			{
 				StateSpinner.SetSelection( index, true );
 			}
-			else
+			else if( state != Constants.DEFAULTSTATE )
 			{
-				// Retries with the default state; if the default itself is not in the list, this
-				// recursion never ends.
+				// Retries with the default state; if the default itself is not in the list, the
+				// selection stays as it is.
 				SetStateSelection( Constants.DEFAULTSTATE );
 			}
 		}
@@ -324,8 +327,12 @@ namespace VTP.Droid.Activities
 			else
 			{
 				// Returns right away because the recursive call has already set the state row's
-				// visibility for the default country.
-				SetCountrySelection( Constants.DEFAULTCOUNTRY );
+				// visibility for the default country; if the default itself is not in the list,
+				// nothing is selected.
+				if( country != Constants.DEFAULTCOUNTRY )
+				{
+					SetCountrySelection( Constants.DEFAULTCOUNTRY );
+				}
 				return;
 			}
 
@@ -357,8 +364,8 @@ namespace VTP.Droid.Activities
 			}
 			catch( MaintenanceException )
 			{
-				// On maintenance the lists stay null and OnCreate continues, so the spinner setup
-				// that follows reads those null lists.
+				// On maintenance the lists stay null; this screen finishes, and OnCreate stops
+				// before the spinner setup that reads them.
 				ShowMaintenanceActivity( false, null );
 			}
 		}
@@ -431,7 +438,7 @@ namespace VTP.Droid.Activities
 				result = false;
 			}
 			else if( string.IsNullOrEmpty( ZipCodeEditText.Text ) ||
-						!IsValidZip( CountrySpinner.SelectedItem.ToString() ) )
+						!IsValidZip( CountrySpinner.SelectedItem?.ToString() ?? string.Empty ) )
 			{
 				Toast.MakeText( this, _zipValidationMessage, ToastLength.Short ).Show();
 
@@ -549,7 +556,7 @@ namespace VTP.Droid.Activities
 				return;
 			}
 
-			if( !e.HasFocus && !CommonValidations.IsValidZip( ZipCodeEditText.Text, CountrySpinner.SelectedItem.ToString() ) )
+			if( !e.HasFocus && !CommonValidations.IsValidZip( ZipCodeEditText.Text, CountrySpinner.SelectedItem?.ToString() ?? string.Empty ) )
 			{
 				// The zip error always shows the generic zip message, even when
 				// _zipValidationMessage holds the postal one.
