@@ -133,10 +133,12 @@ namespace VTP.Tests
         }
 
         [Fact]
-        public void ACanadianPostalCodeTakesItsLetters()
+        public void TheZipFieldFollowsTheCountry()
         {
             var device = NewDevice();
             SignUpUpToContact(device);
+            device.Type("ContInfoZipCodeditText", "328");
+            Assert.Contains("ContInfoZipCodeditText EditText \"328\" error=", device.Type("ContInfoCityEditText", "Orlando"));
             device.Select("countrySpinner", "Canada");
 
             Assert.Contains("ContInfoZipCodeditText EditText \"K1A0B1\"", device.Type("ContInfoZipCodeditText", "K1A0B1"));

@@ -556,7 +556,7 @@ namespace VTP.Droid.Activities
 				return;
 			}
 
-			if( !e.HasFocus && !CommonValidations.IsValidZip( ZipCodeEditText.Text, CountrySpinner.SelectedItem?.ToString() ?? string.Empty ) )
+			if( !e.HasFocus && !CommonValidations.IsValidZip( ZipCodeEditText.Text, CountrySpinner.SelectedItem?.ToString().ToUpper() ?? string.Empty ) )
 			{
 				// The zip error always shows the generic zip message, even when
 				// _zipValidationMessage holds the postal one.
