@@ -66,6 +66,9 @@ namespace VTP.Tests
             try
             {
                 await Assert.ThrowsAsync<MaintenanceException>(() => _data.GetCountriesAsync());
+                Assert.Throws<MaintenanceException>(() => _data.UpdateVehicleAsync(new UpdateVehicleInfo()));
+                Assert.Throws<MaintenanceException>(() => _data.ExtendTripAsync(new ExtendTrip()));
+                Assert.Throws<MaintenanceException>(() => _data.UpdateCardDetailsAsync(new CCPaymentDetailsForExistingCustomer()));
             }
             finally
             {

@@ -5,6 +5,7 @@ using Device;
 using syberia.Model;
 using VTP.Droid;
 using VTP.Droid.Extensions;
+using VTP.Droid.Models;
 using VTP.Model;
 using VTP.ViewModels;
 using Xunit;
@@ -93,6 +94,7 @@ namespace VTP.Tests
             var summary = (await new DroidDataAccess().GetCustomerAsync()).VTPCustomer;
             Assert.Contains($"HTP_number_textview TextView \"{summary.TransponderNumber}\"", home);
             Assert.Contains("TripStatus TextView \"Your trip is active\"", home);
+            Assert.Equal(AppSession.SessionGuid, RealmWrapper.GetGuid());
             var again = new DeviceHost(dataDir);
             again.Launch();
             Assert.Contains($"usernameEditText EditText \"{customer.User}\"", again.Click("signInButton"));

@@ -397,7 +397,7 @@ namespace VTP.Droid
                 // Create the JSON body
                 string json = JsonConvert.SerializeObject(request);
                 // translate response body to
-                response = JsonConvert.DeserializeObject<BaseApiResponse>(api.SendApiAsync(Constants.UPDATEVEHICLEFORVTP, json).Result);
+                response = JsonConvert.DeserializeObject<BaseApiResponse>(api.SendApiAsync(Constants.UPDATEVEHICLEFORVTP, json).GetAwaiter().GetResult());
                 CheckForLoginException(response.IsSuccessful, response.Message);
                 if (!response.IsSuccessful)
                 {
@@ -431,7 +431,7 @@ namespace VTP.Droid
                 // Create the JSON body
                 string json = JsonConvert.SerializeObject(request);
                 // translate response body to
-                response = JsonConvert.DeserializeObject<BaseApiResponse>(api.SendApiAsync(Constants.EXTENDTRIPFORVTP, json).Result);
+                response = JsonConvert.DeserializeObject<BaseApiResponse>(api.SendApiAsync(Constants.EXTENDTRIPFORVTP, json).GetAwaiter().GetResult());
                 CheckForLoginException(response.IsSuccessful, response.Message);
                 if (!response.IsSuccessful)
                 {
@@ -478,7 +478,7 @@ namespace VTP.Droid
             }
             catch (MaintenanceException Me)
             {
-                Helpers.Helpers.TrackEvent("ExtendEndDateForReservationAsync", response.Message + Me.StackTrace + "|" + UserDeviceInfo);
+                Helpers.Helpers.TrackEvent("ExtendEndDateForReservationAsync", Me.Message + Me.StackTrace + "|" + UserDeviceInfo);
                 throw Me;
             }
             catch (LoginException l)
@@ -487,7 +487,7 @@ namespace VTP.Droid
             }
             catch (Exception ex)
             {
-                Helpers.Helpers.TrackEvent("ExtendEndDateForReservationAsync", response.Message + ex.StackTrace + "|" + UserDeviceInfo);
+                Helpers.Helpers.TrackEvent("ExtendEndDateForReservationAsync", ex.Message + ex.StackTrace + "|" + UserDeviceInfo);
                 Log.Error("Extend end date for reservation customers", ex.Message);
                 throw ex;
             }
@@ -503,7 +503,7 @@ namespace VTP.Droid
                 // Create the JSON body
                 string json = JsonConvert.SerializeObject(request);
                 // translate response body to
-                response = JsonConvert.DeserializeObject<BaseApiResponse>(api.SendApiAsync(Constants.UPDATECREDITCARDFORVTP, json).Result);
+                response = JsonConvert.DeserializeObject<BaseApiResponse>(api.SendApiAsync(Constants.UPDATECREDITCARDFORVTP, json).GetAwaiter().GetResult());
                 CheckForLoginException(response.IsSuccessful, response.Message);
                 if (!response.IsSuccessful)
                 {

@@ -73,7 +73,8 @@ namespace VTP.Droid.Activities
 				SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 			}
 			// Text changes toggle the save item, which only exists after OnCreateOptionsMenu has
-			// run; an edit before the menu is built reaches a null _saveMenuItem.
+			// run; an edit before the menu is built changes nothing, and the menu starts with save
+			// disabled.
 			NewCredentialsEditText.TextChanged += OnNewPasswordTextChanged;
 			authenticationCallback.AuthenticationSuccessfull += AuthenticationSuccessful;
 			authenticationCallback.AuthenticationError += OnAuthenticationError;
@@ -107,11 +108,11 @@ namespace VTP.Droid.Activities
 			// _newCredentialsText; "" keeps it disabled.
 			if (NewCredentialsEditText.Text != _newCredentialsText && NewCredentialsEditText.Text != string.Empty)
 			{
-				_saveMenuItem.SetEnabled(true);
+				_saveMenuItem?.SetEnabled(true);
 			}
 			else
 			{
-				_saveMenuItem.SetEnabled(false);
+				_saveMenuItem?.SetEnabled(false);
 			}
 		}
 

@@ -52,15 +52,15 @@ namespace VTP.Droid.Activities
 
         private void OnEmailEditTextChangedClick(object sender, TextChangedEventArgs e)
         {
-            // No null guard on the menu item here, unlike ForgotUsernameActivity, so text set
-            // before OnCreateOptionsMenu would reach a null item.
+            // Text set before OnCreateOptionsMenu finds no menu item yet; the menu starts with
+            // Done disabled.
             if (!string.IsNullOrEmpty(ForgotPasswordEmailEditText.Text))
             {
-                _doneMenuItem.SetEnabled(true);
+                _doneMenuItem?.SetEnabled(true);
             }
             else
             {
-                _doneMenuItem.SetEnabled(false);
+                _doneMenuItem?.SetEnabled(false);
             }
         }
         public override bool OnOptionsItemSelected(IMenuItem item)

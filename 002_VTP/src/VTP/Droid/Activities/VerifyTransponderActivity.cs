@@ -114,7 +114,8 @@ namespace VTP.Droid.Activities
             else
                 msg = "Scanning Canceled!";
 
-            RunOnUiThread(() => Toast.MakeText(this, msg, ToastLength.Short).Show());
+            if (msg != "")
+                RunOnUiThread(() => Toast.MakeText(this, msg, ToastLength.Short).Show());
         }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)

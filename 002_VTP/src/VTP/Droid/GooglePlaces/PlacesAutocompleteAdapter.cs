@@ -66,20 +66,22 @@ namespace VTP.Droid.GooglePlaces
     public class PlacesFilter : Filter
     {
         public PlacesAutocompleteAdapter Adapter { get; set; }
+        private List<Prediction> resultList = new List<Prediction>();
         /// <summary>
-        /// Android runs this off the UI thread. resultList is swapped here, before PublishResults.
-        /// A null constraint gives empty results and leaves the list as it was.
+        /// Android runs this off the UI thread. The list found here reaches the adapter in
+        /// PublishResults, on the UI thread. A null constraint gives empty results and leaves the
+        /// list as it was.
         /// </summary>
         protected override FilterResults PerformFiltering(ICharSequence constraint)
         {
             var filterResults = new FilterResults();
             if (constraint != null)
             {
-                this.Adapter.resultList = GetAutocomplete(constraint);
-                if (this.Adapter.resultList != null)
+                resultList = GetAutocomplete(constraint);
+                if (resultList != null)
                 {
-                    filterResults.Values = new ArrayList(this.Adapter.resultList);
-                    filterResults.Count = this.Adapter.resultList.Count;
+                    filterResults.Values = new ArrayList(resultList);
+                    filterResults.Count = resultList.Count;
                 }
             }
             return filterResults;
@@ -89,6 +91,7 @@ namespace VTP.Droid.GooglePlaces
         /// </summary>
         protected override void PublishResults(ICharSequence constraint, FilterResults results)
         {
+            Adapter.resultList = resultList;
             if (((results != null) && (results.Count > 0)))
             {
                 Adapter.NotifyDataSetChanged();

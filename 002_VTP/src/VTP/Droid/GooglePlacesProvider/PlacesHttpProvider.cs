@@ -22,7 +22,7 @@ namespace VTP.Droid.GooglePlacesProvider
         public string FetchPostContent(string url, string postContent)
         {
             var urlContent = $"{url}?{postContent}&key={authConfig.ApiKey}";
-            var responsePost = client.PostAsync(new Uri(urlContent), new StringContent(string.Empty)).Result;
+            using var responsePost = client.PostAsync(new Uri(urlContent), new StringContent(string.Empty)).Result;
             var contentPost = responsePost.Content.ReadAsStringAsync().Result;
 
             responsePost.EnsureSuccessStatusCode();

@@ -15,7 +15,7 @@ namespace VTP.Droid.Models
         /// </summary>
         public async Task<GoogleProfile> GetProfileAsync(string tokenType, string accessToken)
         {
-            var httpClient = new HttpClient
+            using var httpClient = new HttpClient
             {
                 DefaultRequestHeaders = { Authorization = new AuthenticationHeaderValue(tokenType, accessToken) }
             };

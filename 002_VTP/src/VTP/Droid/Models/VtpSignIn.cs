@@ -42,7 +42,7 @@ namespace VTP.Droid.Models
 				 {
 					 response = await _dataAccess.LoginAuthAsync(loginRequest);
 				 }
-				 catch (Exception e) when (!(e is MaintenanceException))
+				 catch (Exception e) when (!(e is MaintenanceException) && !(e is LoginException))
 				 {
 					 return response;
 				 }
@@ -54,8 +54,6 @@ namespace VTP.Droid.Models
 
 				 AppSession.SessionGuid = response.Guid;
 
-				 RealmWrapper.SaveData(RealmWrapper.SESSIONGUID, response.Guid, RealmWrapper.DURATION2000DAYS);
-
 				 var loginUsername = loginRequest.Username ?? email;
 
 				 if (!response.IsEnrollment.Value)
@@ -64,6 +62,8 @@ namespace VTP.Droid.Models
 
 					 RealmWrapper.SaveData(RealmWrapper.CURRENTCUSTOMERUSERNAME, loginUsername, RealmWrapper.DURATION2000DAYS);
 				 }
+
+				 RealmWrapper.SaveData(RealmWrapper.SESSIONGUID, response.Guid, RealmWrapper.DURATION2000DAYS);
 			 }
 			 catch (MaintenanceException ms)
 			 {
