@@ -5,6 +5,7 @@ using Device;
 using syberia.Model;
 using VTP.Droid;
 using VTP.Droid.Extensions;
+using VTP.Droid.Models;
 using VTP.Model;
 using VTP.ViewModels;
 using Xunit;
@@ -128,6 +129,47 @@ namespace VTP.Tests
             var refreshed = device.Click("swipeRefresher");
             Assert.Contains("#0 \"" + DateTime.Now.EasternTime().ToShortDateString() + "\" | \"SR 528 Beachline\" | \"$1.25\"", refreshed);
             Assert.DoesNotContain("Florida Turnpike", refreshed);
+        }
+
+        [Fact]
+        public async Task PullingTheActivityListOfflineStopsTheSpinner()
+        {
+            var customer = await SignInSteps.CustomerAsync();
+            await SignInSteps.EventAsync(customer.TripId, "Toll", 2.10m, "SR 417 Boggy Creek");
+            var device = SignInSteps.SignIn(customer.User, customer.Password);
+            Assert.Contains("transactionList RecyclerView 1 rows", device.Click("activity_page"));
+            StandIn.Phone.Online = false;
+            try
+            {
+                Assert.DoesNotContain("swipeRefresher SwipeRefreshLayout refreshing", device.Click("swipeRefresher"));
+            }
+            finally
+            {
+                StandIn.Phone.Online = true;
+            }
+        }
+
+        [Fact]
+        public async Task AHomeRefreshThatFailsKeepsTheAlertBadge()
+        {
+            var customer = await SignInSteps.CustomerAsync();
+            var device = SignInSteps.SignIn(customer.User, customer.Password);
+            Assert.Contains("alertbadge TextView \"1\"", device.Screen());
+            device.Click("account_page");
+            // The home data was loaded four minutes ago, so going home reloads it.
+            RealmWrapper.SaveData(RealmWrapper.DATAREQUERYDATE, DateTime.Now.AddMinutes(-4).ToString());
+            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
+            try
+            {
+                var home = device.Click("home_page");
+
+                Assert.Contains("toast \"Something went wrong. Please try to login again.\"", home);
+                Assert.Contains("alertbadge TextView \"1\"", home);
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+            }
         }
 
         [Fact]

@@ -195,9 +195,12 @@ namespace VTP.Droid.Activities
                     });
                 }
 
-                // Runs after either catch as well, so on failure the alerts are set to null or to
-                // an earlier value.
-                CurrentCustomerInfo.SetAccountAlerts(alertsResponse);
+                // Runs after either catch as well; on failure nothing was fetched, so the alerts
+                // already held are kept.
+                if (alertsResponse != null)
+                {
+                    CurrentCustomerInfo.SetAccountAlerts(alertsResponse);
+                }
                 DismissProgressBar(this);
             });
 

@@ -33,6 +33,7 @@ namespace VTP.Droid.Fragments
         private SwipeRefreshLayout _swipeRefresher;
         private RecyclerView _transactionRecyclerView;
         private RecyclerView.LayoutManager _transactionLayoutManager;
+        private RecyclerView.ItemDecoration _dividerItemDecoration;
 
         public View ActivityFragmentView { get; set; }
 
@@ -77,6 +78,11 @@ namespace VTP.Droid.Fragments
         {
             View view = inflater.Inflate(Resource.Layout.ActivityFragment, container, false);
             ActivityFragmentView = view;
+            // A view made again for this fragment drops the widgets and divider of the last one.
+            _swipeRefresher = null;
+            _noActivityAvailable = null;
+            _transactionRecyclerView = null;
+            _dividerItemDecoration = null;
             // The first load and later swipes use the same handler; async void means any
             // exceptions are not observed here.
             RefreshActivityListAsync(this, null);
@@ -86,10 +92,10 @@ namespace VTP.Droid.Fragments
 
         private async void RefreshActivityListAsync(object sender, EventArgs eventArgs)
         {
-            // When offline this returns early, so Refreshing is never cleared and the swipe
-            // spinner stays on.
+            // When offline this returns early, clearing Refreshing so the swipe spinner stops.
             if (!NetworkConnectivity.IsOnline(Activity))
             {
+                SwipeRefresher.Refreshing = false;
                 return;
             }
 
@@ -103,14 +109,16 @@ namespace VTP.Droid.Fragments
                 ((BottomNavActivity)Activity).ShowMaintenanceActivity(true);
                 return;
             }
-            // Each refresh adds another divider decoration to the same list, so dividers stack up
-            // over repeated refreshes.
+            // The divider decoration is added to the list once, not again on each refresh.
             if(AppData.TransactionList.Count > 0)
             {
                 _transactionLayoutManager = new LinearLayoutManager(Activity);
                 TransactionRecyclerView.SetLayoutManager(_transactionLayoutManager);
-                var dividerItemDecoration = new DividerItemDecoration(TransactionRecyclerView.Context, (int)Orientation.Vertical);
-                TransactionRecyclerView.AddItemDecoration(dividerItemDecoration);
+                if (_dividerItemDecoration == null)
+                {
+                    _dividerItemDecoration = new DividerItemDecoration(TransactionRecyclerView.Context, (int)Orientation.Vertical);
+                    TransactionRecyclerView.AddItemDecoration(_dividerItemDecoration);
+                }
                 var transactionsAdapter = new TransactionsAdapter(AppData.TransactionList);
                 TransactionRecyclerView.SetAdapter(transactionsAdapter);
                 SwipeRefresher.Visibility = ViewStates.Visible;
