@@ -40,13 +40,17 @@ namespace VTP.Droid.Activities
         }
 
         /// <summary>
-        /// Runs on every resume, so coming back to this screen starts another two-second wait and
-        /// launch of the welcome screen.
+        /// Runs on every resume, so coming back to this screen starts another two-second wait; only
+        /// the first wait to end launches the welcome screen.
         /// </summary>
         protected override async void OnResume()
         {
             base.OnResume();
             await Task.Delay(2000);
+            if (IsFinishing)
+            {
+                return;
+            }
             // Started from the application context, and this splash is finished so it leaves the
             // back stack.
             StartActivity(new Intent(Application.Context, typeof(WelcomeScreenActivity)));

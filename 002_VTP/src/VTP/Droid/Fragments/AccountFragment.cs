@@ -36,7 +36,7 @@ namespace VTP.Droid.Fragments
 
         /// <summary>
         /// Every lazy view property looks up its view once and reuses the cached reference
-        /// afterwards.
+        /// until OnCreateView makes a new view.
         /// </summary>
         public TextView VersionNumberText => _versionNumberText ?? (_versionNumberText = AccountFragmentView.FindViewById<TextView>(Resource.Id.versionNumberText));
 
@@ -106,6 +106,12 @@ namespace VTP.Droid.Fragments
             // AccountFragmentView must be assigned before any lazy view property below is read,
             // because each one calls FindViewById on it.
             AccountFragmentView = views;
+            // A view made again for this fragment drops the views cached from the last one.
+            _contactInfoLayout = _tripInfoLayout = _paymentInfoLayout = _pushNotificationsLayout = null;
+            _userAgreementLinearLayout = _privacyPolicyLinearLayout = _fingerPrintAuthLinearLayout = null;
+            _usernameAndPass = _leaveUsFeedBackLinearLayout = null;
+            _nameTextView = _accountNumberTextView = _versionNumberText = null;
+            _logOutButton = null;
 
             PushNotificationsLayout.Click += OnPushNotificationsClick;
             UserAgreementLinearLayout.Click += OnUserAgreementLinearLayoutClick;

@@ -45,6 +45,8 @@ namespace VTP.Droid.Fragments
             View views = inflater.Inflate(Resource.Layout.fragment_help, container, false);
 
             HelpFragmentView = views;
+            // A view made again for this fragment drops the layouts cached from the last one.
+            _frequentlyAskedQstnsLayout = _contactUsLayout = _visitorTollPassLocation = null;
 
             ContactUsLayout.Click += OnContactUsClick;
             FrequentlyAskedQstnsLayout.Click += OnFrequentQuestionsClick;

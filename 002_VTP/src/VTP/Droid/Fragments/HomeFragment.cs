@@ -58,9 +58,9 @@ namespace VTP.Droid.Fragments
         public View HomeFragmentView { get; set; }
         
         /// <summary>
-        /// The view getters below look up their view once and cache it; they require
-        /// HomeFragmentView to be set, and the lookup returns null if the current layout lacks that
-        /// id.
+        /// The view getters below look up their view once and cache it until OnCreateView makes a
+        /// new view; they require HomeFragmentView to be set, and the lookup returns null if the
+        /// current layout lacks that id.
         /// </summary>
         public TextView HeaderTextView
         {
@@ -221,6 +221,11 @@ namespace VTP.Droid.Fragments
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             View view = null;
+            // A view made again for this fragment drops the views cached from the last one.
+            _headerTextView = _alertbadge = _customerNameTextView = _returnDateTextView = _hangTagNumberTextView = null;
+            _licensePlateTextView = _tripStatusTextView = _tripStatusDescTextView = _estimatedBalance = null;
+            _imageNotification = _dropBoxLocationImageView = null;
+            _updateTripButton = null;
 
             var customerSummary = CurrentCustomerInfo.AccountSummary;
 
@@ -264,11 +269,17 @@ namespace VTP.Droid.Fragments
             }
 
             ImageNotification.Click += OnNotificationClick;
-            // A static event holds a reference to this fragment, and no unsubscribe appears in
-            // this class.
+            // A static event holds a reference to this fragment until OnDestroyView unsubscribes
+            // it.
             VtpFirebaseMessagingService.OnAlertNotificationReceived += OnPushNotificationReceived;
 
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            VtpFirebaseMessagingService.OnAlertNotificationReceived -= OnPushNotificationReceived;
+            base.OnDestroyView();
         }
 
         void OnDropBoxLocationClick(object sender, EventArgs e)

@@ -16,6 +16,10 @@ namespace VTP.Droid.Fragments
     /// </summary>
     public class MonthPicker : AndroidX.Fragment.App.DialogFragment, DatePickerDialog.IOnDateSetListener
     {
+        public MonthPicker()
+        {
+        }
+
         public MonthPicker(AppCompatActivity activity)
         {
             Activity = activity;
@@ -58,7 +62,7 @@ namespace VTP.Droid.Fragments
                 }
             }
 
-            DatePickerDialog dialog = new DatePickerDialog(Activity, Resource.Style.MyDialogTheme, this, year, month, day);
+            DatePickerDialog dialog = new DatePickerDialog(Activity ?? base.Activity, Resource.Style.MyDialogTheme, this, year, month, day);
             // The framework ids are resolved by name and may be 0 on some devices, which is why
             // each lookup is null-checked.
             int yearId = Resources.GetIdentifier("year", "id", "android");

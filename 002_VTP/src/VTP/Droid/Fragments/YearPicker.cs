@@ -17,13 +17,18 @@ namespace VTP.Droid.Fragments
     /// </summary>
     public class YearPicker : AndroidX.Fragment.App.DialogFragment, DatePickerDialog.IOnDateSetListener
     {
+        public YearPicker()
+        {
+        }
+
         public YearPicker(AppCompatActivity activity)
         {
             Activity = activity;
         }
 
         /// <summary>
-        /// This holds the activity given to the constructor, and the dialog is built with it.
+        /// This holds the activity given to the constructor, and the dialog is built with it (or
+        /// with the host activity when the framework made the picker again).
         /// </summary>
         public AppCompatActivity Activity { get; set; }
 
@@ -48,7 +53,7 @@ namespace VTP.Droid.Fragments
             int month = calendar.Get(CalendarField.Month);
             int day = calendar.Get(CalendarField.DayOfMonth);
 
-            DatePickerDialog dialog = new DatePickerDialog(Activity, Resource.Style.MyDialogTheme, this, year, month, day);
+            DatePickerDialog dialog = new DatePickerDialog(Activity ?? base.Activity, Resource.Style.MyDialogTheme, this, year, month, day);
             // Framework view ids are looked up by name. A missing name yields 0, so every view
             // found is null-checked before it is hidden.
             int monthId = Resources.GetIdentifier("month", "id", "android");
