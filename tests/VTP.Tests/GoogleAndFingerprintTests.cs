@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Device;
+using syberia.Helpers;
 using syberia.Model;
 using VTP.Droid;
 using VTP.Droid.Extensions;
@@ -75,6 +76,21 @@ namespace VTP.Tests
             Assert.True((await data.ExtendEndDateForReservationAsync(change)).IsSuccessful);
             var device = SignUpTests.NewDevice();
             OpenGoogleSignUp(device);
+            device.Google(email + " Gina Park");
+            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
+            string failed;
+            try
+            {
+                failed = device.Click("OK");
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+            }
+            Assert.Contains($"toast \"{StringConstants.LoginTrouble}\"", failed);
+            Assert.DoesNotContain("-- progress", failed);
+            device.Check("UserAgreementCheckBox", true);
+            device.Click("GoogleSignInButton");
             Assert.Contains("dialog \"We found existing account\": \"Do you want to login ?\"", device.Google(email + " Gina Park"));
             Assert.Contains("== LocateVmActivity", device.Click("OK"));
         }

@@ -67,6 +67,8 @@ namespace VTP.Tests
             var device = LoginHelp();
             device.Click("searchPreviousReservationsLinearLayout");
             device.Type("emailField", customer.Email);
+            device.Click("reservationSearchHelp");
+            Assert.Contains($"emailField EditText \"{customer.Email}\"", device.Click("closeButton"));
             device.Type("reservationNumberField", "1" + customer.TripId);
             Assert.Contains($"toast \"{Constants.NoSearchResultsError}\"", device.Click("searchButton"));
             device.Type("reservationNumberField", customer.TripId.ToString());

@@ -110,6 +110,22 @@ namespace VTP.Tests
             var trip = device.Click("Update trip info");
             Assert.Contains("== TripInfoScreenActivity", trip);
             Assert.Contains("tripInfoContinueButton Button \"UPDATE\"", trip);
+            device.Date("arrivalDateEditText", DateTime.Today.AddDays(1));
+            device.Time("pickUpTimeEditText", new TimeSpan(9, 0, 0));
+            device.Date("returnDateEditText", DateTime.Today.AddDays(4));
+            device.Time("returnTimeEditText", new TimeSpan(18, 0, 0));
+            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
+            try
+            {
+                trip = device.Click("tripInfoContinueButton");
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+            }
+            Assert.Contains("toast \"Something went wrong. Please try to login again.\"", trip);
+            Assert.DoesNotContain("crash", trip);
+            Assert.Contains("toast \"Updated successfully\"", device.Click("tripInfoContinueButton"));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using Device;
 using syberia.Helpers;
 using syberia.Model;
 using VTP.Droid;
+using VTP.Droid.Extensions;
 using VTP.Droid.Helpers;
 using VTP.Model;
 using Xunit;
@@ -152,6 +153,53 @@ namespace VTP.Tests
             Assert.Contains("cardType ImageView bg=cardmasterCard", screen);
             Assert.Contains(StringConstants.FailedCCValidation, screen);
             Assert.Contains("== AddPaymentInfoActivity", screen);
+
+            // A pickup earlier than now can be picked only while the device's date is Orlando's.
+            var orlando = DateTime.Now.EasternTime();
+            if (orlando.Date == DateTime.Today && orlando.TimeOfDay >= TimeSpan.FromMinutes(1))
+            {
+                device.Back();
+                device.Date("arrivalDateEditText", DateTime.Today);
+                Assert.Contains($"toast \"{StringConstants.InValidTime}\"", device.Time("pickUpTimeEditText", TimeSpan.Zero));
+                device.Date("arrivalDateEditText", DateTime.Today.AddDays(3));
+                Assert.Contains("== AddPaymentInfoActivity", device.Click("tripInfoContinueButton"));
+                Assert.Equal(DateTime.Today.AddDays(3).AddHours(10.5), VtpApp.Locator.GetCurrentCustomer.TripInfoViewModel.ArrivalDate);
+            }
+        }
+
+        [Fact]
+        public async Task MaintenanceWhileTheTripScreenLoadsTheAgenciesShowsTheMaintenanceScreen()
+        {
+            var device = NewDevice();
+            VtpApp.Locator.GetCurrentCustomer.SetCloseAccountSearch(null);
+            var user = "mt" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            device.Click("createReservationButton");
+            device.Click("okButton");
+            device.Type("FirstNameEditText", "Ann");
+            device.Type("LastNameEditText", "Lee");
+            device.Type("EmailEditText", user + "@mail.example.com");
+            device.Check("UserAgreementCheckBox", true);
+            device.Click("SignUpContinueButton");
+            device.Type("usernameEditText", user);
+            device.Type("credentailEditText", "Orlando2030");
+            device.Type("confirmCredentialEditText", "Orlando2030");
+            device.Click("credentailsContinueButton");
+            device.Type("ContInfoPhoneNumberEditText", "4075550123");
+            device.Type("ContInfoAddressEditText", "6000 univ");
+            device.Click("ContInfoAddressEditText#0");
+            AppData.RentalAgencies = null;
+            await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = true });
+            try
+            {
+                var screen = device.Click("continueContactButton");
+
+                Assert.Contains("== MaintenanceModeActivity", screen);
+                Assert.DoesNotContain("crash", screen);
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = false });
+            }
         }
     }
 }

@@ -173,9 +173,9 @@ namespace VTP.Droid.Activities
             }
             catch (MaintenanceException ex)
             {
-                // The HUD is not dismissed on this path, and execution continues to the
-                // null-response check below.
+                // The maintenance screen dismisses the HUD and takes the place of this one.
                 ShowMaintenanceActivity(true);
+                return;
             }
             catch (Exception e3)
             {
@@ -184,8 +184,8 @@ namespace VTP.Droid.Activities
                 return;
             }
 
-            // Reached with response null after maintenance or after a server reply without data;
-            // both show the not-available toast.
+            // Reached with response null after a server reply without data, which shows the
+            // not-available toast.
             if (response == null || !response.IsAvailable)
             {
                 //show error message

@@ -178,7 +178,8 @@ namespace VTP.Droid.Activities
             }
             catch (MaintenanceException)
             {
-                ShowMaintenanceActivity();
+                ShowMaintenanceActivity(true);
+                return;
             }
             catch (syberia.Droid.ApiAccessor.Exceptions.LoginException)
             {

@@ -24,11 +24,13 @@ namespace VTP.Droid.Activities
         }
 
         /// <summary>
-        /// Starts a new search screen without finishing this one, so both stay on the back stack.
+        /// Brings back the search screen that opened this one, closing this one, with what was
+        /// typed there.
         /// </summary>
         private void OnCloseButtonClick(object sender, EventArgs e)
         {
             var reservationSearchIntent = new Intent(this, typeof(ReservationSearchActivity));
+            reservationSearchIntent.SetFlags(ActivityFlags.ClearTop | ActivityFlags.SingleTop);
             StartActivity(reservationSearchIntent);
         }
     }

@@ -294,6 +294,13 @@ namespace VTP.Droid.Activities
                 ShowMaintenanceActivity(true);
                 return;
             }
+            catch (Exception)
+            {
+                AndroidHUD.AndHUD.Shared.Dismiss(this);
+                ClearLoginDetails();
+                Toast.MakeText(this, StringConstants.LoginTrouble, ToastLength.Short).Show();
+                return;
+            }
 
             if (enrollmentResponse != null && enrollmentResponse.IsSuccessful)
             {
@@ -308,6 +315,7 @@ namespace VTP.Droid.Activities
                     AndroidHUD.AndHUD.Shared.Dismiss(this);
                     Toast.MakeText(this, enrollmentResponse.Message, ToastLength.Short).Show();
                 });
+                return;
             }
             if (response != null && response.IsSuccessful)
             {
@@ -347,6 +355,10 @@ namespace VTP.Droid.Activities
                         throw ex;
                     }
 
+                    if (!result.IsSuccessful)
+                    {
+                        return result;
+                    }
 
                     var reserveTripDetails = new ReserveTripDetails();
                     reserveTripDetails.TripId = result.ShortTripId;
@@ -400,6 +412,13 @@ namespace VTP.Droid.Activities
             this._signUpType = SignUpType.Manual;
 
         }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            Auth = null;
+        }
+
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Android.App.Result resultCode, Intent data)
         {
             if (resultCode == Android.App.Result.Ok && requestCode == REQUEST_SIGNUP)

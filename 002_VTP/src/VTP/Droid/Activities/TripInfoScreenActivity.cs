@@ -286,6 +286,7 @@ namespace VTP.Droid.Activities
             catch (MaintenanceException)
             {
                 this.ShowMaintenanceActivity(false, null);
+                return;
             }
             finally
             {
@@ -439,7 +440,8 @@ namespace VTP.Droid.Activities
 					}
                     catch (MaintenanceException)
                     {
-                        this.ShowMaintenanceActivity(false, null);
+                        this.ShowMaintenanceActivity(true, null);
+                        return;
                     }
                     catch (System.Exception)
                     {
@@ -473,13 +475,17 @@ namespace VTP.Droid.Activities
                 }
                 catch (MaintenanceException)
                 {
-                    this.ShowMaintenanceActivity(false, null);
+                    this.ShowMaintenanceActivity(true, null);
+                    return;
                 }
                 catch (LoginException)
                 {
 					DismissProgressBar(this);
 					Toast.MakeText(this, StringConstants.SessionExpired, ToastLength.Short).Show();
                     return;
+                }
+                catch (System.Exception)
+                {
                 }
 
 				DismissProgressBar(this);
@@ -524,13 +530,17 @@ namespace VTP.Droid.Activities
                 }
                 catch (MaintenanceException)
                 {
-                    this.ShowMaintenanceActivity(false, null);
+                    this.ShowMaintenanceActivity(true, null);
+                    return;
                 }
                 catch (LoginException)
                 {
 					DismissProgressBar(this);
 					Toast.MakeText(this, StringConstants.SessionExpired, ToastLength.Short).Show();
                     return;
+                }
+                catch (System.Exception)
+                {
                 }
 
 				DismissProgressBar(this);
@@ -781,7 +791,7 @@ namespace VTP.Droid.Activities
                     tempDateTime = this.ArrivalDate.Value;
                 }
 
-                this.ArrivalDate = new DateTime(
+                var arrivalDate = new DateTime(
                     tempDateTime.Year,
                     tempDateTime.Month,
                     tempDateTime.Day,
@@ -789,17 +799,18 @@ namespace VTP.Droid.Activities
                     minute,
                     0);
                 // An arrival on today's Eastern date earlier than the current Eastern time is
-                // rejected with a toast, and the method returns before the pickup-time field is
-                // written.
-                if (this.ArrivalDate?.Date == DateTimeExtensions.EasternTime(DateTime.Now).Date && this.ArrivalDate < DateTimeExtensions.EasternTime(DateTime.Now))
+                // rejected with a toast; the arrival and the pickup-time field keep what they had.
+                if (arrivalDate.Date == DateTimeExtensions.EasternTime(DateTime.Now).Date && arrivalDate < DateTimeExtensions.EasternTime(DateTime.Now))
                 {
                     Toast.MakeText(this, StringConstants.InValidTime, ToastLength.Short).Show();
-                    return;
                 }
-                var time = DateTimeExtensions.EasternTime(DateTime.Now);
-                var tmpDateTime = new DateTime(time.Year, time.Month, time.Day, hourOfDay, minute, 0);
-                this.PickUpTimeEditText.Text = tmpDateTime.ToString("hh:mm:ss tt");
-
+                else
+                {
+                    this.ArrivalDate = arrivalDate;
+                    var time = DateTimeExtensions.EasternTime(DateTime.Now);
+                    var tmpDateTime = new DateTime(time.Year, time.Month, time.Day, hourOfDay, minute, 0);
+                    this.PickUpTimeEditText.Text = tmpDateTime.ToString("hh:mm:ss tt");
+                }
             }
 
             this._hasReturnDateFocus = false;
