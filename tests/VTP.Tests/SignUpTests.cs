@@ -190,19 +190,7 @@ namespace VTP.Tests
         public async Task MaintenanceWhileTheTripScreenLoadsTheAgenciesShowsTheMaintenanceScreen()
         {
             var device = NewDevice();
-            VtpApp.Locator.GetCurrentCustomer.SetCloseAccountSearch(null);
-            var user = "mt" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            device.Click("createReservationButton");
-            device.Click("okButton");
-            device.Type("FirstNameEditText", "Ann");
-            device.Type("LastNameEditText", "Lee");
-            device.Type("EmailEditText", user + "@mail.example.com");
-            device.Check("UserAgreementCheckBox", true);
-            device.Click("SignUpContinueButton");
-            device.Type("usernameEditText", user);
-            device.Type("credentailEditText", "Orlando2030");
-            device.Type("confirmCredentialEditText", "Orlando2030");
-            device.Click("credentailsContinueButton");
+            SignUpUpToContact(device);
             device.Type("ContInfoPhoneNumberEditText", "4075550123");
             device.Type("ContInfoAddressEditText", "6000 univ");
             device.Click("ContInfoAddressEditText#0");
