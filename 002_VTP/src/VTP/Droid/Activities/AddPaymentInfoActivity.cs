@@ -696,9 +696,9 @@ namespace VTP.Droid.Activities
                    PayeezyEnvironment.Production);
                 }
 
-                // Unlike the submit path, tokenization here runs on the calling thread, so the
-                // toast below is shown directly.
-                var tokenresponse = payeezyRequest.TokenizeCard(CCNumberEditText.Text, UtilityService.GetCreditCardName(CheckCardType(CCNumberEditText.Text ?? "")), this._ccPaymentDetails.CardExpirationDate,_nameOnCard );
+                // As in the submit path, tokenization runs off the UI thread; the await comes back
+                // to the UI thread, so the toast below is shown directly.
+                var tokenresponse = await Task.Run(() => payeezyRequest.TokenizeCard(CCNumberEditText.Text, UtilityService.GetCreditCardName(CheckCardType(CCNumberEditText.Text ?? "")), this._ccPaymentDetails.CardExpirationDate,_nameOnCard ));
 
                 if (!string.IsNullOrWhiteSpace(tokenresponse?.token?.value))
                 {
@@ -726,8 +726,8 @@ namespace VTP.Droid.Activities
             catch (Exception ex)
             {
                 Android.Util.Log.Debug("Error from Payeezy Method", ex.Message);
-                // The exception is logged and then passed on unchanged to the caller.
-                throw;
+                // Nobody awaits this update, so the exception is only logged: updateCardResponse
+                // stays null and the check below ends the update with a message.
             }
 
             RunOnUiThread(() =>

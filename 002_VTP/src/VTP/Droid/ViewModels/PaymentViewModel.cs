@@ -121,6 +121,8 @@ namespace VTP.Droid.ViewModels
 			set
 			{
 				Set(() => IsUserAgreementChecked, ref _isUserAgreementChecked, value);
+				// The constructor sets the flag before the command exists.
+				PaymentDetailsCommand?.RaiseCanExecuteChanged();
 			}
 		}
 
