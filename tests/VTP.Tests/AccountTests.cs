@@ -85,12 +85,39 @@ namespace VTP.Tests
             device.Type("input_cc_number", "5555555555554444");
             device.Date("input_exp_month", expiry);
             device.Date("input_exp_year", expiry);
+            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
+            try
+            {
+                var failed = device.Click("action_update");
+                Assert.Contains("toast \"Update failed\"", failed);
+                Assert.DoesNotContain("-- progress", failed);
+            }
+            finally
+            {
+                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+            }
             var account = device.Click("action_update");
 
             Assert.Contains("account_page*", account);
             Assert.Contains("toast \"Updated Successfully\"", account);
             var held = await HeldAsync();
             Assert.Equal(("************4444", "MC", expiry), (held.CreditCardNumber, held.CreditCardType, held.CreditCardExpiration));
+
+            // A 15-digit card needs no new expiry.
+            device.Click("paymentInfoLayout");
+            device.Type("input_cc_number", "378282246310005");
+            Assert.Contains("toast \"Updated Successfully\"", device.Click("action_update"));
+            // January, refused for this year, is taken once a later year is picked with the month empty.
+            device.Click("paymentInfoLayout");
+            device.Type("input_cc_number", "378282246310005");
+            device.Date("input_exp_year", DateTime.Today);
+            device.Date("input_exp_month", new DateTime(2000, 12, 1));
+            Assert.Contains("toast \"CC Exp month must be later than the current month for the current year.\"", device.Date("input_exp_month", new DateTime(2000, 1, 1)));
+            device.Date("input_exp_year", expiry);
+            device.Date("input_exp_month", new DateTime(2000, 1, 1));
+            Assert.Contains("toast \"Updated Successfully\"", device.Click("action_update"));
+            held = await HeldAsync();
+            Assert.Equal(("************0005", "AMEX", new DateTime(expiry.Year, 1, 31)), (held.CreditCardNumber, held.CreditCardType, held.CreditCardExpiration));
         }
 
         [Fact]

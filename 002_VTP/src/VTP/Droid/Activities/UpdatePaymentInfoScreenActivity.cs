@@ -487,11 +487,11 @@ namespace VTP.Droid.Activities
             if (string.IsNullOrEmpty(ExpYearEditText.Text))
                 return;
 
-            // A month that is not after the current month is refused, with a hint, when the stored
+            // A month that is not after the current month is refused, with a hint, when the chosen
             // expiry year is not after the current year.
             if (e <= DateTime.Now.Month)
             {
-                if(_ccPaymentDetails.CardExpirationDate.Year <= DateTime.Now.Year)
+                if(int.Parse(ExpYearEditText.Text) <= DateTime.Now.Year)
                 {
                     ExpMonthEditText.Text = String.Empty;
                     Toast.MakeText(this, StringConstants.SuggestCCMonth, ToastLength.Short).Show();
@@ -635,29 +635,29 @@ namespace VTP.Droid.Activities
                     {
                         return false;
                     }
-                    // The loading overlay stays up until OnUpdate or the success dialog dismisses
-                    // it.
+                    // The loading overlay stays up until OnUpdate, the success dialog or a failure
+                    // below dismisses it.
                     AndHUD.Shared.Show(this, StringConstants.GenericMessageForLoading, -1, MaskType.Black, null, null, true);
-                    try
+                    // Nobody awaits the task, so a failure of the update is handled inside it.
+                    Task.Run(async () =>
                     {
-                        Task.Run(async () =>
+                        try
                         {
-                            try
+                            await OnUpdate();
+                        }
+                        catch (MaintenanceException)
+                        {
+                            RunOnUiThread(() => ShowMaintenanceActivity(true));
+                        }
+                        catch
+                        {
+                            RunOnUiThread(() =>
                             {
-                                await OnUpdate();
-                            }
-                            catch
-                            {
-                                throw;
-                            }
-                        });
-
-                    }
-                    catch (MaintenanceException)
-                    {
-                        ShowMaintenanceActivity();
-                        return true;
-                    }
+                                AndHUD.Shared.Dismiss(this);
+                                Toast.MakeText(this, "Update failed", ToastLength.Short).Show();
+                            });
+                        }
+                    });
                     break;
                 default:
                     return base.OnOptionsItemSelected(item);
@@ -672,10 +672,10 @@ namespace VTP.Droid.Activities
             {
                 string expMonth = CurrentCustomerInfo.AccountSummary.CreditCardExpiration.ToString("MM");
                 string expYear = CurrentCustomerInfo.AccountSummary.CreditCardExpiration.ToString("yyyy");
-                // Typing a new number only counts as a change at exactly 16 digits with no
+                // Typing a new number only counts as a change at 15 (Amex) or 16 digits with no
                 // asterisk, which rules out the masked text filled in by OnResume. Any change to
                 // the month or year text also enables the update.
-                enableUpdate = ((CCNumberEditText.Text.Length == 16 && CurrentCustomerInfo.AccountSummary.CreditCardNumber != CCNumberEditText.Text && !CCNumberEditText.Text.Contains("*")) ||
+                enableUpdate = ((CCNumberEditText.Text.Length >= 15 && CurrentCustomerInfo.AccountSummary.CreditCardNumber != CCNumberEditText.Text && !CCNumberEditText.Text.Contains("*")) ||
                                  expMonth != ExpMonthEditText.Text ||
                                  expYear != ExpYearEditText.Text);
             }
