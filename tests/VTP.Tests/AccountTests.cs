@@ -85,17 +85,9 @@ namespace VTP.Tests
             device.Type("input_cc_number", "5555555555554444");
             device.Date("input_exp_month", expiry);
             device.Date("input_exp_year", expiry);
-            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
-            try
-            {
-                var failed = device.Click("action_update");
-                Assert.Contains("toast \"Update failed\"", failed);
-                Assert.DoesNotContain("-- progress", failed);
-            }
-            finally
-            {
-                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
-            }
+            var failed = await ServicesFixture.WhileOnAsync("outage", () => device.Click("action_update"));
+            Assert.Contains("toast \"Update failed\"", failed);
+            Assert.DoesNotContain("-- progress", failed);
             var account = device.Click("action_update");
 
             Assert.Contains("account_page*", account);

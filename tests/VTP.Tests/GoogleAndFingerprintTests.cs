@@ -77,16 +77,7 @@ namespace VTP.Tests
             var device = SignUpTests.NewDevice();
             OpenGoogleSignUp(device);
             device.Google(email + " Gina Park");
-            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
-            string failed;
-            try
-            {
-                failed = device.Click("OK");
-            }
-            finally
-            {
-                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
-            }
+            var failed = await ServicesFixture.WhileOnAsync("outage", () => device.Click("OK"));
             Assert.Contains($"toast \"{StringConstants.LoginTrouble}\"", failed);
             Assert.DoesNotContain("-- progress", failed);
             device.Check("UserAgreementCheckBox", true);

@@ -121,26 +121,16 @@ namespace VTP.Tests
 
             Search();
             AppData.Countries = null;
-            await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = true });
-            try
-            {
-                var screen = device.Click("Yes");
-                Assert.Contains("== MaintenanceModeActivity", screen);
-                Assert.DoesNotContain("crash", screen);
-            }
-            finally
-            {
-                await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = false });
-            }
+            var screen = await ServicesFixture.WhileOnAsync("maintenance", () => device.Click("Yes"));
+            Assert.Contains("== MaintenanceModeActivity", screen);
+            Assert.DoesNotContain("crash", screen);
 
             device.Back();
             Search();
             // An outage leaves the country lookup empty.
-            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
             try
             {
-                var screen = device.Click("Yes");
-                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
+                screen = await ServicesFixture.WhileOnAsync("outage", () => device.Click("Yes"));
                 screen += device.Type("ContInfoZipCodeditText", "32801");
                 screen += device.Type("ContInfoCityEditText", "Orlando");
                 screen += device.Click("continueContactButton");
@@ -149,7 +139,6 @@ namespace VTP.Tests
             }
             finally
             {
-                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
                 AppData.Countries = null;
             }
         }

@@ -47,6 +47,20 @@ namespace VTP.Tests
             Assert.Contains("\"IsSuccessful\":true", await reply.Content.ReadAsStringAsync());
         }
 
+        /// <summary>Runs a device step while the stand-in's switch ("maintenance", "outage") is on; returns its screen.</summary>
+        public static async Task<string> WhileOnAsync(string name, Func<string> step)
+        {
+            await AdminAsync("/_admin/" + name, new { On = true });
+            try
+            {
+                return step();
+            }
+            finally
+            {
+                await AdminAsync("/_admin/" + name, new { On = false });
+            }
+        }
+
         public static Task<string> OutboxAsync(string to) => Client.GetStringAsync(BaseUrl + "/_admin/outbox?to=" + Uri.EscapeDataString(to));
     }
 }

@@ -116,15 +116,7 @@ namespace VTP.Tests
             device.Time("pickUpTimeEditText", new TimeSpan(9, 0, 0));
             device.Date("returnDateEditText", DateTime.Today.AddDays(4));
             device.Time("returnTimeEditText", new TimeSpan(18, 0, 0));
-            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
-            try
-            {
-                trip = device.Click("tripInfoContinueButton");
-            }
-            finally
-            {
-                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
-            }
+            trip = await ServicesFixture.WhileOnAsync("outage", () => device.Click("tripInfoContinueButton"));
             Assert.Contains("toast \"Something went wrong. Please try to login again.\"", trip);
             Assert.DoesNotContain("crash", trip);
             Assert.Contains("toast \"Updated successfully\"", device.Click("tripInfoContinueButton"));
@@ -175,18 +167,10 @@ namespace VTP.Tests
             device.Click("account_page");
             // The home data was loaded four minutes ago, so going home reloads it.
             RealmWrapper.SaveData(RealmWrapper.DATAREQUERYDATE, DateTime.Now.AddMinutes(-4).ToString());
-            await ServicesFixture.AdminAsync("/_admin/outage", new { On = true });
-            try
-            {
-                var home = device.Click("home_page");
+            var home = await ServicesFixture.WhileOnAsync("outage", () => device.Click("home_page"));
 
-                Assert.Contains("toast \"Something went wrong. Please try to login again.\"", home);
-                Assert.Contains("alertbadge TextView \"1\"", home);
-            }
-            finally
-            {
-                await ServicesFixture.AdminAsync("/_admin/outage", new { On = false });
-            }
+            Assert.Contains("toast \"Something went wrong. Please try to login again.\"", home);
+            Assert.Contains("alertbadge TextView \"1\"", home);
         }
 
         [Fact]

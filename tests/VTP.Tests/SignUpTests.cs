@@ -195,18 +195,10 @@ namespace VTP.Tests
             device.Type("ContInfoAddressEditText", "6000 univ");
             device.Click("ContInfoAddressEditText#0");
             AppData.RentalAgencies = null;
-            await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = true });
-            try
-            {
-                var screen = device.Click("continueContactButton");
+            var screen = await ServicesFixture.WhileOnAsync("maintenance", () => device.Click("continueContactButton"));
 
-                Assert.Contains("== MaintenanceModeActivity", screen);
-                Assert.DoesNotContain("crash", screen);
-            }
-            finally
-            {
-                await ServicesFixture.AdminAsync("/_admin/maintenance", new { On = false });
-            }
+            Assert.Contains("== MaintenanceModeActivity", screen);
+            Assert.DoesNotContain("crash", screen);
         }
     }
 }
