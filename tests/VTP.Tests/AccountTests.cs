@@ -110,6 +110,9 @@ namespace VTP.Tests
             Assert.Contains("toast \"Updated Successfully\"", device.Click("action_update"));
             held = await HeldAsync();
             Assert.Equal(("************0005", "AMEX", new DateTime(expiry.Year, 1, 31)), (held.CreditCardNumber, held.CreditCardType, held.CreditCardExpiration));
+            device.Click("paymentInfoLayout");
+            device.Type("input_cc_number", "5555555555554444");
+            Assert.Contains("== MaintenanceModeActivity", await ServicesFixture.WhileOnAsync("maintenance", () => device.Click("action_update")));
         }
 
         [Fact]
