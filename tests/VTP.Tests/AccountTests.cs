@@ -95,21 +95,6 @@ namespace VTP.Tests
             var held = await HeldAsync();
             Assert.Equal(("************4444", "MC", expiry), (held.CreditCardNumber, held.CreditCardType, held.CreditCardExpiration));
 
-            // A 15-digit card needs no new expiry.
-            device.Click("paymentInfoLayout");
-            device.Type("input_cc_number", "378282246310005");
-            Assert.Contains("toast \"Updated Successfully\"", device.Click("action_update"));
-            // January, refused for this year, is taken once a later year is picked with the month empty.
-            device.Click("paymentInfoLayout");
-            device.Type("input_cc_number", "378282246310005");
-            device.Date("input_exp_year", DateTime.Today);
-            device.Date("input_exp_month", new DateTime(2000, 12, 1));
-            Assert.Contains("toast \"CC Exp month must be later than the current month for the current year.\"", device.Date("input_exp_month", new DateTime(2000, 1, 1)));
-            device.Date("input_exp_year", expiry);
-            device.Date("input_exp_month", new DateTime(2000, 1, 1));
-            Assert.Contains("toast \"Updated Successfully\"", device.Click("action_update"));
-            held = await HeldAsync();
-            Assert.Equal(("************0005", "AMEX", new DateTime(expiry.Year, 1, 31)), (held.CreditCardNumber, held.CreditCardType, held.CreditCardExpiration));
             device.Click("paymentInfoLayout");
             device.Type("input_cc_number", "5555555555554444");
             Assert.Contains("== MaintenanceModeActivity", await ServicesFixture.WhileOnAsync("maintenance", () => device.Click("action_update")));

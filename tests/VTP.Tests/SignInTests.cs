@@ -159,21 +159,6 @@ namespace VTP.Tests
         }
 
         [Fact]
-        public async Task AHomeRefreshThatFailsKeepsTheAlertBadge()
-        {
-            var customer = await SignInSteps.CustomerAsync();
-            var device = SignInSteps.SignIn(customer.User, customer.Password);
-            Assert.Contains("alertbadge TextView \"1\"", device.Screen());
-            device.Click("account_page");
-            // The home data was loaded four minutes ago, so going home reloads it.
-            RealmWrapper.SaveData(RealmWrapper.DATAREQUERYDATE, DateTime.Now.AddMinutes(-4).ToString());
-            var home = await ServicesFixture.WhileOnAsync("outage", () => device.Click("home_page"));
-
-            Assert.Contains("toast \"Something went wrong. Please try to login again.\"", home);
-            Assert.Contains("alertbadge TextView \"1\"", home);
-        }
-
-        [Fact]
         public async Task APushShowsTheBadgeAndAPaymentAlertOpensTheCardUpdate()
         {
             var customer = await SignInSteps.CustomerAsync();

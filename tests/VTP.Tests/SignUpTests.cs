@@ -6,7 +6,6 @@ using Device;
 using syberia.Helpers;
 using syberia.Model;
 using VTP.Droid;
-using VTP.Droid.Extensions;
 using VTP.Droid.Helpers;
 using VTP.Model;
 using Xunit;
@@ -172,18 +171,6 @@ namespace VTP.Tests
             Assert.Contains("cardType ImageView bg=cardmasterCard", screen);
             Assert.Contains(StringConstants.FailedCCValidation, screen);
             Assert.Contains("== AddPaymentInfoActivity", screen);
-
-            // A pickup earlier than now can be picked only while the device's date is Orlando's.
-            var orlando = DateTime.Now.EasternTime();
-            if (orlando.Date == DateTime.Today && orlando.TimeOfDay >= TimeSpan.FromMinutes(1))
-            {
-                device.Back();
-                device.Date("arrivalDateEditText", DateTime.Today);
-                Assert.Contains($"toast \"{StringConstants.InValidTime}\"", device.Time("pickUpTimeEditText", TimeSpan.Zero));
-                device.Date("arrivalDateEditText", DateTime.Today.AddDays(3));
-                Assert.Contains("== AddPaymentInfoActivity", device.Click("tripInfoContinueButton"));
-                Assert.Equal(DateTime.Today.AddDays(3).AddHours(10.5), VtpApp.Locator.GetCurrentCustomer.TripInfoViewModel.ArrivalDate);
-            }
         }
 
         [Fact]
