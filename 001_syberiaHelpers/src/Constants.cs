@@ -23,7 +23,7 @@ namespace syberia.Helpers
 			new Dictionary<CardType, string>
 		{
 			{ CardType.Visa, @"^4[0-9]{12}(?:[0-9]{3})?$" },
-			{ CardType.AmercanExpress, @"^3[47][0-9]{13}$" },
+			{ CardType.AmericanExpress, @"^3[47][0-9]{13}$" },
 			{ CardType.MasterCard, @"^(?:5[1-5][0-9]{2}|222[1-9]|22[3-9][0-9]|2[3-6][0-9]{2}|27[01][0-9]|2720)[0-9]{12}$" },
 			{ CardType.Discover, @"^6(?:011|5[0-9]{2})[0-9]{12}$" },
 			{ CardType.None, "^.*$" }
@@ -37,7 +37,7 @@ namespace syberia.Helpers
 			new Dictionary<CardType, string>
 		{
 			{ CardType.Visa, "VISA" },
-			{ CardType.AmercanExpress, "AMEX" },
+			{ CardType.AmericanExpress, "AMEX" },
 			{ CardType.MasterCard, "MC" },
 			{ CardType.Discover, "DISC" }
 		};

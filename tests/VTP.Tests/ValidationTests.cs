@@ -22,11 +22,11 @@ namespace VTP.Tests
         public void CardTypeIsTheFirstBrandWhosePatternMatches()
         {
             Assert.Equal(CardType.Visa, UtilityService.CheckCardType("4111111111111111"));
-            Assert.Equal(CardType.AmercanExpress, UtilityService.CheckCardType("378282246310005"));
+            Assert.Equal(CardType.AmericanExpress, UtilityService.CheckCardType("378282246310005"));
             Assert.Equal(CardType.MasterCard, UtilityService.CheckCardType("5555555555554444"));
             Assert.Equal(CardType.MasterCard, UtilityService.CheckCardType("2221000000000009"));
             Assert.Equal(CardType.Discover, UtilityService.CheckCardType("6011111111111117"));
-            Assert.Equal(CardType.Invalid, UtilityService.CheckCardType("3530111333300000")); // JCB is not taken
+            Assert.Equal(CardType.None, UtilityService.CheckCardType("3530111333300000")); // JCB is not taken
         }
 
         [Fact]

@@ -163,26 +163,26 @@ namespace VTP.Droid.Activities
                 // Only the stored last digits are shown behind a mask. The number field's focus
                 // handler clears a masked value so a full number can be typed.
                 CCNumberEditText.Text = "**** **** " + CurrentCustomerInfo.PaymentDetails.CardNumber;
-                var ccType = CardType.Invalid;
+                var ccType = CardType.None;
                 // The stored CardType must not be null, because ToUpper is called on it. Codes
                 // other than VISA, MC, DISC and AMEX leave the default card image.
                 switch (CurrentCustomerInfo.PaymentDetails.CardType.ToUpper())
                 {
                     case "VISA":
-                        ccType = CardType.VISA;
+                        ccType = CardType.Visa;
                         break;
                     case "MC":
-                        ccType = CardType.MC;
+                        ccType = CardType.MasterCard;
                         break;
                     case "DISC":
-                        ccType = CardType.DISC;
+                        ccType = CardType.Discover;
                         break;
                     case "AMEX":
-                        ccType = CardType.AMEX;
+                        ccType = CardType.AmericanExpress;
                         break;
                 }
 
-                if (ccType != CardType.Invalid)
+                if (ccType != CardType.None)
                 {
                     SetCreditCardType(ccType);
                 }
@@ -247,23 +247,23 @@ namespace VTP.Droid.Activities
         {
             switch (ccType)
             {
-                case CardType.VISA:
+                case CardType.Visa:
                     CardTypeImageView.SetBackgroundResource(Resource.Drawable.cardvisa);
                     creditCardTypeResourceId = Resource.Drawable.cardvisa;
                     break;
-                case CardType.MC:
+                case CardType.MasterCard:
                     CardTypeImageView.SetBackgroundResource(Resource.Drawable.cardmasterCard);
                     creditCardTypeResourceId = Resource.Drawable.cardmasterCard;
                     break;
-                case CardType.DISC:
+                case CardType.Discover:
                     CardTypeImageView.SetBackgroundResource(Resource.Drawable.carddiscover);
                     creditCardTypeResourceId = Resource.Drawable.carddiscover;
                     break;
-                case CardType.AMEX:
+                case CardType.AmericanExpress:
                     CardTypeImageView.SetBackgroundResource(Resource.Drawable.cardamex);
                     creditCardTypeResourceId = Resource.Drawable.cardamex;
                     break;
-                case CardType.Invalid:
+                case CardType.None:
                     CardTypeImageView.SetBackgroundResource(Resource.Drawable.cardsnew);
                     creditCardTypeResourceId = Resource.Drawable.cardsnew;
                     break;
@@ -314,7 +314,7 @@ namespace VTP.Droid.Activities
             _ccPaymentDetails.CardNumber = CCNumberEditText.Text;
             var cardType = CheckCardType(_ccPaymentDetails.CardNumber);
 
-            if (cardType == CardType.Invalid)
+            if (cardType == CardType.None)
             {
                 AndHUD.Shared.Dismiss(this);
                 IsRequestProcessing = false;
@@ -325,7 +325,7 @@ namespace VTP.Droid.Activities
                 return false;
             }
 
-            // CardTypeString must hold a key for every CardType except Invalid, because an Invalid
+            // CardTypeString must hold a key for every CardType except None, because a None
             // type has already returned above.
             _ccPaymentDetails.CardType = syberia.Helpers.Constants.CardTypeString[cardType];
 

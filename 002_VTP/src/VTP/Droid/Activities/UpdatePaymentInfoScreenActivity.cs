@@ -230,7 +230,7 @@ namespace VTP.Droid.Activities
 
             cCPaymentDetailsForExistingCustomer.CardNumber = this.CCNumberEditText.Text;
             var cardType = CheckCardType(this.CCNumberEditText.Text);
-            if (cardType == CardType.CardTypeNone)
+            if (cardType == CardType.None)
             {
                 AndHUD.Shared.Dismiss(this);
                 IsRequestProcessing = false;
@@ -514,24 +514,24 @@ namespace VTP.Droid.Activities
 
         /// <summary>
         /// This maps the service's card codes to CardType. Any other code, including null, gives
-        /// CardTypeNone.
+        /// None.
         /// </summary>
         private CardType GetCreditCardType(string creditCardType)
         {
-            CardType type = CardType.CardTypeNone;
+            CardType type = CardType.None;
             switch (creditCardType)
             {
                 case "DISC":
-                    type = CardType.CardTypeDiscover;
+                    type = CardType.Discover;
                     break;
                 case "VISA":
-                    type = CardType.CardTypeVisa;
+                    type = CardType.Visa;
                     break;
                 case "AMEX":
-                    type = CardType.CardTypeAmericanExpress;
+                    type = CardType.AmericanExpress;
                     break;
                 case "MC":
-                    type = CardType.CardTypeMasterCard;
+                    type = CardType.MasterCard;
                     break;
             }
             return type;
@@ -545,27 +545,27 @@ namespace VTP.Droid.Activities
         {
             switch (cardType)
             {
-                case CardType.CardTypeVisa:
+                case CardType.Visa:
                     this.CardTypeImageView.SetBackgroundResource(Resource.Drawable.visa_icon1);
                     creditCardTypeResourceId = Resource.Drawable.visa_icon1;
                     _ccPaymentDetails.CardType = "Visa";
                     break;
-                case CardType.CardTypeMasterCard:
+                case CardType.MasterCard:
                     this.CardTypeImageView.SetBackgroundResource(Resource.Drawable.mastercard1);
                     creditCardTypeResourceId = Resource.Drawable.mastercard1;
                     _ccPaymentDetails.CardType = "MasterCard";
                     break;
-                case CardType.CardTypeDiscover:
+                case CardType.Discover:
                     this.CardTypeImageView.SetBackgroundResource(Resource.Drawable.discover1);
                     creditCardTypeResourceId = Resource.Drawable.discover1;
                     _ccPaymentDetails.CardType = "Discover";
                     break;
-                case CardType.CardTypeAmericanExpress:
+                case CardType.AmericanExpress:
                     this.CardTypeImageView.SetBackgroundResource(Resource.Drawable.amex_icon);
                     creditCardTypeResourceId = Resource.Drawable.amex_icon;
                     _ccPaymentDetails.CardType = "AmercanExpress";
                     break;
-                case CardType.CardTypeNone:
+                case CardType.None:
                     this.CardTypeImageView.SetBackgroundResource(Resource.Drawable.cc);
                     creditCardTypeResourceId = Resource.Drawable.cc;
                     _ccPaymentDetails.CardType = "None";

@@ -27,7 +27,7 @@ namespace VTP.Droid.Utilities
                 case CardType.None:
                     name = null;
                     break;
-                case CardType.Amex:
+                case CardType.AmericanExpress:
                     name = "American Express";
                     break;
                 case CardType.Discover:

@@ -51,7 +51,7 @@ namespace VTP.Droid.ViewModels
 			}
 			var cardType = Constants.CreditCardRegex.Where(s => Regex.IsMatch(CreditCardNumber, s.Value)).Select(s => s.Key).First();
 			CreditCardTypeChanged?.Invoke(this, cardType);
-            if (cardType == CardType.Invalid)
+            if (cardType == CardType.None)
             {
 				var errorList = new List<string>();
 				errorList.Add("CreditCardNumber");
