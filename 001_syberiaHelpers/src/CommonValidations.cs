@@ -227,7 +227,7 @@ namespace syberia.Helpers
             if (phone.Length != Constants.ValidationMaxLengthPhone && !nonUS)
                 return false;
 
-            if ((phone.Length > 13 || phone.Length < 4) && nonUS)
+            if ((phone.Length > Constants.ValidationMaxLengthPhoneNonUS || phone.Length < 4) && nonUS)
                 return false;
 
             return IsValid(Constants.RegexOnlyDigits, phone);
@@ -252,7 +252,7 @@ namespace syberia.Helpers
 			if (address.Length > Constants.ValidationMaxLengthAddress)
 				return false;
 
-			return IsValid(Constants.RegexOnlynAlphaNumericWithSpaces, address);
+			return IsValid(Constants.RegexOnlyAlphaNumericWithSpaces, address);
 		}
 
 		public static string RemoveWhitespace(this string str)
@@ -271,7 +271,7 @@ namespace syberia.Helpers
 			if (address.Length > Constants.ValidationMaxLengthAddress)
 				return false;
 
-			return IsValid(Constants.RegexOnlynAlphaNumericWithSpaces, address);
+			return IsValid(Constants.RegexOnlyAlphaNumericWithSpaces, address);
 		}
 
 
@@ -325,9 +325,9 @@ namespace syberia.Helpers
 				return false;
 
 			if (name.Length > Constants.ValidationMaxLengthBusinessName)
-				return false;;
+				return false;
 
-			return IsValid(Constants.RegexOnlynAlphaNumericWithSpaces, name);
+			return IsValid(Constants.RegexOnlyAlphaNumericWithSpaces, name);
         }
 
         public static bool IsValidBusinessNameOptional(string name)
@@ -338,7 +338,7 @@ namespace syberia.Helpers
             if (name.Length > Constants.ValidationMaxLengthBusinessName)
                 return false;
 
-            return IsValid(Constants.RegexOnlynAlphaNumericWithSpaces, name);
+            return IsValid(Constants.RegexOnlyAlphaNumericWithSpaces, name);
         }
 
 		public static bool IsValidUserName(string name)

@@ -1,4 +1,3 @@
-// Helpers/Constants.cs
 using System.Collections.Generic;
 
 using System.IO;
@@ -46,7 +45,7 @@ namespace syberia.Helpers
 		/// <summary>
 		/// Held as decimal to avoid binary rounding. For example, 40 × 0.065 = 2.60.
 		/// </summary>
-		public static readonly decimal BRATETOTaxRate = (decimal)0.065;
+		public static readonly decimal BRATETOTaxRate = 0.065m;
 
 		public static readonly int ValidationMaxLengthEINNumber = 9;
 
@@ -100,7 +99,7 @@ namespace syberia.Helpers
 		public static readonly decimal ReserveTripCharge = 10;
 		public static readonly decimal MaxReplenishandLowBalAmount= 9999;
 
-		public static readonly int SuggestednMinReplenishAmount = 40;
+		public static readonly int SuggestedMinReplenishAmount = 40;
 
 		public static readonly int WaitTimeInMilliSeconds = 350;
 		/// <summary>
@@ -140,8 +139,8 @@ namespace syberia.Helpers
 		public static readonly string RegexReplaceNonAlphaNumeric = @"[^\w]";
 		public static readonly string RegexOnlyAlphaNumeric = @"[a-zA-Z0-9]$";
 		public static readonly string RegexReplaceNonAlphaNumericWithSpaces = @"[^A-Za-z0-9 ]$";
-		public static readonly string RegexOnlynAlphaNumericWithSpaces = @"^[0-9A-Za-z ]+$";
-		public static readonly string RegexOnlynAlphaNumericWithOutSpecialChars = @"[^a-zA-Z0-9\s]";
+		public static readonly string RegexOnlyAlphaNumericWithSpaces = @"^[0-9A-Za-z ]+$";
+		public static readonly string RegexOnlyAlphaNumericWithOutSpecialChars = @"[^a-zA-Z0-9\s]";
 		public static readonly string RegexEmail = @"^([a-zA-Z0-9_\-\.]+)@([a-zA-Z0-9_\-\.]+)\.([a-zA-Z]{2,5})$";
 		/// <summary>
 		/// The lookaheads require 8 to 32 non-space characters at the start, at least one digit and
@@ -209,7 +208,7 @@ namespace syberia.Helpers
 		private static readonly string MODIFYACTION = "ModifyProfile";
 		private static readonly string GETACTION = "GetData";
 
-		private static readonly string EPASSSSITE = "SyberiaWeb";
+		private static readonly string EPASSSITE = "SyberiaWeb";
 
 
 		//Base Url
@@ -360,7 +359,7 @@ namespace syberia.Helpers
 		/// <summary>
 		/// Must stay above TRIPWEBFEEDBACKURL, which is combined from it during initialization.
 		/// </summary>
-		public static readonly string BASEEPASSURL = Path.Combine(EPASSSERVER, EPASSSSITE);
+		public static readonly string BASEEPASSURL = Path.Combine(EPASSSERVER, EPASSSITE);
 		public static readonly string TRIPWEBFEEDBACKURL = Path.Combine(BASEEPASSURL, @"feedback/index/TRIP");
 		public static readonly double IntervalForRecurringCheck = 2500;
 	}

@@ -336,7 +336,7 @@ namespace syberia.Helpers
         public static readonly string HomePageStatusLicensePlateNoticeOne = "Once you leave the airport, your license plate will automatically pair to your account.";
         /// <summary>
         /// Repeats the text of UnableToPairLicensePlateText plus ManuallyEnterLicensePlateText,
-        /// without the final period of the second. The combined and split forms are kept
+        /// with a final period that the second lacks. The combined and split forms are kept
         /// separately.
         /// </summary>
         public static readonly string HomePageStatusLicensePlateNoticeTwo = "We were unable to pair your license plate. Please select “Update My Trip” below and manually enter your license plate from your rented vehicle to avoid any toll violations.";

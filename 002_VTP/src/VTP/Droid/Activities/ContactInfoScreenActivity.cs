@@ -517,7 +517,7 @@ namespace VTP.Droid.Activities
 				// Characters matched by the pattern are removed from the suggested street line so
 				// it passes the address check.
 				AddressEditText.Text = Regex.Replace(place.Address1,
-							Constants.RegexOnlynAlphaNumericWithOutSpecialChars, "");
+							Constants.RegexOnlyAlphaNumericWithOutSpecialChars, "");
 				ZipCodeEditText.Text = place.zipcode;
 				CityEditText.Text = place.city;
 				// These assume the place result always has a state and a country; a null there

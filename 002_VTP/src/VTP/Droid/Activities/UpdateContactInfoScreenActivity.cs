@@ -92,7 +92,7 @@ namespace VTP.Droid.Activities
         private void OnPlaceChosen(Prediction prediction)
         {
             var place = new PlacesDetail().GetPlaceDetails(prediction.Place_id);
-            _addressEditText.Text = Regex.Replace(place.Address1 ?? "", Constants.RegexOnlynAlphaNumericWithOutSpecialChars, "");
+            _addressEditText.Text = Regex.Replace(place.Address1 ?? "", Constants.RegexOnlyAlphaNumericWithOutSpecialChars, "");
             _cityEditText.Text = place.city;
             _zipEditText.Text = place.zipcode;
             Select(place.state, place.country);
