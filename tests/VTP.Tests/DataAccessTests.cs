@@ -66,9 +66,9 @@ namespace VTP.Tests
             try
             {
                 await Assert.ThrowsAsync<MaintenanceException>(() => _data.GetCountriesAsync());
-                Assert.Throws<MaintenanceException>(() => _data.UpdateVehicleAsync(new UpdateVehicleInfo()));
-                Assert.Throws<MaintenanceException>(() => _data.ExtendTripAsync(new ExtendTrip()));
-                Assert.Throws<MaintenanceException>(() => _data.UpdateCardDetailsAsync(new CCPaymentDetailsForExistingCustomer()));
+                Assert.Throws<MaintenanceException>(() => _data.UpdateVehicle(new UpdateVehicleInfo()));
+                Assert.Throws<MaintenanceException>(() => _data.ExtendTrip(new ExtendTrip()));
+                Assert.Throws<MaintenanceException>(() => _data.UpdateCardDetails(new CCPaymentDetailsForExistingCustomer()));
             }
             finally
             {

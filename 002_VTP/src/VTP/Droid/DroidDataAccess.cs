@@ -355,20 +355,20 @@ namespace VTP.Droid
         {
             try
             {
-                var transacationResponse = new GetTransactionListResponse();
+                var transactionResponse = new GetTransactionListResponse();
                 var api = new AndroidHttpsClientHandler();
 
                 // Create the JSON body
                 string json = JsonConvert.SerializeObject(request);
                 // translate response body to
-                transacationResponse = JsonConvert.DeserializeObject<GetTransactionListResponse>(await api.SendApiAsync(Constants.GETACTIVITYFORVTP, json));
-                CheckForLoginException(transacationResponse.IsSuccessful, transacationResponse.Message);
-                if (!transacationResponse.IsSuccessful)
+                transactionResponse = JsonConvert.DeserializeObject<GetTransactionListResponse>(await api.SendApiAsync(Constants.GETACTIVITYFORVTP, json));
+                CheckForLoginException(transactionResponse.IsSuccessful, transactionResponse.Message);
+                if (!transactionResponse.IsSuccessful)
                 {
-                    Helpers.Helpers.TrackEvent("TransactionListAsync", transacationResponse.Message + "|" + UserDeviceInfo, AnalyticType.Error);
+                    Helpers.Helpers.TrackEvent("TransactionListAsync", transactionResponse.Message + "|" + UserDeviceInfo, AnalyticType.Error);
                 }
 
-                return transacationResponse;
+                return transactionResponse;
             }
             catch (MaintenanceException Me)
             {
@@ -387,7 +387,7 @@ namespace VTP.Droid
             }
         }
 
-        public BaseApiResponse UpdateVehicleAsync(UpdateVehicleInfo request)
+        public BaseApiResponse UpdateVehicle(UpdateVehicleInfo request)
         {
             try
             {
@@ -421,7 +421,7 @@ namespace VTP.Droid
                 throw ex;
             }
         }
-        public BaseApiResponse ExtendTripAsync(ExtendTrip request)
+        public BaseApiResponse ExtendTrip(ExtendTrip request)
         {
             try
             {
@@ -493,7 +493,7 @@ namespace VTP.Droid
             }
         }
 
-        public BaseApiResponse UpdateCardDetailsAsync(CCPaymentDetailsForExistingCustomer request)
+        public BaseApiResponse UpdateCardDetails(CCPaymentDetailsForExistingCustomer request)
         {
             try
             {
@@ -1083,10 +1083,10 @@ namespace VTP.Droid
                 Helpers.Helpers.TrackEvent("GetReservationInfoAsync", Me.Message + Me.StackTrace + "|" + UserDeviceInfo);
                 throw Me;
             }
-            catch (LoginException Me)
+            catch (LoginException l)
             {
-                Helpers.Helpers.TrackEvent("GetReservationInfoAsync", Me.Message + Me.StackTrace + "|" + UserDeviceInfo);
-                throw Me;
+                Helpers.Helpers.TrackEvent("GetReservationInfoAsync", l.Message + l.StackTrace + "|" + UserDeviceInfo);
+                throw l;
             }
             catch (Exception ex)
             {

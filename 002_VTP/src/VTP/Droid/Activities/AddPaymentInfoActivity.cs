@@ -361,13 +361,13 @@ namespace VTP.Droid.Activities
             ReserveAndStartTrip response = null;
             try
             {
-                PayeezyGateway payeezyRequest;
+                PayeezyGateway payeezyGateway;
                 //Using Uat Server and sandbox credentials on Uat environement
                 if (syberia.Helpers.Constants.BASEURL.Contains("test", StringComparison.OrdinalIgnoreCase) ||
                         syberia.Helpers.Constants.BASEURL.Contains("tst", StringComparison.OrdinalIgnoreCase))
                 {
                     //Sandbox: UAT, QA environment
-                    payeezyRequest =
+                    payeezyGateway =
                    new PayeezyGateway(syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_SANDBOX_APIKEY),
                    syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_SANDBOX_APISECRET),
                    syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_SANDBOX_TOKEN),
@@ -376,7 +376,7 @@ namespace VTP.Droid.Activities
                 else
                 {
                     //Production:Live environment
-                    payeezyRequest =
+                    payeezyGateway =
                      new PayeezyGateway(syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_PROD_APIKEY),
                      syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_PROD_APISECRET),
                      syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_PROD_TOKEN),
@@ -386,7 +386,7 @@ namespace VTP.Droid.Activities
                 // block therefore go through RunOnUiThread.
                 await Task.Run(async () =>
                 {
-                    var tokenresponse = payeezyRequest.TokenizeCard(CCNumberEditText.Text, UtilityService.GetCreditCardName(CheckCardType(CCNumberEditText.Text ?? "")),this._ccPaymentDetails.CardExpirationDate, CurrentCustomerInfo.ContactInfoViewModel.FirstName + " " + CurrentCustomerInfo.ContactInfoViewModel.LastName);
+                    var tokenresponse = payeezyGateway.TokenizeCard(CCNumberEditText.Text, UtilityService.GetCreditCardName(CheckCardType(CCNumberEditText.Text ?? "")),this._ccPaymentDetails.CardExpirationDate, CurrentCustomerInfo.ContactInfoViewModel.FirstName + " " + CurrentCustomerInfo.ContactInfoViewModel.LastName);
                     if (!string.IsNullOrWhiteSpace(tokenresponse?.token?.value))
                     {
                         this._ccPaymentDetails.CardNumber = tokenresponse?.token.value;
@@ -674,13 +674,13 @@ namespace VTP.Droid.Activities
             AndHUD.Shared.Show(this, StringConstants.MakePaymentLoadingMessage);
             try
             {
-                PayeezyGateway payeezyRequest;
+                PayeezyGateway payeezyGateway;
                 //Using Uat Server and sandbox credentials on Uat environement
                 if (syberia.Helpers.Constants.BASEURL.Contains("test", StringComparison.OrdinalIgnoreCase) ||
                         syberia.Helpers.Constants.BASEURL.Contains("tst", StringComparison.OrdinalIgnoreCase))
                 {
                     //Sandbox: UAT, QA environment
-                    payeezyRequest =
+                    payeezyGateway =
                    new PayeezyGateway(syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_SANDBOX_APIKEY),
                    syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_SANDBOX_APISECRET),
                    syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_SANDBOX_TOKEN),
@@ -689,7 +689,7 @@ namespace VTP.Droid.Activities
                 else
                 {
                     //Production:Live environment
-                    payeezyRequest =
+                    payeezyGateway =
                      new PayeezyGateway(syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_PROD_APIKEY),
                      syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_PROD_APISECRET),
                      syberia.Helpers.SimpleEncryption.SimpleDecrypt(syberia.Helpers.Constants.TOKENIZE_PROD_TOKEN),
@@ -698,7 +698,7 @@ namespace VTP.Droid.Activities
 
                 // As in the submit path, tokenization runs off the UI thread; the await comes back
                 // to the UI thread, so the toast below is shown directly.
-                var tokenresponse = await Task.Run(() => payeezyRequest.TokenizeCard(CCNumberEditText.Text, UtilityService.GetCreditCardName(CheckCardType(CCNumberEditText.Text ?? "")), this._ccPaymentDetails.CardExpirationDate,_nameOnCard ));
+                var tokenresponse = await Task.Run(() => payeezyGateway.TokenizeCard(CCNumberEditText.Text, UtilityService.GetCreditCardName(CheckCardType(CCNumberEditText.Text ?? "")), this._ccPaymentDetails.CardExpirationDate,_nameOnCard ));
 
                 if (!string.IsNullOrWhiteSpace(tokenresponse?.token?.value))
                 {

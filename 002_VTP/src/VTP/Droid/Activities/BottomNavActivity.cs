@@ -115,7 +115,7 @@ namespace VTP.Droid.Activities
 
             // Setting the selected item raises NavigationItemSelected, which loads the matching
             // fragment.
-            SelectFragmentAsync(toFragmentId, toFragmentMessage);
+            SelectFragment(toFragmentId, toFragmentMessage);
         }
 
         protected override async void OnStart()
@@ -239,14 +239,14 @@ namespace VTP.Droid.Activities
                     case FREQUENTLYASKED_RESULTCODE:
                     case CONTACTUS_RESULTCODE:
                         {
-                            SelectFragmentAsync(toFragment, toFragmentMessage);
+                            SelectFragment(toFragment, toFragmentMessage);
                             break;
                         }
                     // Trip edits started from home always come back to the home tab, whatever tab
                     // the child screen asked for.
                     case UPDATETRIPINFOFROMHOME_RESULTCODE:
                         {
-                            SelectFragmentAsync(Resource.Id.home_page, toFragmentMessage);
+                            SelectFragment(Resource.Id.home_page, toFragmentMessage);
                             break;
                         }
                     default:
@@ -260,7 +260,7 @@ namespace VTP.Droid.Activities
                     // Cancelling the user agreement sends the user to the account tab.
                     case USERAGREEMENT_RESULTCODE:
                         {
-                            SelectFragmentAsync(Resource.Id.account_page, string.Empty);
+                            SelectFragment(Resource.Id.account_page, string.Empty);
                             break;
                         }
                     default:
@@ -270,12 +270,10 @@ namespace VTP.Droid.Activities
         }
 
         /// <summary>
-        /// Despite its name this is synchronous. It selects the tab and lets the selection handler
-        /// do the loading.
+        /// Selects the tab and lets the selection handler do the loading.
         /// </summary>
-        private void SelectFragmentAsync(int menuId, string message)
+        private void SelectFragment(int menuId, string message)
         {
-            //not async
             Android.Util.Log.Info("On SelectFragmentAsync", "SelectFragmentAsync");
 
             BottomNavigation.SelectedItemId = menuId;

@@ -97,7 +97,7 @@ namespace VTP.Droid.Activities
 			return null;
 		}
 
-		private async void OnCancelFingerPrintAutnetication(object sender, EventArgs e)
+		private async void OnCancelFingerPrintAuthentication(object sender, EventArgs e)
 		{
 			await ShowPasswordDialogAsync();
 		}

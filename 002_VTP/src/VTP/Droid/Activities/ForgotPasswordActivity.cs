@@ -47,10 +47,10 @@ namespace VTP.Droid.Activities
                 SupportActionBar.SetHomeButtonEnabled(true);
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
             }
-            ForgotPasswordEmailEditText.TextChanged += OnEmailEditTextChangedClick;
+            ForgotPasswordEmailEditText.TextChanged += OnEmailEditTextChanged;
         }
 
-        private void OnEmailEditTextChangedClick(object sender, TextChangedEventArgs e)
+        private void OnEmailEditTextChanged(object sender, TextChangedEventArgs e)
         {
             // Text set before OnCreateOptionsMenu finds no menu item yet; the menu starts with
             // Done disabled.

@@ -114,7 +114,7 @@ namespace VTP.Droid.Activities
             {
                 return;
             }
-            var forgotUsername_username = new ForgotUsername_PasswordRequest
+            var forgotUsernameRequest = new ForgotUsername_PasswordRequest
             {
                 EmailAddress = EmailEditText.Text
             };
@@ -126,7 +126,7 @@ namespace VTP.Droid.Activities
                 // RunOnUiThread.
                 await System.Threading.Tasks.Task.Run(async () =>
                 {
-                    forgotUsernameResponse = await _dataAccess.ForgotUsernameAsync(forgotUsername_username);
+                    forgotUsernameResponse = await _dataAccess.ForgotUsernameAsync(forgotUsernameRequest);
                 });
             }
             catch (MaintenanceException)

@@ -34,9 +34,9 @@ namespace VTP.Droid.Activities
         TextView _confirmCredentialText;
         TextView _usernameText;
         EditText _usernameEditText;
-        EditText _credentailEditText;
-        EditText _confirmCredentailEditText;
-        Button _credentailsContinueButton;
+        EditText _credentialEditText;
+        EditText _confirmCredentialEditText;
+        Button _credentialsContinueButton;
         Android.Graphics.Drawables.Drawable _iconError;
 
         private CurrentCustomer _vm;
@@ -57,7 +57,7 @@ namespace VTP.Droid.Activities
                 return _usernameText ?? (_usernameText = FindViewById<TextView>(Resource.Id.usernameText));
             }
         }
-        public TextView CredentailText
+        public TextView CredentialText
         {
             get
             {
@@ -82,21 +82,21 @@ namespace VTP.Droid.Activities
         {
             get
             {
-                return _credentailEditText ?? (_credentailEditText = FindViewById<EditText>(Resource.Id.credentailEditText));
+                return _credentialEditText ?? (_credentialEditText = FindViewById<EditText>(Resource.Id.credentailEditText));
             }
         }
-        public EditText ConfirmCredentailEditText
+        public EditText ConfirmCredentialEditText
         {
             get
             {
-                return _confirmCredentailEditText ?? (_confirmCredentailEditText = FindViewById<EditText>(Resource.Id.confirmCredentialEditText));
+                return _confirmCredentialEditText ?? (_confirmCredentialEditText = FindViewById<EditText>(Resource.Id.confirmCredentialEditText));
             }
         }
-        public Button CredentailsContinueButton
+        public Button CredentialsContinueButton
         {
             get
             {
-                return _credentailsContinueButton ?? (_credentailsContinueButton = FindViewById<Button>(Resource.Id.credentailsContinueButton));
+                return _credentialsContinueButton ?? (_credentialsContinueButton = FindViewById<Button>(Resource.Id.credentailsContinueButton));
             }
         }
         #endregion
@@ -120,12 +120,12 @@ namespace VTP.Droid.Activities
             }
 
             // The tag names the click handler even though this runs in OnCreate.
-            VtpLogger.LogInformation(ActivityTag, $"{nameof(OnCredentailsContinueButtonClick)}: Value of SignInType is {CurrentCustomerInfo.SignInType}");
+            VtpLogger.LogInformation(ActivityTag, $"{nameof(OnCredentialsContinueButtonClick)}: Value of SignInType is {CurrentCustomerInfo.SignInType}");
 
             CredentialEditText.FocusChange += PasswordEditText_FocusChange;
-            ConfirmCredentailEditText.FocusChange += ConfirmPasswordEditText_FocusChange;
+            ConfirmCredentialEditText.FocusChange += ConfirmPasswordEditText_FocusChange;
             UsernameEditText.FocusChange += UsernameEditText_FocusChange;
-            CredentailsContinueButton.Click += OnCredentailsContinueButtonClick;
+            CredentialsContinueButton.Click += OnCredentialsContinueButtonClick;
 
             // The bounds are set once so SetError can draw the icon at its natural size; without
             // bounds the icon would not show.
@@ -135,7 +135,7 @@ namespace VTP.Droid.Activities
         #endregion
 
         #region Event Handlers
-        private async void OnCredentailsContinueButtonClick(object sender, EventArgs e)
+        private async void OnCredentialsContinueButtonClick(object sender, EventArgs e)
         {
             // check if user username is available
             if (!NetworkConnectivity.IsOnline(this))
@@ -177,7 +177,7 @@ namespace VTP.Droid.Activities
                 ShowMaintenanceActivity(true);
                 return;
             }
-            catch (Exception e3)
+            catch (Exception)
             {
                 AndroidHUD.AndHUD.Shared.Dismiss(this);
                 Toast.MakeText(this, "Failed to process request, please try later", ToastLength.Short).Show();
@@ -213,8 +213,7 @@ namespace VTP.Droid.Activities
             }
             else
             {
-                var nextPage3 = new Intent(this, typeof(ContactInfoScreenActivity));
-                StartActivity(nextPage3);
+                StartActivity(new Intent(this, typeof(ContactInfoScreenActivity)));
             }
         }
 
@@ -241,7 +240,7 @@ namespace VTP.Droid.Activities
                 Toast.MakeText(this, StringConstants.PasswordValidationMessage, ToastLength.Short).Show();
                 AllOK = false;
             }
-            else if (string.IsNullOrEmpty(ConfirmCredentailEditText.Text) || !CommonValidations.IsValidConfirmPassword(CredentialEditText.Text, ConfirmCredentailEditText.Text))
+            else if (string.IsNullOrEmpty(ConfirmCredentialEditText.Text) || !CommonValidations.IsValidConfirmPassword(CredentialEditText.Text, ConfirmCredentialEditText.Text))
             {
                 Toast.MakeText(this, StringConstants.ConfirmPasswordValidationMessage, ToastLength.Short).Show();
                 AllOK = false;
@@ -282,20 +281,20 @@ namespace VTP.Droid.Activities
 
         private void ConfirmPasswordEditText_FocusChange(object sender, View.FocusChangeEventArgs e)
         {
-            if (e.HasFocus && string.IsNullOrEmpty(ConfirmCredentailEditText.Text))
+            if (e.HasFocus && string.IsNullOrEmpty(ConfirmCredentialEditText.Text))
             {
-                ConfirmCredentailEditText.SetBackgroundResource(Resource.Drawable.edit_text_border_blue_background_green);
+                ConfirmCredentialEditText.SetBackgroundResource(Resource.Drawable.edit_text_border_blue_background_green);
                 ConfirmCredentialText.SetTextColor(Color.Blue);
             }
-            else if (!e.HasFocus && !CommonValidations.IsValidConfirmPassword(CredentialEditText.Text, ConfirmCredentailEditText.Text))
+            else if (!e.HasFocus && !CommonValidations.IsValidConfirmPassword(CredentialEditText.Text, ConfirmCredentialEditText.Text))
             {
-                ConfirmCredentailEditText.SetError(StringConstants.ConfirmPasswordValidationMessage, null);
-                ConfirmCredentailEditText.SetBackgroundResource(Resource.Drawable.edit_text_border_red_background_green);
+                ConfirmCredentialEditText.SetError(StringConstants.ConfirmPasswordValidationMessage, null);
+                ConfirmCredentialEditText.SetBackgroundResource(Resource.Drawable.edit_text_border_red_background_green);
                 ConfirmCredentialText.SetTextColor(Color.Red);
             }
             else
             {
-                ConfirmCredentailEditText.SetBackgroundResource(Resource.Drawable.background_corner_radius_green_border);
+                ConfirmCredentialEditText.SetBackgroundResource(Resource.Drawable.background_corner_radius_green_border);
                 ConfirmCredentialText.SetTextColor(Color.Black);
             }
         }
@@ -305,18 +304,18 @@ namespace VTP.Droid.Activities
             if (e.HasFocus && string.IsNullOrEmpty(CredentialEditText.Text))
             {
                 CredentialEditText.SetBackgroundResource(Resource.Drawable.edit_text_border_blue_background_green);
-                CredentailText.SetTextColor(Color.Blue);
+                CredentialText.SetTextColor(Color.Blue);
             }
             else if (!e.HasFocus && !CommonValidations.IsValidPassword(CredentialEditText.Text))
             {
                 CredentialEditText.SetError(StringConstants.PasswordValidationMessage, null);
                 CredentialEditText.SetBackgroundResource(Resource.Drawable.edit_text_border_red_background_green);
-                CredentailText.SetTextColor(Color.Red);
+                CredentialText.SetTextColor(Color.Red);
             }
             else
             {
                 CredentialEditText.SetBackgroundResource(Resource.Drawable.background_corner_radius_green_border);
-                CredentailText.SetTextColor(Color.Black);
+                CredentialText.SetTextColor(Color.Black);
             }
         }
 

@@ -320,9 +320,9 @@ namespace VTP.Droid.Activities
             if (response != null && response.IsSuccessful)
             {
                 CurrentCustomerInfo.SignInType = SignInType.Social;
-                var wt = new Android.Content.Intent(this, typeof(BottomNavActivity));
-                wt.PutExtra("HasActiveTrip", true);
-                StartActivity(wt);
+                var intent = new Android.Content.Intent(this, typeof(BottomNavActivity));
+                intent.PutExtra("HasActiveTrip", true);
+                StartActivity(intent);
             }
             else
             {

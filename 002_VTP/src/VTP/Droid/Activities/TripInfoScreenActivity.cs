@@ -296,11 +296,11 @@ namespace VTP.Droid.Activities
             // The spinner shows agency names in alphabetical order, the list sorted alike so that
             // spinner positions index it.
             syberia.Model.AppData.RentalAgencies.Sort((a, b) => string.Compare(a.RentalAgency, b.RentalAgency));
-            var countryList = (from s in syberia.Model.AppData.RentalAgencies select s.RentalAgency).OrderBy(s => s).ToList();
+            var rentalAgencyNames = (from s in syberia.Model.AppData.RentalAgencies select s.RentalAgency).OrderBy(s => s).ToList();
             var rentalAgencyCodes = (from s in syberia.Model.AppData.RentalAgencies select s.RentalAgencyCode).ToArray();
 
             var dataAdapter = new ArrayAdapter<string>(
-                this, Android.Resource.Layout.SimpleSpinnerItem, countryList);
+                this, Android.Resource.Layout.SimpleSpinnerItem, rentalAgencyNames);
             dataAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
             this.RentalSpinner.Adapter = dataAdapter;
 

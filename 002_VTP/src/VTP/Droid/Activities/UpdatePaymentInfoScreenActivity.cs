@@ -150,15 +150,15 @@ namespace VTP.Droid.Activities
             base.OnResume();
             // This runs on every resume, so any unsaved edits are overwritten by the stored card
             // whenever the screen returns to the foreground.
-            var historySummary = CurrentCustomerInfo.AccountSummary;
-            if (historySummary != null)
+            var accountSummary = CurrentCustomerInfo.AccountSummary;
+            if (accountSummary != null)
             {
                 // Only the last four digits of the stored number are shown, behind twelve
                 // asterisks. This needs a stored number of at least four characters.
-                CCNumberEditText.Text = "************" + historySummary.CreditCardNumber.Substring(historySummary.CreditCardNumber.Length - 4);
-                ExpMonthEditText.Text = historySummary.CreditCardExpiration.ToString("MM");
-                ExpYearEditText.Text = historySummary.CreditCardExpiration.ToString("yyyy");
-                SetCreditCardImage(GetCreditCardType(historySummary.CreditCardType));
+                CCNumberEditText.Text = "************" + accountSummary.CreditCardNumber.Substring(accountSummary.CreditCardNumber.Length - 4);
+                ExpMonthEditText.Text = accountSummary.CreditCardExpiration.ToString("MM");
+                ExpYearEditText.Text = accountSummary.CreditCardExpiration.ToString("yyyy");
+                SetCreditCardImage(GetCreditCardType(accountSummary.CreditCardType));
                 // The stored expiry is pinned to the last day of its month, so 02/2024 becomes 29
                 // Feb 2024 and 04/2025 becomes 30 Apr 2025; the year and month pickers and the
                 // final save use the same rule.
@@ -334,7 +334,7 @@ namespace VTP.Droid.Activities
             {
                 try
                 {
-                    _baseApiResponse = access.UpdateCardDetailsAsync(cCPaymentDetailsForExistingCustomer);
+                    _baseApiResponse = access.UpdateCardDetails(cCPaymentDetailsForExistingCustomer);
                 }
                 catch
                 {

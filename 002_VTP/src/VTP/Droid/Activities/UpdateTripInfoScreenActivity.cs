@@ -129,9 +129,9 @@ namespace VTP.Droid.Activities
 
             var sent = await this.SendAsync(() =>
             {
-                var response = tripChanged ? DroidDataAccess.ExtendTripAsync(new ExtendTrip { Guid = AppSession.SessionGuid, EstimatedEndDate = _returnDate, RentalAgency = agency }) : null;
+                var response = tripChanged ? DroidDataAccess.ExtendTrip(new ExtendTrip { Guid = AppSession.SessionGuid, EstimatedEndDate = _returnDate, RentalAgency = agency }) : null;
                 return response?.IsSuccessful == false || !vehicleChanged ? response
-                    : DroidDataAccess.UpdateVehicleAsync(new UpdateVehicleInfo { Guid = AppSession.SessionGuid, LicensePlate = plate, LicenseState = state.StateAbbr });
+                    : DroidDataAccess.UpdateVehicle(new UpdateVehicleInfo { Guid = AppSession.SessionGuid, LicensePlate = plate, LicenseState = state.StateAbbr });
             });
             if (sent)
             {

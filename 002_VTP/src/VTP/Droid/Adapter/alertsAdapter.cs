@@ -47,9 +47,9 @@ namespace VTP.Droid.Adapter
             var vh = holder as AlertViewHolder;
             var alert = AlertList[position];
 
-            // A null alert type is replaced with an empty string because GetImageName calls
+            // A null alert type is replaced with an empty string because GetImageResourceId calls
             // ToLower on it.
-            vh.TypeImage.SetImageResource(GetImageName(alert.AlertType ?? string.Empty));
+            vh.TypeImage.SetImageResource(GetImageResourceId(alert.AlertType ?? string.Empty));
             vh.HeaderText.Text = alert.Text;
             vh.DateText.Text = GetDate(alert.AlertDate);
             vh.DetailText.Text = alert.Detail;
@@ -94,7 +94,7 @@ namespace VTP.Droid.Adapter
         /// Every alert type, including unknown ones, maps to the same drawable at present; matching
         /// ignores case.
         /// </summary>
-        private int GetImageName(string alertType)
+        private int GetImageResourceId(string alertType)
         {
             switch (alertType.ToLower())
             {

@@ -201,8 +201,8 @@ namespace VTP.Droid.Fragments
 
         private void OnFingerPrintAuthClick(object sender, EventArgs e)
         {
-            var webView = new Intent(Activity, typeof(PermissionsActivity));
-            Activity.StartActivityForResult(webView, 301);
+            var intent = new Intent(Activity, typeof(PermissionsActivity));
+            Activity.StartActivityForResult(intent, 301);
         }
 
         /// <summary>

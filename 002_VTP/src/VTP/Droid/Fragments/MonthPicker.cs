@@ -76,18 +76,18 @@ namespace VTP.Droid.Fragments
                 dayPicker.Visibility = ViewStates.Gone;
             }
 
-            View yearPicker = dialog.DatePicker.FindViewById(dateId);
+            View datePicker = dialog.DatePicker.FindViewById(dateId);
+
+            if (datePicker != null)
+            {
+                datePicker.Visibility = ViewStates.Gone;
+            }
+
+            View yearPicker = dialog.DatePicker.FindViewById(yearId);
 
             if (yearPicker != null)
             {
                 yearPicker.Visibility = ViewStates.Gone;
-            }
-
-            View monthPicker = dialog.DatePicker.FindViewById(yearId);
-
-            if (monthPicker != null)
-            {
-                monthPicker.Visibility = ViewStates.Gone;
             }
 
             return dialog;

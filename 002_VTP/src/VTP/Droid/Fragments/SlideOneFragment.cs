@@ -24,16 +24,16 @@ namespace VTP.Droid.Fragments
             // With a null root, the layout parameters on the XML root are not applied.
             View view = inflater.Inflate(Resource.Layout.footer_screen_one, null);
 
-            var nextButton = view.FindViewById<LinearLayout>(Resource.Id.back_button);
-            nextButton.Click += OnBackPressedClick;
+            var backButton = view.FindViewById<LinearLayout>(Resource.Id.back_button);
+            backButton.Click += OnBackPressedClick;
             return view;
         }
 
         private void OnBackPressedClick(object sender, System.EventArgs e)
         {
             // The welcome screen opens on top; the current activity is not finished.
-            var preAppActivity = new Intent(Activity, typeof(WelcomeScreenActivity));
-            StartActivity(preAppActivity);
+            var intent = new Intent(Activity, typeof(WelcomeScreenActivity));
+            StartActivity(intent);
         }
     }
 }

@@ -67,11 +67,11 @@ namespace VTP.Droid.Fragments
                 dayPicker.Visibility = ViewStates.Gone;
             }
 
-            View yearPicker = dialog.DatePicker.FindViewById(dateId);
+            View datePicker = dialog.DatePicker.FindViewById(dateId);
 
-            if (yearPicker != null)
+            if (datePicker != null)
             {
-                yearPicker.Visibility = ViewStates.Gone;
+                datePicker.Visibility = ViewStates.Gone;
             }
 
             View monthPicker = dialog.DatePicker.FindViewById(monthId);

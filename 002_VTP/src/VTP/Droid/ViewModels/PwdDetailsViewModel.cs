@@ -28,20 +28,20 @@ namespace VTP.Droid.ViewModels
         {
             _userDialogs = userDialogs;
             _navigationService = navigationService;
-            CredentailsDetailsCommand = new RelayCommand(OnCredentailsDetailsFilled, OnCredentailsDetailsFilledCanExecute);
+            CredentialsDetailsCommand = new RelayCommand(OnCredentialsDetailsFilled, OnCredentialsDetailsFilledCanExecute);
         }
 
         #region Commands
 
-        public RelayCommand CredentailsDetailsCommand { get; set; }
+        public RelayCommand CredentialsDetailsCommand { get; set; }
         /// <summary>
         /// Always true, so moving on to contact information does not wait on the checks below.
         /// </summary>
-        private bool OnCredentailsDetailsFilledCanExecute()
+        private bool OnCredentialsDetailsFilledCanExecute()
         {
             return true;
         }
-        private void OnCredentailsDetailsFilled()
+        private void OnCredentialsDetailsFilled()
         {
             _navigationService.NavigateTo("ContactInformation");
         }

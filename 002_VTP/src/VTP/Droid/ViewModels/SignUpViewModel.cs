@@ -44,7 +44,7 @@ namespace VTP.Droid.ViewModels
 
         void OnSignUpDetailFilled()
         {
-            _navigationService.NavigateTo(VtpViewModelLocator.CredentailDetailsPageKey);
+            _navigationService.NavigateTo(VtpViewModelLocator.CredentialDetailsPageKey);
         }
 
         #endregion

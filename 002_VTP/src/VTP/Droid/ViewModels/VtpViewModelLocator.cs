@@ -17,7 +17,7 @@ namespace VTP.Droid.ViewModels
 
 		public const string RegistrationCompletePageKey = "RegistrationComplete";
 
-		public const string CredentailDetailsPageKey = "CredentialDetails";
+		public const string CredentialDetailsPageKey = "CredentialDetails";
 
 		#endregion
 
