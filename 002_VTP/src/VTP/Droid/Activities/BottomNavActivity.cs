@@ -176,8 +176,7 @@ namespace VTP.Droid.Activities
                 try
                 {
                     await vtpSignIn.GetCustomerInfoAsync();
-                    var alertsTask = GetAlertsAsync();
-                    alertsResponse = await alertsTask;
+                    alertsResponse = await GetAlertsAsync();
                     // An empty response replaces null so SetAccountAlerts receives an object on
                     // success.
                     alertsResponse = alertsResponse ?? new GetAlertsResponse();

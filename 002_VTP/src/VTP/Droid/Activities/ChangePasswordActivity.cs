@@ -230,8 +230,7 @@ namespace VTP.Droid.Activities
 		/// </summary>
 		public async Task AuthenticationSuccessful()
 		{
-            var isOnline = NetworkConnectivity.IsOnline(this);
-            if (!isOnline)
+            if (!NetworkConnectivity.IsOnline(this))
             {
                 return;
             }

@@ -108,7 +108,7 @@ namespace VTP.Droid.Activities
 			SetContentView( Resource.Layout.ContactInfoScreenLayout );
 
 			var toolbar = FindViewById<AndroidX.AppCompat.Widget.Toolbar>( Resource.Id.toolbar );
-			( (TextView) toolbar.FindViewById<AppCompatTextView>( Resource.Id.toolbarText ) ).Text = "Contact Information";
+			toolbar.FindViewById<AppCompatTextView>( Resource.Id.toolbarText ).Text = "Contact Information";
 			SetSupportActionBar( toolbar );
 
 			if( SupportActionBar != null )

@@ -197,8 +197,7 @@ namespace VTP.Droid.Activities
             //success case: move to payment-info OR contact-info screen
             AndroidHUD.AndHUD.Shared.Dismiss(this);
 
-            UsernameAndPasswordViewModel user = null;
-            user = new UsernameAndPasswordViewModel
+            var user = new UsernameAndPasswordViewModel
             {
                 Username = UsernameEditText.Text.TrimEnd(),
                 Password = CredentialEditText.Text.TrimEnd(),

@@ -171,9 +171,7 @@ namespace VTP.Droid.Activities
                 // the captured variable.
                 await Task.Run(async () =>
                 {
-                    var result = await _dataAccess.GetClosedAccountsAsync(request);
-                    response = result;
-                    return;
+                    response = await _dataAccess.GetClosedAccountsAsync(request);
                 });
             }
             catch (MaintenanceException)

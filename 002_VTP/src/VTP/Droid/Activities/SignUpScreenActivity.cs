@@ -285,8 +285,7 @@ namespace VTP.Droid.Activities
                     response = await _zenderoSignIn.AuthenticateAsync(null, null, "Android", null, EmailEditText.Text, _socialId, "Google", "Android");
                 });
 
-                var result = await CheckForEnrollment(response);
-                enrollmentResponse = result;
+                enrollmentResponse = await CheckForEnrollment(response);
             }
             catch (MaintenanceException)
             {

@@ -182,8 +182,7 @@ namespace VTP.Droid.Activities
         /// </summary>
         async Task<bool> OnUpdate()
         {
-            bool conn = NetworkConnectivity.IsOnline(this);
-            if (!conn)
+            if (!NetworkConnectivity.IsOnline(this))
             {
                 return false;
             }
@@ -580,12 +579,10 @@ namespace VTP.Droid.Activities
             // First throws when no pattern matches, so every string passed here must match at
             // least one entry of Constants.CreditCardRegex. Entries are tried in the table's order
             // and the first match wins.
-            CardType cardType = Constants.CreditCardRegex
+            return Constants.CreditCardRegex
             .Where(s => Regex.IsMatch(CCNumber, s.Value))
             .Select(s => s.Key)
-            .First<CardType>();
-
-            return cardType;
+            .First();
         }
 
         private void OnCcNumberFocusChange(object sender, View.FocusChangeEventArgs e)

@@ -179,7 +179,7 @@ namespace VTP.Droid.Fragments
             if (CurrentCustomerInfo.AccountSummary != null)
             {
                 NameTextView.Text = CurrentCustomerInfo.AccountSummary.FirstName + " " + CurrentCustomerInfo.AccountSummary.LastName;
-                AccountNumberTextView.Text = $"{"Account #: "}{CurrentCustomerInfo.AccountSummary.AccountNumber}";
+                AccountNumberTextView.Text = $"Account #: {CurrentCustomerInfo.AccountSummary.AccountNumber}";
             }
 
             return views;

@@ -107,8 +107,7 @@ namespace VTP.Droid.GooglePlaces
         /// </summary>
         private List<Prediction> GetAutocomplete(ICharSequence constraint)
         {
-            var mAutoCompleteAPI = new PlacesAutocomplete();
-            var predictions = mAutoCompleteAPI.GetAutocomplete(constraint.ToString());
+            var predictions = new PlacesAutocomplete().GetAutocomplete(constraint.ToString());
             if (predictions != null)
                 return predictions.predictions;
             else

@@ -12,8 +12,7 @@ namespace VTP.Droid.Utilities
         /// </summary>
         public static CardType CheckCardType(string CCNumber)
         {
-            var cardType = Constants.CreditCardRegex.Where(s => Regex.IsMatch(CCNumber, s.Value)).Select(s => s.Key).First();
-            return cardType;
+            return Constants.CreditCardRegex.Where(s => Regex.IsMatch(CCNumber, s.Value)).Select(s => s.Key).First();
         }
 
         /// <summary>

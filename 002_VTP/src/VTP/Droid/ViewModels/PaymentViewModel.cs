@@ -89,7 +89,7 @@ namespace VTP.Droid.ViewModels
 			{
 				Set(() => ExpiryYear, ref _expiryYear, value);
 				var errorList = new List<string>();
-				if (ExpiryYear != null && !CommonValidations.IsValidCCYear(ExpiryYear.ToString()))
+				if (ExpiryYear != null && !CommonValidations.IsValidCCYear(ExpiryYear))
                 {
 					errorList.Add("ExpiryYear");
                 } 
@@ -106,7 +106,7 @@ namespace VTP.Droid.ViewModels
 			set
 			{
 				Set(() => ExpiryMonth, ref _expiryMonth, value);
-				if (ExpiryMonth != null && !CommonValidations.IsValidCCMonth(ExpiryMonth.ToString()))
+				if (ExpiryMonth != null && !CommonValidations.IsValidCCMonth(ExpiryMonth))
 				{
 					var errorList = new List<string>();
 					errorList.Add("ExpiryMonth");
