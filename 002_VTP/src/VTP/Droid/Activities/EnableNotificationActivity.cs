@@ -29,7 +29,7 @@ namespace VTP.Droid.Activities
 
         private void OnAnswer(bool allow)
         {
-            RealmWrapper.SaveData(RealmWrapper.ALLOWPUSHNOTIFICATION, allow ? "1" : "0", 2000);
+            RealmWrapper.SaveData(RealmWrapper.ALLOWPUSHNOTIFICATION, allow ? "1" : "0", RealmWrapper.DURATION2000DAYS);
             // Home reloads the customer only when it holds no alerts; what it holds predates the
             // pairing.
             VtpApp.Locator.GetCurrentCustomer.SetAccountAlerts(null);

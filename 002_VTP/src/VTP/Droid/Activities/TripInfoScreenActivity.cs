@@ -628,10 +628,10 @@ namespace VTP.Droid.Activities
         public override bool OnOptionsItemSelected(IMenuItem item)
         {
             // After a successful customer search, any menu item opens contact info. Otherwise only
-            // the matching item id finishes the screen. Every item is reported as handled.
+            // Up finishes the screen. Every item is reported as handled.
             if (CurrentCustomerInfo.SearchCustomerResponse == null || !CurrentCustomerInfo.SearchCustomerResponse.IsSuccessful)
             {
-                if (item.ItemId == 16908332)
+                if (item.ItemId == Android.Resource.Id.Home)
                 {
                     this.Finish();
                 }

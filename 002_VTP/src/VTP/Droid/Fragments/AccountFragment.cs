@@ -241,7 +241,7 @@ namespace VTP.Droid.Fragments
         {
             // The log out date is stored as ticks before the dialog opens, so it is saved even
             // when the user cancels.
-            RealmWrapper.SaveData("LogOutDate", DateTime.Now.Ticks.ToString(), 2000);
+            RealmWrapper.SaveData("LogOutDate", DateTime.Now.Ticks.ToString(), RealmWrapper.DURATION2000DAYS);
             VtpAlertDialog.ShowMessage(Activity, "Log Out", StringConstants.LogOutAppMessage, "OK", (obj, args) =>
 
             {

@@ -438,15 +438,14 @@ namespace VTP.Droid.Fragments
                     }
                     else
                     {
-                        // Saves "1" for enabled or "0" for declined; the meaning of 2000 depends
-                        // on RealmWrapper.
-                        RealmWrapper.SaveData("AllowFingerPrintAuthentication", "1", 2000);
+                        // Saves "1" for enabled or "0" for declined.
+                        RealmWrapper.SaveData("AllowFingerPrintAuthentication", "1", RealmWrapper.DURATION2000DAYS);
                     }
                 });
 
                 builder.SetNegativeButton(negativeButton, delegate
                 {
-                    RealmWrapper.SaveData("AllowFingerPrintAuthentication", "0", 2000);
+                    RealmWrapper.SaveData("AllowFingerPrintAuthentication", "0", RealmWrapper.DURATION2000DAYS);
                 });
 
                 builder.Show();
@@ -462,13 +461,13 @@ namespace VTP.Droid.Fragments
                 builder.SetCancelable(false);
                 builder.SetPositiveButton(positiveButton, delegate
                 {
-                    RealmWrapper.SaveData("AllowPushNotification", "1", 2000);
+                    RealmWrapper.SaveData("AllowPushNotification", "1", RealmWrapper.DURATION2000DAYS);
                     BottomNavActivity.CreateNotificationChannel();
                 });
 
                 builder.SetNegativeButton(negativeButton, delegate
                 {
-                    RealmWrapper.SaveData("AllowPushNotification", "0", 2000);
+                    RealmWrapper.SaveData("AllowPushNotification", "0", RealmWrapper.DURATION2000DAYS);
                 });
 
                 builder.Show();
