@@ -330,7 +330,7 @@ namespace VTP.Droid.Activities
             _ccPaymentDetails.CardType = syberia.Helpers.Constants.CardTypeString[cardType];
 
             // The customer gets this same _ccPaymentDetails instance, which is changed again
-            // later: the token at 364 and the expiry date from the pickers.
+            // later: the token once the card is tokenized and the expiry date from the pickers.
             CurrentCustomerInfo.SetCreditCardDetails(_ccPaymentDetails);
             return true;
         }

@@ -225,8 +225,8 @@ namespace VTP.Droid.Activities
 		}
 
 		/// <summary>
-		/// Called by the biometric callback. When offline it returns silently without showing the
-		/// loading overlay or any message.
+		/// Called by the biometric callback. When offline it returns after the connectivity toast,
+		/// without showing the loading overlay.
 		/// </summary>
 		public async Task AuthenticationSuccessful()
 		{

@@ -43,7 +43,7 @@ namespace VTP.Droid.Adapter
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             // Assumes every holder was created by OnCreateViewHolder below; any other holder type
-            // leaves vh null and the next line throws.
+            // leaves vh null and binding it throws.
             var vh = holder as AlertViewHolder;
             var alert = AlertList[position];
 

@@ -119,8 +119,8 @@ namespace VTP.Droid.Fragments
             LeaveUsFeedBackLinearLayout.Click += OnLeaveUsFeedbackClick;
             LogOutButton.Click += OnLogOutClick;
 
-            // Pre-registered holders never see the login, privacy and fingerprint rows, and those
-            // rows get no click handlers.
+            // Pre-registered holders never see the login, privacy and fingerprint rows, and the
+            // login and fingerprint rows get no click handlers.
             if (CurrentCustomerInfo.SignInType == SignInType.PreAppRegistered)
             {
                 UsernameAndPass.Visibility = ViewStates.Gone;

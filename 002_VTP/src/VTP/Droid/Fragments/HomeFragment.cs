@@ -295,8 +295,8 @@ namespace VTP.Droid.Fragments
         public override void OnStart()
         {
             base.OnStart();
-            // Runs before the hide check below, so the badge text may be updated even when the
-            // badge is then hidden.
+            // Uses the same no-alerts rule as the hide check below, so a hidden badge keeps its
+            // old text.
             SetAlertText();
             if (CurrentCustomerInfo.GetAlertsResponse == null ||
             CurrentCustomerInfo.GetAlertsResponse.AlertList == null ||
